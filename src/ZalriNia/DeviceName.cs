@@ -1,0 +1,152 @@
+using System;
+
+namespace ZalriNia
+{
+	// here is how real device number and rev num work
+	// every device has a food
+	// the foods for base number class is the rev num
+	// the foods for rev number class is the prod id
+	// the child food is what determines which foods you are compatible with 
+	// IMPORTANT, the food only takes into account prod id in a limited way
+	// the name class takes the entire prod id into account
+	//<prod id> <base number> <rev num>
+	//   109      0            2            109 0 2
+	//  ?4?1      ?            *            all 4real devices
+	//  ?8?1      ?            *            all 4real century
+	//  ?8?1      ?            21           all 4real century with a rev of 2.1
+	//    ?        ?            *            all real devices 
+	
+	[Serializable]
+	public partial class DeviceName
+	{
+		public enum IS_PROD_ID_MATCH_RETURN_CODES
+		{
+			PRODUCT_ID_MISMATCH = 0,
+			PRODUCT_ID_PARTIAL_MATCH,
+			PRODUCT_ID_FULL_MATCH
+		};
+
+		protected string m_strBaseNumber;
+		protected uint m_nRevNumber;
+		protected int m_nIndex;
+		protected int m_nDeviceID;
+
+		/// <summary>
+		/// Static, so one device file is shared by every DeviceName.
+		/// </summary>
+		private static MatrixDeviceDataFile m_pDeviceFile;
+
+		public string m_strProdID;
+
+		/// <summary>
+		/// Index and ID are worked out again from the copied names, not copied.
+		/// </summary>
+		public DeviceName(ref DeviceName Name)
+		{
+			// note, uses the full prod id from the copy constructor
+			m_strBaseNumber = Name.m_strBaseNumber;
+			m_nRevNumber	= Name.m_nRevNumber;
+			m_strProdID		= Name.m_strProdID;
+			DetermineDeviceIndex();
+			DetermineDeviceID();
+		}
+
+		public DeviceName(ref string strFile)
+		{
+		// info from data file contributes as far as how you define the base number
+		// and rev number of a device, also it determines the compatibility 
+			SetName(ref strFile);
+		}
+
+		public bool IsMatch(ref string f_strProductList)
+		{
+			return true;
+		}
+
+		public string GetBaseNumberString()
+		{
+			return m_strBaseNumber;
+		}
+
+		public uint GetRevNumber()
+		{
+			return m_nRevNumber;
+		}
+
+		public int GetDeviceIndex()
+		{
+			return m_nIndex;
+		}
+
+		public int GetDeviceID()
+		{
+			return m_nDeviceID;
+		}
+
+		/// <summary>
+		/// Returns the field by reference, so callers can overwrite the prod id in place.
+		/// </summary>
+		public ref string GetProdIDString()
+		{
+			return ref m_strProdID;
+		}
+
+		/// <summary>
+		/// Only a non-negative device index counts as valid.
+		/// </summary>
+		public bool IsValid()
+		{
+			// is this ready for production?
+			bool bRet=false;
+			if(m_nIndex>=0)
+				bRet=true;
+			return bRet;
+		}
+
+		public bool IsOffline()
+		{
+			// Several RevNum of 999 are off line
+			return m_nRevNumber == 999;
+		}
+
+		public void SetProdID(string strName)
+		{
+			m_strProdID=strName;
+		}
+
+		/// <summary>
+		/// '?' in either string matches any character, and only the shorter length is compared.
+		/// "?4?1" against "1401" gives 2, against "14" gives 1, against "1501" gives 0. '*' gets no
+		/// special meaning here.
+		/// </summary>
+		public int IsProdIDMatch(string f_str1, string f_str2)
+		{
+			// returns one of IS_PROD_ID_MATCH_RETURN_CODES:
+			// mismatch, partial match (lengths differ) or full match
+
+			int retValue,i;
+
+			// get the shortest string
+			if(f_str1.Length!=f_str2.Length)
+				retValue=1;		/* lets say partial match */
+			else			
+				retValue=2;
+
+			int Length; 
+			Length=f_str1.Length; 
+			if(f_str2.Length < Length) 
+				Length=f_str2.Length;
+
+			for(i=0;i<Length;i++)
+			{
+				if(f_str1[i] != f_str2[i] && f_str1[i] != '?' && f_str2[i] != '?')
+				{
+					retValue=0;
+					break;
+				}
+			}
+
+			return retValue;
+		}
+	}
+}
