@@ -16,19 +16,29 @@ using System.Collections.Generic;
 
 
 partial class Module {
-    /// <summary>
-    /// ANSI INI read. The return value is the number of characters copied, excluding the
-    /// terminator. retVal needs a capacity of at least size, or text beyond it is cut off.
-    /// </summary>
-    [DllImport("kernel32", EntryPoint = "GetPrivateProfileString", CharSet = System.Runtime.InteropServices.CharSet.Ansi, SetLastError=false, ExactSpelling=false)]
-    public static extern int
-        GetPrivateProfileString(string section,
-        string key,
-        string def,
-        StringBuilder retVal,
-        int size,
-        string filePath);
+    public static uint thunkInitFlags;
+    public static bool isWin9x;
+    /// <summary>True while the scan data window is the current module.</summary>
+    public static bool g_bScanModule;
+    /// <summary>Offset into a printed line that continues on the next page.</summary>
+    public static int g_nLineOffset;
+    /// <summary>The string set (0..9) the String Set Modifier shows first.</summary>
+    public static int StringCheckFlag;
 
+    /// <summary>
+    /// C atoi: skips leading white space, takes an optional sign and the digits that follow;
+    /// 0 when no digit comes first.
+    /// </summary>
+    public static int ConvertAToI(string f_pStrValue)
+    {
+        int i = 0, nSign = 1, nValue = 0;
+        while (i < f_pStrValue.Length && char.IsWhiteSpace(f_pStrValue[i])) i++;
+        if (i < f_pStrValue.Length && (f_pStrValue[i] == '-' || f_pStrValue[i] == '+'))
+            nSign = f_pStrValue[i++] == '-' ? -1 : 1;
+        while (i < f_pStrValue.Length && f_pStrValue[i] >= '0' && f_pStrValue[i] <= '9')
+            nValue = unchecked(nValue * 10 + (f_pStrValue[i++] - '0'));
+        return nSign * nValue;
+    }
     /// <summary>
     /// The file name must be a null-terminated ANSI string.
     /// </summary>

@@ -1,3 +1,4 @@
+namespace xferdlg {
 internal delegate int ProgressDelegate(int TransferType, int EventType, int NumberOfBytesSentSinceLastUpdate, int TotalBytesTransmitted, int TotalBytesToBeSent);
 
 /// <summary>
@@ -5,3 +6,4 @@ internal delegate int ProgressDelegate(int TransferType, int EventType, int Numb
 /// NumberOfParametersInParametersArray entries.
 /// </summary>
 internal unsafe delegate int ProgressReportDelegate(int TransferType, int EventType, int NumberOfBytesSentSinceLastUpdate, int TotalBytesTransmitted, int TotalBytesToBeSent, ushort* DeviceName, bool CheckForTerminateConditionOnly, void** ParametersArray, int NumberOfParametersInParametersArray);
+}

@@ -124,6 +124,62 @@ namespace ZalriNia
 		}
 		#endregion
 
+		/// <summary>
+		/// f_bIsSplash hides OK: the dialog then only fades in and out at start.
+		/// </summary>
+		public AboutDlg(bool f_bIsSplash)
+		{
+			InitializeComponent();
+
+			m_ApplicationPath = System.IO.Path.GetDirectoryName(typeof(AboutDlg).Assembly.Location);
+			m_btnOK.Visible = !f_bIsSplash;
+			System.Reflection.Assembly pAssembly = typeof(AboutDlg).Assembly;
+			m_lRelease.Text = "Release " + pAssembly.GetName().Version;
+			m_lhhpDcrp_2.Text = ((System.Reflection.AssemblyProductAttribute)Attribute.GetCustomAttribute(
+				pAssembly, typeof(System.Reflection.AssemblyProductAttribute))).Product;
+			m_lLicence.Text = ((System.Reflection.AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(
+				pAssembly, typeof(System.Reflection.AssemblyCopyrightAttribute))).Copyright;
+			m_lemailid.Text = ((System.Reflection.AssemblyCompanyAttribute)Attribute.GetCustomAttribute(
+				pAssembly, typeof(System.Reflection.AssemblyCompanyAttribute))).Company;
+		}
+
+		/// <summary>
+		/// Reads a value of the program's INI file, or "" when it is not there.
+		/// </summary>
+		public string IniReadValue(string f_pStrSection, string f_pStrKey)
+		{
+			System.Text.StringBuilder pStrValue = new System.Text.StringBuilder(255);
+			Module.GetPrivateProfileString(f_pStrSection, f_pStrKey, "", pStrValue, 255,
+				System.IO.Path.Combine(m_ApplicationPath, "ZalriNia.ini"));
+			return pStrValue.ToString();
+		}
+
+		private volatile bool m_bPainted;
+
+		private void AboutDlg_Paint(object sender, PaintEventArgs e)
+		{
+			m_bPainted = true;
+			e.Graphics.DrawRectangle(new Pen(this.ForeColor), 0, 0, this.ClientSize.Width - 1, this.ClientSize.Height - 1);
+		}
+
+		/// <summary>
+		/// Shows the splash on a thread of its own while the main window is built.
+		/// </summary>
+		public static void ShowSplashScreen()
+		{
+			if (m_pSlashThread != null)
+				return;
+			m_dblOpacityIncrement = 0.05;
+			m_pSlashThread = new Thread(new ThreadStart(ShowForm));
+			m_pSlashThread.IsBackground = true;
+			m_pSlashThread.SetApartmentState(ApartmentState.STA);
+			m_pSlashThread.Start();
+			// The text and font libraries under the forms are not safe to start from two threads
+			// at once: the main window is built only after the splash has painted.
+			for (int nWait = 0; nWait < 100 && (m_pAboutDlg == null || !m_pAboutDlg.m_bPainted); nWait++)
+				Thread.Sleep(20);
+		}
+
 		private void m_btnOK_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
@@ -137,7 +193,7 @@ namespace ZalriNia
 			this.m_lLicence.BackColor = System.Drawing.Color.Transparent;
 			// This call is outside the colour try block, so a failure loading ProductImage is not
 			// caught here and leaves Load.
-			this.BackgroundImage = Image.FromFile( IniReadValue( "Settings", "ProductImage" ) );
+			this.BackgroundImage = Image.FromFile( System.IO.Path.Combine( m_ApplicationPath, IniReadValue( "Settings", "ProductImage" ) ) );
 			
 			int nTextColorR = 10;
 			int nTextColorG = 16; 

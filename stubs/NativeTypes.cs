@@ -1,0 +1,56 @@
+// Stand-in for the native C++ types (MFC, ATL, the device and imaging libraries) that the lost
+// native half of the program declared. They appear only in signatures of Module's functions and
+// are handled through pointers, so each is an empty struct unless code reads its fields.
+using System.Runtime.InteropServices;
+
+public struct CDeviceHandler { }
+public struct CDeviceSession { }
+public struct CCommunicationHandler { }
+public struct CSerialCommunicationHandler { }
+public struct XEventHandler { }
+public struct CDib { }
+public struct CDibDoc { }
+public struct CKim { }
+public struct CShipImage { }
+public struct CFile { }
+public struct CDC { }
+public struct CBrush { }
+public struct CArchive { }
+public struct CDumpContext { }
+public struct HSTRING { }
+public struct BITSTRING { }
+public struct HIMAGE { }
+public struct HTAG { }
+[StructLayout(LayoutKind.Sequential)]
+public struct CSize { public int cx, cy; }
+[StructLayout(LayoutKind.Sequential)]
+public struct CPoint { public int x, y; }
+[StructLayout(LayoutKind.Sequential)]
+public struct CRect { public int left, top, right, bottom; }
+[StructLayout(LayoutKind.Sequential)]
+public struct tagRECT { public int left, top, right, bottom; }
+[StructLayout(LayoutKind.Sequential)]
+public struct tagSIZE { public int cx, cy; }
+public struct _OSVERSIONINFOA { }
+public struct _tagIMAGE_ACQUISITION { }
+public struct _tagIMAGE_TRANSFER { }
+
+namespace ATL
+{
+	public struct CStringA { }
+	public struct CFileTimeSpan { }
+	public struct TempBuffer { }
+	public struct WideToAnsiBuffer { }
+	namespace _ATL_SAFE_ALLOCA_IMPL
+	{
+		public struct CAtlSafeAllocBufferManager
+		{
+			public struct CAtlSafeAllocBufferNode { }
+		}
+	}
+}
+
+namespace BarCodeImages
+{
+	public struct AztecInput_t { }
+}
