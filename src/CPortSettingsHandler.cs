@@ -23,7 +23,7 @@ internal class CPortSettingsHandler
     {
         if (m_pCommunicationHandler == null)
         {
-            // Allocates 0x114 (276) raw bytes. The finally frees them only if Module.ass throws
+            // Allocates 0x114 (276) raw bytes. The finally frees them only if SerialCommunicationHandlerConstruct throws
             // before flag is set. If allocation returns null, the pointer stays null and the next
             // call tries again.
             CSerialCommunicationHandler* f_pSerialCommHandler = (CSerialCommunicationHandler*)Module.@new(0x114U);
@@ -33,7 +33,7 @@ internal class CPortSettingsHandler
             {
                 if (f_pSerialCommHandler != null)
                 {
-                    f_pSerialHandler = Module.ass(f_pSerialCommHandler);
+                    f_pSerialHandler = Module.SerialCommunicationHandlerConstruct(f_pSerialCommHandler);
                     flag = true;
                 }
                 else
@@ -68,7 +68,7 @@ internal class CPortSettingsHandler
             {
                 if (f_pSerialCommHandler != null)
                 {
-                    f_pSerialHandler = Module.ass(f_pSerialCommHandler);
+                    f_pSerialHandler = Module.SerialCommunicationHandlerConstruct(f_pSerialCommHandler);
                     flag = true;
                 }
                 else

@@ -334,15 +334,6 @@ ushort* s2);
         sbyte* lpsz);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern void delete(void* p);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern void* @new(
-        uint param0);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern ATL.CStringA* StringConstruct(
@@ -384,10 +375,6 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CDeviceHandler* GetDeviceHandler();
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int ShipImageResample(
         CShipImage* pThis,
         CDib* pDibNew,
@@ -425,21 +412,6 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerConnect(
-        CDeviceHandler* pThis);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerDisconnect(
-        CDeviceHandler* pThis);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerIsConnected(
-        CDeviceHandler* pThis);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int CompareStringA(
         uint Locale,
         uint dwCmpFlags,
@@ -466,38 +438,8 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerSendCommand(
-        CDeviceHandler* pThis,
-        sbyte* p0);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerSetParameter(
-        CDeviceHandler* pThis,
-        sbyte* p0,
-        sbyte* p1);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerGetParameter(
-        CDeviceHandler* pThis,
-        sbyte* p0,
-        sbyte* p1);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern CCommunicationHandler* DeviceHandlerGetCommunicationHandler(
         CDeviceHandler* pThis);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerQuery(
-        CDeviceHandler* pThis,
-        sbyte* p0,
-        sbyte* p1,
-        int* p2,
-        int p3,
-        int p4);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -594,12 +536,6 @@ ushort* s2);
         bool Tab,
         bool EnterFirst);
 
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern XEventHandler* EventHandlerConstruct(
-        XEventHandler* param0);
-
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -644,11 +580,6 @@ ushort* s2);
     public unsafe static extern int DeviceHandlerApplyConfigStatus(
         CDeviceHandler* pThis,
         int nCDCConfigStatus);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern void EventHandlerDestroy(
-        XEventHandler* pThis);
 
     /// <summary>
     /// The bool return is marshalled as one byte, which matches a native C++ bool.
@@ -748,21 +679,9 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerSetEventHandler(
-        CDeviceHandler* pThis,
-        XEventHandler* pHandler);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int DeviceHandlerSetErrorHandler(
         CDeviceHandler* pThis,
         XEventHandler* pErrorHandler);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerRemoveEventHandler(
-        CDeviceHandler* pThis,
-        XEventHandler* pHandler);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -942,12 +861,6 @@ ushort* s2);
         bool p3,
         bool p4,
         bool p5);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CSerialCommunicationHandler* SerialCommunicationHandlerConstruct(
-        CSerialCommunicationHandler* param0);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]

@@ -7,7 +7,12 @@ public struct CDeviceHandler { }
 public struct CDeviceSession { }
 public struct CCommunicationHandler { }
 public struct CSerialCommunicationHandler { }
-public struct XEventHandler { }
+/// <summary>
+/// The base of the program's event handlers: the device layer calls these function pointers
+/// (a ReceivedDataDelegate and a progress callback) when data or progress arrives.
+/// </summary>
+[StructLayout(LayoutKind.Sequential)]
+public struct XEventHandler { public System.IntPtr m_pfnOnData; public System.IntPtr m_pfnOnProgress; }
 public struct CDib { }
 public struct CDibDoc { }
 public struct CKim { }

@@ -47,6 +47,141 @@ public partial class Device : IDisposable
         m_ObArrayFormat = new ArrayList[9];
     }
 
+    public Device()
+    {
+        m_ObArraySettings = new ArrayList();
+        m_ObArrayAuxPrefixSuffix = new ArrayList();
+        m_ObArrayAuxFormat = new ArrayList();
+        m_strarrayTerminalNumber = new ArrayList();
+        m_strarraySymbolName = new StringCollection();
+        m_strarrayCodeID = new StringCollection();
+        m_strarrayTerminalName = new StringCollection();
+        m_strEORCharacter = "";
+        m_nTables = 1;
+        LoadDataEditDefaults(true);
+    }
+
+    /// <summary>
+    /// Loads the device's settings from its device data file (columns as ConfigureManager reads
+    /// them, plus 5 product list, 6 default, 7 range "min-max" or "S-max" for a text, 10 "ONE" for
+    /// a setting kept per table, 12 the stored values beside the group list's texts). SYMBOL
+    /// rows name a symbology (label) and its code id (default), TERMINAL rows a terminal and its
+    /// number.
+    /// </summary>
+    public void LoadSettings(DeviceName f_pDeviceName, MatrixDeviceDataFile f_pDataFile)
+    {
+        m_pDeviceName = f_pDeviceName;
+        m_nTables = Math.Max(1, Module.ConvertAToI(f_pDeviceName.GetItem("Tables")));
+        m_ObArraySettings.Clear();
+        for (int nRow = 0; nRow < f_pDataFile.GetNumTableEntries(); nRow++)
+        {
+            ArrayList strarrayRow = new ArrayList();
+            f_pDataFile.GetRow(nRow, ref strarrayRow);
+            string strCmd = (string)strarrayRow[0], strType = (string)strarrayRow[3], strProducts = (string)strarrayRow[5];
+            string strDefault = (string)strarrayRow[6], strRange = (string)strarrayRow[7];
+            if (strProducts.Length > 0 && !m_pDeviceName.IsMatch(ref strProducts))
+                continue;
+            if (strType == "SYMBOL")
+            {
+                m_strarraySymbolName.Add((string)strarrayRow[2]);
+                m_strarrayCodeID.Add(strDefault);
+                continue;
+            }
+            if (strType == "TERMINAL")
+            {
+                m_strarrayTerminalName.Add((string)strarrayRow[2]);
+                m_strarrayTerminalNumber.Add(strDefault);
+                continue;
+            }
+            if (strCmd.Length == 0 || GetSettingsTableIndex(strCmd) >= 0)
+                continue;
+
+            DeviceSetting pSetting = new DeviceSetting();
+            pSetting.m_strCmd = strCmd;
+            pSetting.m_strDefault = strDefault;
+            int nDash = strRange.IndexOf('-');
+            if (nDash > 0)
+            {
+                pSetting.m_nMin = strRange.StartsWith("S") ? 0 : Module.ConvertAToI(strRange.Substring(0, nDash));
+                pSetting.m_nMax = Module.ConvertAToI(strRange.Substring(nDash + 1));
+            }
+            pSetting.m_bSameForAllTables = (string)strarrayRow[10] != "ONE";
+            pSetting.m_strarrayFileList = SplitList((string)strarrayRow[8]);
+            pSetting.m_strarrayList = SplitList((string)strarrayRow[12]);
+            pSetting.m_strarrayCurrent = new ArrayList();
+            for (int i = 0; i < m_nTables; i++)
+                pSetting.m_strarrayCurrent.Add(strDefault);
+            m_ObArraySettings.Add(pSetting);
+        }
+        SetDataEditWizardMode();
+    }
+
+    private static ArrayList SplitList(string f_strList)
+    {
+        ArrayList strarrayList = new ArrayList();
+        if (f_strList.Length > 0)
+            foreach (string strItem in f_strList.Split(','))
+                strarrayList.Add(strItem.Trim());
+        return strarrayList;
+    }
+
+    /// <summary>
+    /// Takes the values of a device reply ("&lt;cmd&gt;&lt;value&gt;" + status, ';' or '.' between) into
+    /// the settings: each acknowledged command that the device has sets its current value.
+    /// </summary>
+    public void SetValuesFromReply(string f_strReply)
+    {
+        foreach (string strAnswer in f_strReply.Split(';', '.'))
+        {
+            if (strAnswer.Length < 7 || strAnswer[strAnswer.Length - 1] != '\x06')
+                continue;
+            int nIndex = GetSettingsTableIndex(strAnswer.Substring(0, 6));
+            if (nIndex >= 0)
+                ((DeviceSetting)m_ObArraySettings[nIndex]).SetCurrentValue(this, strAnswer.Substring(6, strAnswer.Length - 7));
+        }
+    }
+
+    /// <summary>
+    /// Empties the prefix/suffix and format tables, all nine or only the current one, and the aux
+    /// lists: the state the device's PREDFT, SUFDFT and DFMDFT commands leave. Allocates each
+    /// table's list on first use.
+    /// </summary>
+    private void LoadDataEditDefaults(bool f_bAllTables)
+    {
+        for (int i = 0; i < 9; i++)
+        {
+            if (m_ObArrayPrefixSuffix[i] == null)
+                m_ObArrayPrefixSuffix[i] = new ArrayList();
+            if (m_ObArrayFormat[i] == null)
+                m_ObArrayFormat[i] = new ArrayList();
+            if (f_bAllTables || i == m_nCurrentTable)
+            {
+                m_ObArrayPrefixSuffix[i].Clear();
+                m_ObArrayFormat[i].Clear();
+            }
+        }
+        m_ObArrayAuxPrefixSuffix.Clear();
+        m_ObArrayAuxFormat.Clear();
+    }
+
+    /// <summary>
+    /// Sends the firmware file to the device through the device layer; f_strResult receives the
+    /// device's answer.
+    /// </summary>
+    public unsafe bool WriteMemory(string f_strFilename, ref string f_strResult)
+    {
+        byte[] data = System.IO.File.ReadAllBytes(f_strFilename);
+        sbyte* pResult = stackalloc sbyte[256];
+        pResult[0] = 0;
+        int nRet;
+        fixed (byte* pData = data)
+        {
+            nRet = Module.DeviceHandlerSendData(Module.GetDeviceHandler(), (sbyte*)pData, data.Length, pResult, true, true, false);
+        }
+        f_strResult = new string(pResult);
+        return nRet != 0;
+    }
+
     protected uint m_nSynSpecRev;
     protected bool m_bUseCts = false;
 
@@ -172,11 +307,11 @@ public partial class Device : IDisposable
                 pDevSetting = (DeviceSetting)m_ObArraySettings[i];
                 if (pDevSetting.m_strCmd == "DFM_EN")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrFormatState);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrFormatState;
                 }
                 if (pDevSetting.m_strCmd == "AXD_EN")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrAuxFormatState);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrAuxFormatState;
                 }
                 i++;
             } while (i < m_ObArraySettings.Count);
@@ -199,19 +334,19 @@ public partial class Device : IDisposable
                 pDevSetting = (DeviceSetting)m_ObArraySettings[i];
                 if (pDevSetting.m_strCmd == "PRE_EN")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrPrefixOn);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrPrefixOn;
                 }
                 else if (pDevSetting.m_strCmd == "SUF_EN")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrSuffixOn);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrSuffixOn;
                 }
                 else if (pDevSetting.m_strCmd == "CODIDX")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrCodeIDState);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrCodeIDState;
                 }
                 else if (pDevSetting.m_strCmd == "AIMIDX")
                 {
-                    pDevSetting.m_strarrayCurrent.Insert(m_nCurrentTable, f_pStrAimIDState);
+                    pDevSetting.m_strarrayCurrent[m_nCurrentTable] = f_pStrAimIDState;
                 }
                 i++;
             } while (i < m_ObArraySettings.Count);

@@ -58,6 +58,84 @@ namespace ZalriNia
 			SetName(ref strFile);
 		}
 
+		/// <summary>
+		/// The device list: one row per known device, columns as m_strarrayDeviceTitles, read from
+		/// DeviceList.txt next to the program on first use.
+		/// </summary>
+		public static MatrixDeviceDataFile GetDeviceFile()
+		{
+			if(m_pDeviceFile == null)
+			{
+				System.Collections.ArrayList strarrayTitles = new System.Collections.ArrayList(m_strarrayDeviceTitles);
+				m_pDeviceFile = new MatrixDeviceDataFile(System.IO.Path.Combine(
+					AppDomain.CurrentDomain.BaseDirectory, "DeviceList.txt"), strarrayTitles, "|");
+			}
+			return m_pDeviceFile;
+		}
+
+		private static readonly string[] m_strarrayDeviceTitles =
+			{ "ProdID", "BaseNumber", "RevNum", "Name", "DeviceType", "DataFile", "Linear", "DeviceID", "Tables" };
+
+		/// <summary>
+		/// Takes "&lt;prod id&gt; &lt;base number&gt; &lt;rev num&gt;" (further words are ignored) and looks
+		/// the device up in the device list.
+		/// </summary>
+		public void SetName(ref string strFile)
+		{
+			string[] strarrayParts = strFile.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			m_strProdID		= strarrayParts.Length > 0 ? strarrayParts[0] : "";
+			m_strBaseNumber	= strarrayParts.Length > 1 ? strarrayParts[1] : "";
+			m_nRevNumber	= 0;
+			if(strarrayParts.Length > 2)
+				UInt32.TryParse(strarrayParts[2], out m_nRevNumber);
+			DetermineDeviceIndex();
+			DetermineDeviceID();
+		}
+
+		/// <summary>
+		/// m_nIndex becomes the first device-list row whose prod id matches ('?' any character),
+		/// whose base number is equal or '?', and whose revision is equal or '*'; -1 when none.
+		/// </summary>
+		private void DetermineDeviceIndex()
+		{
+			MatrixDeviceDataFile pDeviceFile = GetDeviceFile();
+			string strProdID = null, strBase = null, strRev = null;
+			m_nIndex = -1;
+			for(int i = 0; i < pDeviceFile.GetNumTableEntries() && m_nIndex < 0; i++)
+			{
+				pDeviceFile.GetItem(i, "ProdID", ref strProdID);
+				pDeviceFile.GetItem(i, "BaseNumber", ref strBase);
+				pDeviceFile.GetItem(i, "RevNum", ref strRev);
+				if(IsProdIDMatch(strProdID, m_strProdID) != (int)IS_PROD_ID_MATCH_RETURN_CODES.PRODUCT_ID_MISMATCH
+					&& (strBase == "?" || strBase == m_strBaseNumber)
+					&& (strRev == "*" || strRev == m_nRevNumber.ToString()))
+					m_nIndex = i;
+			}
+		}
+
+		private void DetermineDeviceID()
+		{
+			m_nDeviceID = -1;
+			if(m_nIndex >= 0)
+				m_nDeviceID = Module.ConvertAToI(GetItem("DeviceID"));
+		}
+
+		/// <summary>
+		/// The device-list column f_pStrTitle of this device's row ("" for a device not in the list).
+		/// </summary>
+		public string GetItem(string f_pStrTitle)
+		{
+			string strItem = "";
+			if(m_nIndex >= 0)
+				GetDeviceFile().GetItem(m_nIndex, f_pStrTitle, ref strItem);
+			return strItem;
+		}
+
+		public bool IsDeviceLinear()
+		{
+			return GetItem("Linear") == "Y";
+		}
+
 		public bool IsMatch(ref string f_strProductList)
 		{
 			return true;

@@ -13,6 +13,18 @@ namespace ZalriNia
 		private System.Drawing.Font m_pUnHighlightFont;
 		private System.ComponentModel.Container components;
 
+		/// <summary>
+		/// f_nNumberOfLabels lines of text above a progress bar, or text only for a message
+		/// (f_bIsMsg).
+		/// </summary>
+		public FormConfigureProgressBar(int f_nNumberOfLabels, bool f_bIsMsg)
+		{
+			m_pHighlightFont = new Font("Arial", 9F, FontStyle.Bold);
+			m_pUnHighlightFont = new Font("Arial", 9F, FontStyle.Regular);
+			InitializeComponent();
+			CreateControls(f_nNumberOfLabels, f_bIsMsg);
+		}
+
 		public System.Windows.Forms.ProgressBar PrgBar
 		{
 			get{ return m_pPrgBar; }

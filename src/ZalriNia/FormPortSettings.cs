@@ -1,6 +1,8 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using System;
+using System.Runtime.InteropServices;
 
 namespace ZalriNia
 {
@@ -148,7 +150,106 @@ namespace ZalriNia
             Name = "FormPortSettings";
             Text = "Port Setting Window";
             Load += FormPortSettings_Load;
+            m_pBtnPortFree.Click += m_pBtnPortFree_Click;
+            m_pBtnRtsActive.Click += m_pBtnRtsActive_Click;
             ResumeLayout(false);
+        }
+
+        /// <summary>The device whose port settings are shown; null shows the lists only.</summary>
+        public Device m_pDevice;
+
+        /// <summary>
+        /// Fills the lists with what the device's 232BAD (0-9) and 232WRD (0-14) values stand for,
+        /// as Device.RemoveCommCommands maps them, and selects the device's current ones.
+        /// </summary>
+        private unsafe void FormPortSettings_Load(object sender, System.EventArgs e)
+        {
+            Device pDevice = m_pDevice ?? new Device();
+            for (int i = 1; i <= 8; i++)
+                m_pCmbPortNo.Items.Add("COM" + i);
+            for (int i = 0; i <= 9; i++)
+                AddPortValues(pDevice, "232BAD" + i + ".");
+            for (int i = 0; i <= 14; i++)
+                AddPortValues(pDevice, "232WRD" + i + ".");
+            m_pCmbHandShaking.Items.AddRange(new object[] { "None", "RTS/CTS" });
+            m_pCmbHandShaking.SelectedIndex = 0;
+            if (m_pDevice != null)
+            {
+                m_pCmbPortNo.Text = m_pDevice.GetCommPort();
+                foreach (string strCmd in new string[] { "232BAD", "232WRD" })
+                {
+                    int nIndex = m_pDevice.GetSettingsTableIndex(strCmd);
+                    if (nIndex >= 0)
+                        SelectPortValues(pDevice, strCmd + ((DeviceSetting)m_pDevice.m_ObArraySettings[nIndex]).GetCurrentValue(m_pDevice) + ".");
+                }
+            }
+            UpdateCTSStatus();
+        }
+
+        private unsafe void AddPortValues(Device f_pDevice, string f_strCommand)
+        {
+            uint dwBaud = 0; sbyte chParity = 0; int nDataBits = 0, nStopBits = 0;
+            string strOutput = "", strTermID = "";
+            f_pDevice.RemoveCommCommands(ref f_strCommand, ref strOutput, ref strTermID, &dwBaud, &chParity, &nDataBits, &nStopBits);
+            AddOnce(m_pCmbBaudRate, dwBaud == 0 ? null : dwBaud.ToString());
+            AddOnce(m_pCmbParity, chParity == 0 ? null : ((char)chParity).ToString());
+            AddOnce(m_pCmbDataBits, nDataBits == 0 ? null : nDataBits.ToString());
+            AddOnce(m_pCmbStopBits, nStopBits == 0 ? null : nStopBits.ToString());
+        }
+
+        private static void AddOnce(ComboBox f_pCombo, string f_strValue)
+        {
+            if (f_strValue != null && !f_pCombo.Items.Contains(f_strValue))
+                f_pCombo.Items.Add(f_strValue);
+        }
+
+        private unsafe void SelectPortValues(Device f_pDevice, string f_strCommand)
+        {
+            uint dwBaud = 0; sbyte chParity = 0; int nDataBits = 0, nStopBits = 0;
+            string strOutput = "", strTermID = "";
+            f_pDevice.RemoveCommCommands(ref f_strCommand, ref strOutput, ref strTermID, &dwBaud, &chParity, &nDataBits, &nStopBits);
+            if (dwBaud != 0)
+                m_pCmbBaudRate.Text = dwBaud.ToString();
+            if (chParity != 0)
+            {
+                m_pCmbParity.Text = ((char)chParity).ToString();
+                m_pCmbDataBits.Text = nDataBits.ToString();
+                m_pCmbStopBits.Text = nStopBits.ToString();
+            }
+        }
+
+        /// <summary>Frees the serial port for other programs: the device layer closes it.</summary>
+        private unsafe void m_pBtnPortFree_Click(object sender, System.EventArgs e)
+        {
+            Module.DeviceHandlerDisconnect(Module.GetDeviceHandler());
+            UpdateCTSStatus();
+        }
+
+        /// <summary>Switches the RTS line of the port on or off.</summary>
+        private unsafe void m_pBtnRtsActive_Click(object sender, System.EventArgs e)
+        {
+            bool bActive = GetPortParameter("RTS") == "1";
+            IntPtr pName = Marshal.StringToHGlobalAnsi("RTS"), pValue = Marshal.StringToHGlobalAnsi(bActive ? "0" : "1");
+            Module.DeviceHandlerSetParameter(Module.GetDeviceHandler(), (sbyte*)pName, (sbyte*)pValue);
+            Marshal.FreeHGlobal(pName);
+            Marshal.FreeHGlobal(pValue);
+            m_pBtnRtsActive.Text = bActive ? "RTS Active" : "RTS Inactive";
+            UpdateCTSStatus();
+        }
+
+        private unsafe string GetPortParameter(string f_strName)
+        {
+            sbyte* pValue = stackalloc sbyte[256];
+            IntPtr pName = Marshal.StringToHGlobalAnsi(f_strName);
+            int nRet = Module.DeviceHandlerGetParameter(Module.GetDeviceHandler(), (sbyte*)pName, pValue);
+            Marshal.FreeHGlobal(pName);
+            return nRet != 0 ? new string(pValue) : "";
+        }
+
+        /// <summary>Shows the CTS line the device holds.</summary>
+        private void UpdateCTSStatus()
+        {
+            m_pCTSStatus.Text = GetPortParameter("CTS") == "1" ? "CTS On" : "CTS Off";
         }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ZalriNia
 {
 	[Serializable]
-	public class FormatKeyEntry
+	public class FormatKeyEntry : IDisposable
 	{
 		// media type 
 		private string m_pStrTermID;
@@ -117,6 +117,11 @@ namespace ZalriNia
 			{
 				return "";
 			}
+		}
+
+		public void Dispose()
+		{
+			GC.SuppressFinalize(this);
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace ZalriNia
 			m_strFileName = f_pStrFileName;
 
 			// set the number of columns
-			m_nNumColumns = f_strarrayTitle.Capacity;
+			m_nNumColumns = f_strarrayTitle.Count;
 
 			// see if the number of columns is less than MAX_NUM_COLUMNS
 			if(m_nNumColumns > MAX_NUM_COLUMNS)
@@ -59,8 +59,6 @@ namespace ZalriNia
 				return false;
 			}
 			
-			// The column count comes from the caller's Capacity, not Count, so the caller's list
-			// must hold that many items or the index below throws.
 			for(int i=0; i<m_nNumColumns; i++)
 			{
 				m_strarrayTitle.Insert(i, f_strarrayTitle[i]);
@@ -70,7 +68,43 @@ namespace ZalriNia
 			
 			// reset infor on the number of entries
 			m_nNumEntries = 0;
+
+			// read the rows, one per line
+			m_pRead = new StreamReader(m_strFileName, System.Text.Encoding.GetEncoding(28591));
+			string strLine;
+			while((strLine = m_pRead.ReadLine()) != null)
+			{
+				if(strLine.Trim().Length == 0)
+					continue;
+				m_strarrayData.Add(strLine);
+				m_nNumEntries++;
+			}
+			m_pRead.Close();
 			return true;
+		}
+
+		/// <summary>
+		/// Puts the field of row f_nRow under the column titled f_pStrTitle into f_pStrItem ("" when
+		/// the row ends before it). False for an unknown row or title or a row that ends early.
+		/// </summary>
+		public unsafe bool GetItem(int f_nRow, string f_pStrTitle, ref string f_pStrItem)
+		{
+			f_pStrItem = "";
+			int nColumn = m_strarrayTitle.IndexOf(f_pStrTitle);
+			if(f_nRow < 0 || f_nRow >= m_nNumEntries || nColumn < 0)
+				return false;
+
+			string strRow = m_strarrayData[f_nRow].ToString();
+			int nPosition = 0;
+			for(int i=0; i<nColumn; i++)
+			{
+				if(nPosition >= strRow.Length)
+					return false;
+				SkipString(ref strRow, &nPosition);
+			}
+			if(nPosition >= strRow.Length)
+				return false;
+			return BuildString(ref strRow, &nPosition, nColumn == m_nNumColumns - 1, ref f_pStrItem, nColumn);
 		}
 
 		// Retrieve a complete row from our data

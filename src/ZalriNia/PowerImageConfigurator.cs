@@ -190,6 +190,14 @@ namespace ZalriNia
 	
 		}
 
+		/// <summary>
+		/// Closes with the chosen row in m_nIndex, as a double-click does.
+		/// </summary>
+		private void m_pCmdOK_Click(object sender, System.EventArgs e)
+		{
+			this.Close();
+		}
+
 		private void m_pCmdCancel_Click(object sender, System.EventArgs e)
 		{
 			// Reset here so the caller reads -1 even if a row was highlighted before cancelling.

@@ -6,7 +6,7 @@ namespace ZalriNia
 	// You will have to go pick out the strings from this
 	// if you want to just get the symbology ID for example.
 	[Serializable]
-	public class PreSufEntry
+	public class PreSufEntry : IDisposable
 	{
 		// is prefix or not (is suffix)
 		private bool m_bIsAPrefix;
@@ -61,6 +61,11 @@ namespace ZalriNia
 		public void SetIsAPrefix(bool f_bPrefix)
 		{
 			m_bIsAPrefix = f_bPrefix;
+		}
+
+		public void Dispose()
+		{
+			GC.SuppressFinalize(this);
 		}
 	}
 }

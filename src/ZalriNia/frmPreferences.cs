@@ -26,6 +26,11 @@ namespace ZalriNia
 	
 		private System.ComponentModel.Container components = null;
 
+		public frmPreferences()
+		{
+			InitializeComponent();
+		}
+
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -199,9 +204,17 @@ namespace ZalriNia
 			}
 		}
 
+		/// <summary>
+		/// Shows the stored preferences: the port (COM1 when none is stored) and the three flags.
+		/// </summary>
 		private void frmPreferences_Load(object sender, System.EventArgs e)
 		{
-		
+			for(int i = 1; i <= 8; i++)
+				m_cbCommPort.Items.Add("COM" + i);
+			m_cbCommPort.Text = CApplicationSettings.ReadSetting(@"Preferences\Commport", "COM1");
+			m_chkAutoDetect.Checked = CApplicationSettings.ReadSetting(@"Preferences\AutoDetectDevice", "0") == "1";
+			m_chkCreatImgWind.Checked = CApplicationSettings.ReadSetting(@"Preferences\NewWindow", "0") == "1";
+			m_pChkPromptOnUpdate.Checked = CApplicationSettings.ReadSetting(@"Preferences\PromptBeforeImageUpdate", "0") == "1";
 		}
 
 		/// <summary>
