@@ -74,7 +74,7 @@ namespace ZalriNia
 		}
 
 		private static readonly string[] m_strarrayDeviceTitles =
-			{ "ProdID", "BaseNumber", "RevNum", "Name", "DeviceType", "DataFile", "Linear", "DeviceID", "Tables" };
+			{ "ProdID", "BaseNumber", "RevNum", "DeviceType", "Name", "DataFile", "Linear", "DeviceID", "Tables" };
 
 		/// <summary>
 		/// Takes "&lt;prod id&gt; &lt;base number&gt; &lt;rev num&gt;" (further words are ignored) and looks

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace ZalriNia
@@ -14,7 +17,11 @@ namespace ZalriNia
 		/// <summary>
 		/// The native event handler through which the device layer reports data and progress.
 		/// </summary>
-		public struct ApplicationEventHandler { }
+		[StructLayout(LayoutKind.Sequential)]
+		public struct ApplicationEventHandler
+		{
+			public XEventHandler m_Base;
+		}
 
 		private System.ComponentModel.IContainer components;
 		public System.Windows.Forms.MainMenu m_mnuMain;
@@ -87,6 +94,16 @@ namespace ZalriNia
 		public System.Windows.Forms.TreeView m_trvAppItems;
 		public frmLeftDockBar m_frmLeftDockBar;
 		public string m_pStrSelectedItem;
+		/// <summary>The connected or offline-chosen device, null when there is none.</summary>
+		public Device m_pDevice;
+		public MatrixDeviceDataFile m_pDeviceDataFile;
+		public FormPortSettings m_frmPortSettings;
+		private unsafe ApplicationEventHandler* m_pEventHandler;
+		/// <summary>Kept referenced while the device layer can call it.</summary>
+		private Data_Delegate_Wrapper m_pDataDelegate;
+		/// <summary>Columns of a device data file, as ConfigureManager and Device.LoadSettings read them.</summary>
+		public static readonly string[] m_strarrayDataFileTitles = { "Command", "TreeNode", "Label", "Type", "Static",
+			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 
 		public frmApplicationWindow()
 		{
@@ -212,7 +229,7 @@ namespace ZalriNia
 			this.m_mnuFilePrint.Enabled = false;
 			this.m_mnuFileSep2.Text = "-";
 			this.m_mnuFilePreferences.Text = "Pr&eferences...";
-			this.m_mnuFilePreferences.Enabled = false;
+			this.m_mnuFilePreferences.Click += new System.EventHandler(this.m_mnuFilePreferences_Click);
 			this.m_mnuFileSep3.Text = "-";
 			this.m_mnuFileExit.Text = "E&xit";
 			this.m_mnuFileExit.Click += new System.EventHandler(this.m_mnuFileExit_Click);
@@ -243,7 +260,7 @@ namespace ZalriNia
 			this.m_mnuViewExplorer.Text = "Application &Explorer";
 			this.m_mnuViewExplorer.Click += new System.EventHandler(this.m_mnuViewExplorer_Click);
 			this.m_mnuViewPortSettings.Text = "&Port Settings Window";
-			this.m_mnuViewPortSettings.Enabled = false;
+			this.m_mnuViewPortSettings.Click += new System.EventHandler(this.m_mnuViewPortSettings_Click);
 			this.m_mnuViewCommunication.Text = "&Communication Window";
 			this.m_mnuViewCommunication.Enabled = false;
 			this.m_mnuViewZoomSep1.Text = "-";
@@ -269,12 +286,14 @@ namespace ZalriNia
 				this.m_mnuDeviceConfigure, this.m_mnuDeviceWriteSettings, this.m_mnuDeviceWriteAllTables, this.m_mnuDeviceSep2,
 				this.m_mnuDeviceDownload, this.m_mnuDeviceImaging});
 			this.m_mnuDevice.Text = "&Device";
+			this.m_mnuDevice.Popup += new System.EventHandler(this.m_mnuDevice_Popup);
 			this.m_mnuDeviceConnect.Text = "&Connect";
-			this.m_mnuDeviceConnect.Enabled = false;
+			this.m_mnuDeviceConnect.Click += new System.EventHandler(this.m_mnuDeviceConnect_Click);
 			this.m_mnuDeviceDisconnect.Text = "&Disconnect";
 			this.m_mnuDeviceDisconnect.Enabled = false;
+			this.m_mnuDeviceDisconnect.Click += new System.EventHandler(this.m_mnuDeviceDisconnect_Click);
 			this.m_mnuDeviceChoose.Text = "C&hoose Device (Offline)...";
-			this.m_mnuDeviceChoose.Enabled = false;
+			this.m_mnuDeviceChoose.Click += new System.EventHandler(this.m_mnuDeviceChoose_Click);
 			this.m_mnuDeviceSep1.Text = "-";
 			this.m_mnuDeviceConfigure.Text = "C&onfigure";
 			this.m_mnuDeviceConfigure.Enabled = false;
@@ -330,6 +349,7 @@ namespace ZalriNia
 			this.m_tbMain.Name = "m_tbMain";
 			this.m_tbMain.ShowToolTips = true;
 			this.m_tbMain.TextAlign = System.Windows.Forms.ToolBarTextAlign.Right;
+			this.m_tbMain.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.m_tbMain_ButtonClick);
 			this.m_btnTBOpen.Text = "Open";
 			this.m_btnTBOpen.Enabled = false;
 			this.m_btnTBSave.Text = "Save";
@@ -343,7 +363,6 @@ namespace ZalriNia
 			this.m_btnTBZoomOut.Enabled = false;
 			this.m_btnTBZoomSEP.Style = System.Windows.Forms.ToolBarButtonStyle.Separator;
 			this.m_btnTBConnect.Text = "Connect";
-			this.m_btnTBConnect.Enabled = false;
 			this.m_btnTBDisconnect.Text = "Disconnect";
 			this.m_btnTBDisconnect.Enabled = false;
 			this.m_btnTBWriteSettings.Text = "Write";
@@ -385,6 +404,7 @@ namespace ZalriNia
 			this.Text = "ZalriNia";
 			this.Click += new System.EventHandler(this.frmApplicationWindow_Click);
 			this.Shown += new System.EventHandler(this.frmApplicationWindow_Shown);
+			this.Closed += new System.EventHandler(this.frmApplicationWindow_Closed);
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpMessage)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPosition)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpDevice)).EndInit();
@@ -403,7 +423,220 @@ namespace ZalriNia
 		private void frmApplicationWindow_Shown(object sender, System.EventArgs e)
 		{
 			AboutDlg.CloseForm();
+			if (CApplicationSettings.ReadSetting(@"Preferences\AutoDetectDevice", "0") == "1")
+				ConnectDevice();
 		}
+
+		private unsafe void frmApplicationWindow_Closed(object sender, System.EventArgs e)
+		{
+			if (m_pEventHandler != null)
+				DisconnectDevice();
+		}
+
+		#region Device
+		/// <summary>
+		/// Opens the port chosen in the preferences, installs the event handler, asks the device
+		/// who it is and builds its Device from the device list and its data file. A device not in
+		/// the list is identified by the user's choice of device type.
+		/// </summary>
+		public unsafe bool ConnectDevice()
+		{
+			string strPort = CApplicationSettings.ReadSetting(@"Preferences\Commport", "COM1");
+			CDeviceHandler* pDeviceHandler = Module.GetDeviceHandler();
+			IntPtr pName = Marshal.StringToHGlobalAnsi("Port"), pValue = Marshal.StringToHGlobalAnsi(strPort);
+			Module.DeviceHandlerSetParameter(pDeviceHandler, (sbyte*)pName, (sbyte*)pValue);
+			Marshal.FreeHGlobal(pName);
+			Marshal.FreeHGlobal(pValue);
+			if (Module.DeviceHandlerConnect(pDeviceHandler) == 0)
+			{
+				MessageBox.Show(this, "The port " + strPort + " cannot be opened, or no device answers there.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+
+			m_pEventHandler = (ApplicationEventHandler*)Module.@new((uint)sizeof(ApplicationEventHandler));
+			Module.EventHandlerConstruct((XEventHandler*)m_pEventHandler);
+			m_pDataDelegate = new Data_Delegate_Wrapper();
+			m_pDataDelegate._theDelegate = new ReceivedDataDelegate(ApplicationEventHandlerOnData);
+			Marshal.StructureToPtr(m_pDataDelegate, (IntPtr)(&m_pEventHandler->m_Base.m_pfnOnData), false);
+			Module.DeviceHandlerSetEventHandler(pDeviceHandler, (XEventHandler*)m_pEventHandler);
+
+			// "REVINF<prod id> <base number> <revision> <date>" + ACK
+			string strIdentity = QueryDevice("REVINF.");
+			strIdentity = strIdentity.Length > 8 ? strIdentity.Substring(6, strIdentity.Length - 8) : "";
+			DeviceName pDeviceName = new DeviceName(ref strIdentity);
+			if (!pDeviceName.IsValid())
+			{
+				MessageBox.Show(this, "The device (" + strIdentity + ") is not in the device list. Choose its device type.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				pDeviceName = ChooseDevice(pDeviceName.GetRevNumber());
+				if (pDeviceName == null)
+				{
+					DisconnectDevice();
+					return false;
+				}
+			}
+			CreateDevice(pDeviceName, strPort);
+			m_pDevice.SetValuesFromReply(QueryDevice("?."));
+			return true;
+		}
+
+		public unsafe void DisconnectDevice()
+		{
+			CDeviceHandler* pDeviceHandler = Module.GetDeviceHandler();
+			if (m_pEventHandler != null)
+			{
+				Module.DeviceHandlerRemoveEventHandler(pDeviceHandler, (XEventHandler*)m_pEventHandler);
+				Module.ApplicationEventHandlerDispose(m_pEventHandler, 1U);
+				m_pEventHandler = null;
+			}
+			Module.DeviceHandlerDisconnect(pDeviceHandler);
+			m_pDevice = null;
+			m_sbpDevice.Text = "Not connected";
+			m_sbpPort.Text = "";
+			UpdateDeviceCommands();
+		}
+
+		/// <summary>
+		/// Sends f_strCommand and returns the device's reply ("" when it does not answer).
+		/// </summary>
+		public unsafe string QueryDevice(string f_strCommand)
+		{
+			const int nSize = 16384;
+			sbyte* pReply = stackalloc sbyte[nSize];
+			int nLength = 0;
+			IntPtr pCommand = Marshal.StringToHGlobalAnsi(f_strCommand);
+			int nRet = Module.DeviceHandlerQuery(Module.GetDeviceHandler(), (sbyte*)pCommand, pReply, &nLength, nSize, 2000);
+			Marshal.FreeHGlobal(pCommand);
+			return nRet != 0 ? new string(pReply, 0, nLength) : "";
+		}
+
+		/// <summary>
+		/// Lets the user pick a device of the device list; null after Cancel. f_nRevNumber is the
+		/// revision the result gets (999: offline).
+		/// </summary>
+		private DeviceName ChooseDevice(uint f_nRevNumber)
+		{
+			MatrixDeviceDataFile pDeviceFile = DeviceName.GetDeviceFile();
+			using (FormChooseDevice pChoose = new FormChooseDevice())
+			{
+				string strItem = null;
+				for (int i = 0; i < pDeviceFile.GetNumTableEntries(); i++)
+				{
+					pDeviceFile.GetItem(i, "Name", ref strItem);
+					pChoose.PopulateListBox(strItem);
+				}
+				pChoose.ShowDialog(this);
+				if (pChoose.m_nIndex < 0)
+					return null;
+				string strProdID = null, strBase = null;
+				pDeviceFile.GetItem(pChoose.m_nIndex, "ProdID", ref strProdID);
+				pDeviceFile.GetItem(pChoose.m_nIndex, "BaseNumber", ref strBase);
+				string strName = strProdID + " " + strBase + " " + f_nRevNumber;
+				return new DeviceName(ref strName);
+			}
+		}
+
+		/// <summary>
+		/// Creates the device object of the device list's type and loads its settings from its data file.
+		/// </summary>
+		private void CreateDevice(DeviceName f_pDeviceName, string f_strPort)
+		{
+			string strType = f_pDeviceName.GetItem("DeviceType");
+			if (strType == "MatrixRFBaseDevice")
+				m_pDevice = new MatrixRFBaseDevice();
+			else if (strType == "MatrixDevice")
+				m_pDevice = new MatrixDevice();
+			else
+				m_pDevice = new ImageDevice();
+			m_pDeviceDataFile = new MatrixDeviceDataFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+				f_pDeviceName.GetItem("DataFile")), new ArrayList(m_strarrayDataFileTitles), "|");
+			m_pDevice.LoadSettings(f_pDeviceName, m_pDeviceDataFile);
+			m_pDevice.SetCommPort(f_strPort);
+			m_sbpDevice.Text = f_pDeviceName.GetItem("Name") + (f_pDeviceName.IsOffline() ? " (offline)"
+				: " Rev " + f_pDeviceName.GetRevNumber());
+			m_sbpPort.Text = f_pDeviceName.IsOffline() ? "" : f_strPort;
+			UpdateDeviceCommands();
+		}
+
+		/// <summary>Called by the device layer, on its own thread, with data the device sent.</summary>
+		private unsafe void ApplicationEventHandlerOnData(sbyte* f_pData, int f_nLength)
+		{
+			string strData = new string(f_pData, 0, f_nLength, System.Text.Encoding.GetEncoding(28591));
+			BeginInvoke(new Action<string>(ShowReceivedData), strData);
+		}
+
+		private void ShowReceivedData(string f_strData)
+		{
+			m_sbpMessage.Text = f_strData.TrimEnd();
+		}
+
+		private unsafe void UpdateDeviceCommands()
+		{
+			bool bConnected = m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+			m_mnuDeviceConnect.Enabled = m_btnTBConnect.Enabled = !bConnected;
+			m_mnuDeviceDisconnect.Enabled = m_btnTBDisconnect.Enabled = bConnected;
+			if (m_pEventHandler != null && !bConnected)
+				DisconnectDevice();
+		}
+
+		private void m_mnuDevice_Popup(object sender, System.EventArgs e)
+		{
+			UpdateDeviceCommands();
+		}
+
+		private unsafe void m_mnuDeviceConnect_Click(object sender, System.EventArgs e)
+		{
+			if (m_pEventHandler != null)
+				DisconnectDevice();
+			ConnectDevice();
+		}
+
+		private void m_mnuDeviceDisconnect_Click(object sender, System.EventArgs e)
+		{
+			DisconnectDevice();
+		}
+
+		private unsafe void m_mnuDeviceChoose_Click(object sender, System.EventArgs e)
+		{
+			DeviceName pDeviceName = ChooseDevice(999);
+			if (pDeviceName == null)
+				return;
+			if (m_pEventHandler != null)
+				DisconnectDevice();
+			CreateDevice(pDeviceName, "");
+		}
+
+		private void m_tbMain_ButtonClick(object sender, ToolBarButtonClickEventArgs e)
+		{
+			if (e.Button == m_btnTBConnect)
+				m_mnuDeviceConnect.PerformClick();
+			else if (e.Button == m_btnTBDisconnect)
+				m_mnuDeviceDisconnect.PerformClick();
+		}
+
+		private void m_mnuViewPortSettings_Click(object sender, System.EventArgs e)
+		{
+			if (m_frmPortSettings != null && !m_frmPortSettings.IsDisposed)
+			{
+				m_frmPortSettings.Close();
+				m_frmPortSettings = null;
+				m_mnuViewPortSettings.Checked = false;
+				return;
+			}
+			m_frmPortSettings = new FormPortSettings();
+			m_frmPortSettings.m_pDevice = m_pDevice;
+			m_frmPortSettings.MdiParent = this;
+			m_frmPortSettings.Show();
+			m_mnuViewPortSettings.Checked = true;
+		}
+
+		private void m_mnuFilePreferences_Click(object sender, System.EventArgs e)
+		{
+			using (frmPreferences pPreferences = new frmPreferences())
+			{
+				pPreferences.ShowDialog(this);
+			}
+		}
+		#endregion
 
 		/// <summary>
 		/// Receives the explorer's node selections (TreeViewEventArgs) and its moves (EventArgs).
