@@ -58,6 +58,8 @@ namespace ZalriNia
 		private System.IO.FileStream	m_fileStream	;
 		private System.IO.StreamWriter	m_streamWriter	;
 		private System.IO.StreamReader	m_streamReader	;
+		/// <summary>The program's INI file next to the exe, one section per string set.</summary>
+		private string m_pStrIniFileName = Path.Combine(Path.GetDirectoryName(typeof(StringSetModifier).Assembly.Location), "ZalriNia.ini") ;
 
 		public int m_nTempIndex ; 
 
@@ -436,6 +438,33 @@ namespace ZalriNia
 
 		}
 
+		/// <summary>
+		/// With unsaved changes, asks first: Yes saves as the Save button does, No closes without
+		/// saving and Cancel keeps the dialog open.
+		/// </summary>
+		private void StringSetModifier_Closing(object f_pSender, CancelEventArgs f_pE)
+		{
+			if (m_bIsStringModified == false)
+			{
+				return ;
+			}
+			switch (MessageBox.Show(this, GetStringLiteral("IDS_STRINGSET_SAVE_CHANGES"), this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+			{
+				case DialogResult.Yes:
+					this.m_cmbStrSet.Items[m_nTempIndex] = this.m_cmbStrSet.Text.ToString() ;
+					SaveStrings(m_nTempIndex) ;
+					for (int nSet = 0; nSet < 10; nSet++)
+					{
+						SetArrayValue(nSet) ;
+					}
+					SaveINIFile() ;
+					break ;
+				case DialogResult.Cancel:
+					f_pE.Cancel = true ;
+					break ;
+			}
+		}
+
 		private void Cancel_Click(object f_pSender, System.EventArgs f_pE)
 		{
 			
@@ -513,6 +542,32 @@ namespace ZalriNia
 			m_bIsTextIsUpdating 	= false ; 
 		}
 
+		/// <summary>
+		/// Reads names, flags and strings of the ten sets from the INI file (a set missing there
+		/// keeps its default name, no comments and empty strings) and selects the set given.
+		/// </summary>
+		private void GetIntialSettings(int f_nIndex)
+		{
+			System.Text.StringBuilder pStrValue = new System.Text.StringBuilder(1024) ;
+			for (int nSet = 0; nSet < 10; nSet++)
+			{
+				string pStrSection = "StringSet" + (nSet + 1) ;
+				Module.GetPrivateProfileString(pStrSection, "Name", this.m_cmbStrSet.Items[nSet].ToString(), pStrValue, pStrValue.Capacity, m_pStrIniFileName) ;
+				this.m_cmbStrSet.Items[nSet] = pStrValue.ToString() ;
+				Module.GetPrivateProfileString(pStrSection, "CommentsAllowed", "0", pStrValue, pStrValue.Capacity, m_pStrIniFileName) ;
+				m_bCommentsAllowed[nSet] = pStrValue.ToString() == "1" ;
+				for (int nKey = 0; nKey < 11; nKey++)
+				{
+					Module.GetPrivateProfileString(pStrSection, "F" + (nKey + 2), "", pStrValue, pStrValue.Capacity, m_pStrIniFileName) ;
+					m_strTempStringSet[nSet, nKey] = pStrValue.ToString() ;
+				}
+			}
+			m_pStrCombText = this.m_cmbStrSet.Items[f_nIndex].ToString() ;
+			// No set is tracked yet, so the selection change stores nothing before it loads.
+			m_nTempIndex = -1 ;
+			this.m_cmbStrSet.SelectedIndex = f_nIndex ;
+		}
+
 		private void Save_Click(object f_pSender, System.EventArgs f_pE)
 		{
 			
@@ -536,6 +591,50 @@ namespace ZalriNia
 		}
 
 		/// <summary>
+		/// Writes names, flags and strings of the ten sets to the INI file, keeping its other
+		/// sections as they are.
+		/// </summary>
+		private void SaveINIFile()
+		{
+			System.Collections.ArrayList pArrOtherLines = new System.Collections.ArrayList() ;
+			if (File.Exists(m_pStrIniFileName))
+			{
+				m_streamReader = new StreamReader(m_pStrIniFileName) ;
+				bool bInStringSet = false ;
+				for (string pStrLine = m_streamReader.ReadLine(); pStrLine != null; pStrLine = m_streamReader.ReadLine())
+				{
+					if (pStrLine.Trim().StartsWith("["))
+					{
+						bInStringSet = pStrLine.Trim().StartsWith("[StringSet", StringComparison.OrdinalIgnoreCase) ;
+					}
+					if (bInStringSet == false)
+					{
+						pArrOtherLines.Add(pStrLine) ;
+					}
+				}
+				m_streamReader.Close() ;
+			}
+			m_fileStream = new FileStream(m_pStrIniFileName, FileMode.Create, FileAccess.Write) ;
+			m_streamWriter = new StreamWriter(m_fileStream) ;
+			foreach (string pStrLine in pArrOtherLines)
+			{
+				m_streamWriter.WriteLine(pStrLine) ;
+			}
+			for (int nSet = 0; nSet < 10; nSet++)
+			{
+				m_streamWriter.WriteLine("[StringSet" + (nSet + 1) + "]") ;
+				m_streamWriter.WriteLine("Name=" + this.m_cmbStrSet.Items[nSet]) ;
+				m_streamWriter.WriteLine("CommentsAllowed=" + (m_bCommentsAllowed[nSet] ? "1" : "0")) ;
+				for (int nKey = 0; nKey < 11; nKey++)
+				{
+					m_streamWriter.WriteLine("F" + (nKey + 2) + "=" + m_strTempStringSet[nSet, nKey]) ;
+				}
+			}
+			m_streamWriter.Close() ;
+			m_bIsStringModified = false ;
+		}
+
+		/// <summary>
 		/// The boxes are stored under the previous set's index before they are reloaded, and
 		/// m_nTempIndex moves only after UpdateDisplay, so the order of these steps keeps each
 		/// set's edits in its own row.
@@ -554,6 +653,11 @@ namespace ZalriNia
 			{
 				MessageBox.Show(e.Message.ToString()) ; 
 			}
+		}
+
+		private void m_cmbStrSet_SelectionChangeCommitted(object f_pSender, System.EventArgs f_pE)
+		{
+			// m_cmbStrSet_SelectedIndexChanged already stores and reloads the sets.
 		}
 
 		/// <summary>

@@ -87,6 +87,8 @@ namespace ZalriNia
 		public System.Windows.Forms.TreeView m_trvAppItems;
 		public frmLeftDockBar m_frmLeftDockBar;
 		public string m_pStrSelectedItem;
+		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
+		public System.Array m_pArrStringSets;
 
 		public frmApplicationWindow()
 		{
@@ -295,7 +297,7 @@ namespace ZalriNia
 				this.m_mnuToolsStringSet});
 			this.m_mnuTools.Text = "&Tools";
 			this.m_mnuToolsStringSet.Text = "&String Set Modifier...";
-			this.m_mnuToolsStringSet.Enabled = false;
+			this.m_mnuToolsStringSet.Click += new System.EventHandler(this.m_mnuToolsStringSet_Click);
 			// 
 			// m_mnuWindow: child windows append their entries after the separator
 			// 
@@ -451,6 +453,15 @@ namespace ZalriNia
 		private void m_mnuFileExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
+		}
+
+		private void m_mnuToolsStringSet_Click(object sender, System.EventArgs e)
+		{
+			using (StringSetModifier pStringSetDlg = new StringSetModifier())
+			{
+				pStringSetDlg.ShowDialog(this);
+				m_pArrStringSets = pStringSetDlg.Strings;
+			}
 		}
 	}
 }
