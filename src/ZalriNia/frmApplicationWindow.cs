@@ -104,6 +104,8 @@ namespace ZalriNia
 		/// <summary>Columns of a device data file, as ConfigureManager and Device.LoadSettings read them.</summary>
 		public static readonly string[] m_strarrayDataFileTitles = { "Command", "TreeNode", "Label", "Type", "Static",
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
+		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
+		public System.Array m_pArrStringSets;
 
 		public frmApplicationWindow()
 		{
@@ -314,7 +316,7 @@ namespace ZalriNia
 				this.m_mnuToolsStringSet});
 			this.m_mnuTools.Text = "&Tools";
 			this.m_mnuToolsStringSet.Text = "&String Set Modifier...";
-			this.m_mnuToolsStringSet.Enabled = false;
+			this.m_mnuToolsStringSet.Click += new System.EventHandler(this.m_mnuToolsStringSet_Click);
 			// 
 			// m_mnuWindow: child windows append their entries after the separator
 			// 
@@ -684,6 +686,15 @@ namespace ZalriNia
 		private void m_mnuFileExit_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
+		}
+
+		private void m_mnuToolsStringSet_Click(object sender, System.EventArgs e)
+		{
+			using (StringSetModifier pStringSetDlg = new StringSetModifier())
+			{
+				pStringSetDlg.ShowDialog(this);
+				m_pArrStringSets = pStringSetDlg.Strings;
+			}
 		}
 	}
 }
