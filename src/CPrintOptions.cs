@@ -303,6 +303,43 @@ public partial class CPrintOptions
     }
     #endregion
 
+    #region Image printing
+    /// <summary>Prints f_pImage at the top-left margin after the user confirms the print dialog.</summary>
+    public void PrintImage(Image f_pImage)
+    {
+        m_pImage = f_pImage;
+        m_PrintOpt = PrintOptions.PRINT_IMAGE;
+        if (IsPrinterInstalled() && (m_pDlgPrint.ShowDialog() == DialogResult.OK))
+        {
+            m_pPrintDoc.PrinterSettings = m_pDlgPrint.PrinterSettings;
+            m_pPrintDoc.Print();
+        }
+    }
+
+    public void ImagePreview(Image f_pImage)
+    {
+        m_pImage = f_pImage;
+        m_PrintOpt = PrintOptions.PRINT_IMAGE;
+        m_pPrintPreview.Document = m_pPrintDoc;
+        m_pPrintPreview.WindowState = FormWindowState.Maximized;
+        if (IsPrinterInstalled())
+            m_pPrintPreview.ShowDialog();
+    }
+
+    public bool IsPrinterInstalled()
+    {
+        return PrinterSettings.InstalledPrinters.Count > 0;
+    }
+
+    public void Dispose()
+    {
+        m_pDlgPrint.Dispose();
+        m_pPageSetupDlg.Dispose();
+        m_pPrintPreview.Dispose();
+        m_pPrintDoc.Dispose();
+    }
+    #endregion
+
     #region Barcode
     public void printConf_PrintPage(System.Object sender, PrintPageEventArgs e)
     {   

@@ -370,24 +370,12 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceSessionOpen(
-        CDeviceSession* pThis);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int ShipImageResample(
         CShipImage* pThis,
         CDib* pDibNew,
         CRect ResampleRect,
         int nQuality,
         int nFlags);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CDib* DibConstruct(
-        CDib* pThis,
-        CFile* param0);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
@@ -564,13 +552,6 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerGetImageSize(
-        CDeviceHandler* pThis,
-        int* p0,
-        int* p1);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int DeviceHandlerSetConfigStatus(
         CDeviceHandler* pThis,
         int nCDCConfigStatus);
@@ -581,45 +562,12 @@ ushort* s2);
         CDeviceHandler* pThis,
         int nCDCConfigStatus);
 
-    /// <summary>
-    /// The bool return is marshalled as one byte, which matches a native C++ bool.
-    /// </summary>
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    [return: MarshalAs(UnmanagedType.U1)]
-    public unsafe static extern bool DeviceSessionExtractImage(
-        CDeviceSession* pThis,
-        bool bTryOldExtraction,
-        int nWidth,
-        int nHeight,
-        int nDepth);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerCaptureImage(
-        CDeviceHandler* pThis,
-        int p0,
-        int p1,
-        int p2,
-        int p3,
-        int p4,
-        int p5,
-        bool p6);
-
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern int DeviceHandlerReadData(
         CDeviceHandler* pThis,
         int p0,
         void* p1);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerReadDataBlock(
-        CDeviceHandler* pThis,
-        int p0,
-        int p1,
-        void* p2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -698,14 +646,6 @@ ushort* s2);
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CFile* FileConstruct(
-        CFile* pThis,
-        sbyte* szFileName,
-        uint nOpenFlags);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public unsafe static extern CDib* DibConstruct(
         CDib* pThis,
         CDib* param0);
@@ -722,12 +662,6 @@ ushort* s2);
     public unsafe static extern CKim* KimConstruct(
         CKim* pThis,
         CDib* param0);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CDib* DibConstruct(
-        CDib* pThis);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
@@ -766,22 +700,6 @@ ushort* s2);
     public unsafe static extern bool HImageSetBits(
         HIMAGE* pThis,
         int iAppBits);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern CDibDoc* DibDocConstruct(
-        CDibDoc* pThis,
-        CDib* param0);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DibCopyBits(
-        CDib* pThis,
-        byte* pBits,
-        CSize size,
-        int nDestX,
-        int nDestY);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]

@@ -37,8 +37,15 @@ public struct tagRECT { public int left, top, right, bottom; }
 [StructLayout(LayoutKind.Sequential)]
 public struct tagSIZE { public int cx, cy; }
 public struct _OSVERSIONINFOA { }
-public struct _tagIMAGE_ACQUISITION { }
-public struct _tagIMAGE_TRANSFER { }
+/// <summary>How the device takes an image: exposure, gain and the illumination LEDs.</summary>
+public struct _tagIMAGE_ACQUISITION { public int nExposure, nGain, nGreenLEDs, nRedLEDs; }
+/// <summary>How the device sends an image: the window and the processing applied before sending.</summary>
+public struct _tagIMAGE_TRANSFER
+{
+	public int nLeft, nTop, nRight, nBottom, nJpegQualFactor, bHistogram, nUltraText, nEdgeSharpen;
+	public byte ucFlipImage;
+	public uint unGamma;
+}
 
 namespace ATL
 {

@@ -69,6 +69,143 @@ namespace ZalriNia
 			}	
 			return sResult;
 		}
+		/// <summary>
+		/// Applies the enabled filters to an 8-bit grayscale bitmap, in this order: histogram
+		/// stretch (bHistogram and bHistogramStretch), gamma (dGamma percent), document filter
+		/// (nUltraText percent), edge sharpen (nEdgeSharpen percent), flip by 180 degrees. Returns a
+		/// new 8-bit grayscale bitmap; any other bitmap is returned unchanged.
+		/// </summary>
+		public unsafe System.Drawing.Bitmap ApplyImageSettings(System.Drawing.Bitmap f_pBitmap, ImageSettingAttribute f_ImgAttributes)
+		{
+			if (f_pBitmap.PixelFormat != PixelFormat.Format8bppIndexed)
+				return f_pBitmap;
+			int w = f_pBitmap.Width, h = f_pBitmap.Height;
+			byte[] p = new byte[w * h];
+			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, w, h);
+			BitmapData data = f_pBitmap.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format8bppIndexed);
+			for (int y = 0; y < h; y++)
+				System.Runtime.InteropServices.Marshal.Copy(data.Scan0 + y * data.Stride, p, y * w, w);
+			f_pBitmap.UnlockBits(data);
+
+			if (f_ImgAttributes.bHistogram && f_ImgAttributes.bHistogramStretch)
+			{
+				int nMin = 255, nMax = 0;
+				foreach (byte b in p) { nMin = Math.Min(nMin, b); nMax = Math.Max(nMax, b); }
+				for (int i = 0; nMax > nMin && i < p.Length; i++)
+					p[i] = (byte)((p[i] - nMin) * 255 / (nMax - nMin));
+			}
+			if (f_ImgAttributes.bGammaCorrection)
+			{
+				double dExponent = 1 / (1 + f_ImgAttributes.dGamma / 100);
+				for (int i = 0; i < p.Length; i++)
+					p[i] = (byte)Math.Round(255 * Math.Pow(p[i] / 255.0, dExponent));
+			}
+			if (f_ImgAttributes.bDocumentFilter)
+			{
+				// pulls each pixel towards black or white, split at the mean gray level
+				double dMean = 0, dAmount = f_ImgAttributes.nUltraText / 100.0;
+				foreach (byte b in p) dMean += b;
+				dMean /= p.Length;
+				for (int i = 0; i < p.Length; i++)
+					p[i] = (byte)Math.Round(p[i] + dAmount * ((p[i] >= dMean ? 255 : 0) - p[i]));
+			}
+			if (f_ImgAttributes.bEdgeSharpen)
+			{
+				// adds the difference to the four neighbours; the border stays as it is
+				byte[] q = (byte[])p.Clone();
+				double dAmount = f_ImgAttributes.nEdgeSharpen / 100.0;
+				for (int y = 1; y < h - 1; y++)
+					for (int x = 1; x < w - 1; x++)
+					{
+						int i = y * w + x;
+						double v = q[i] + dAmount * (4 * q[i] - q[i - 1] - q[i + 1] - q[i - w] - q[i + w]);
+						p[i] = (byte)Math.Max(0, Math.Min(255, Math.Round(v)));
+					}
+			}
+			if (f_ImgAttributes.bFlipImage)
+				Array.Reverse(p);
+
+			System.Drawing.Bitmap pResult = new System.Drawing.Bitmap(w, h, PixelFormat.Format8bppIndexed);
+			ColorPalette palette = pResult.Palette;
+			for (int i = 0; i < 256; i++)
+				palette.Entries[i] = System.Drawing.Color.FromArgb(i, i, i);
+			pResult.Palette = palette;
+			data = pResult.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format8bppIndexed);
+			for (int y = 0; y < h; y++)
+				System.Runtime.InteropServices.Marshal.Copy(p, y * w, data.Scan0 + y * data.Stride, w);
+			pResult.UnlockBits(data);
+			return pResult;
+		}
+
+		/// <summary>
+		/// IMAGE_8BIT_BMP_OPEN for an 8-bit picture with a gray palette, IMAGE_OPEN_SUCCESSFULLY for
+		/// any other picture System.Drawing reads, IMAGE_OPEN_FAIL otherwise (m_bIsFileNotFound tells
+		/// whether the file is missing). m_bIsBmpImage tells whether it is a BMP file.
+		/// </summary>
+		public short CheckImageFor8BitGrayScale(String f_pStrFileName)
+		{
+			m_bIsFileNotFound = !System.IO.File.Exists(f_pStrFileName);
+			m_bIsBmpImage = false;
+			try
+			{
+				using (System.Drawing.Bitmap pImage = new System.Drawing.Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(f_pStrFileName))))
+				{
+					m_bIsBmpImage = pImage.RawFormat.Guid == ImageFormat.Bmp.Guid;
+					if (pImage.PixelFormat != PixelFormat.Format8bppIndexed)
+						return (short)FileOpenStatus.IMAGE_OPEN_SUCCESSFULLY;
+					foreach (System.Drawing.Color c in pImage.Palette.Entries)
+						if (c.R != c.G || c.G != c.B)
+							return (short)FileOpenStatus.IMAGE_OPEN_SUCCESSFULLY;
+					return (short)FileOpenStatus.IMAGE_8BIT_BMP_OPEN;
+				}
+			}
+			catch (Exception)
+			{
+				return (short)FileOpenStatus.IMAGE_OPEN_FAIL;
+			}
+		}
+
+		/// <summary>The 8-bit BMP file a KIM image was opened into by OpenKimImage.</summary>
+		public string m_pStrKimBitmapFile;
+
+		/// <summary>
+		/// Reads a KIM image through the image library and writes it as an 8-bit grayscale BMP to a
+		/// new temporary file, m_pStrKimBitmapFile. False when the file cannot be read.
+		/// </summary>
+		public unsafe bool OpenKimImage(String f_pStrFileName)
+		{
+			string pStrBitmapFile = System.IO.Path.GetTempFileName();
+			bool bResult = ConvertImage(f_pStrFileName, pStrBitmapFile, (int)frmImagingView.ImageFormat.BMP_FORMAT);
+			m_pStrKimBitmapFile = bResult ? pStrBitmapFile : null;
+			if (!bResult)
+				System.IO.File.Delete(pStrBitmapFile);
+			return bResult;
+		}
+
+		/// <summary>Writes the picture file f_pStrBitmapFile as the KIM image f_pStrKimFile.</summary>
+		public unsafe bool SaveToKimImage(String f_pStrBitmapFile, String f_pStrKimFile)
+		{
+			return ConvertImage(f_pStrBitmapFile, f_pStrKimFile, (int)frmImagingView.ImageFormat.KIM_FORMAT);
+		}
+
+		/// <summary>Reads an image file into a DIB document and saves that in f_nFormat.</summary>
+		private unsafe bool ConvertImage(String f_pStrSource, String f_pStrTarget, int f_nFormat)
+		{
+			IntPtr pSource = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(f_pStrSource);
+			IntPtr pTarget = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(f_pStrTarget);
+			CFile* pFile = Module.FileConstruct((CFile*)Module.@new((uint)sizeof(CFile)), (sbyte*)pSource, 0U);
+			CDib* pDib = (CDib*)Module.@new((uint)sizeof(CDib));
+			CDibDoc* pDibDoc = (CDibDoc*)Module.@new((uint)sizeof(CDibDoc));
+			bool bResult = Module.DibConstruct(pDib, pFile) != null && Module.DibDocConstruct(pDibDoc, pDib) != null
+				&& Module.SaveDibImage(pDibDoc, (sbyte*)pTarget, f_nFormat) != 0;
+			Module.delete(pDibDoc);
+			Module.delete(pDib);
+			Module.delete(pFile);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pSource);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pTarget);
+			return bResult;
+		}
+
 		public CImageProcessing()
 		{
 			this.m_bIsFileNotFound = false;

@@ -106,6 +106,8 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		/// <summary>The Imaging view, once opened; it stays open until the main window closes.</summary>
+		public frmImagingView m_frmImagingView;
 
 		public frmApplicationWindow()
 		{
@@ -307,7 +309,7 @@ namespace ZalriNia
 			this.m_mnuDeviceDownload.Text = "Download &Firmware";
 			this.m_mnuDeviceDownload.Enabled = false;
 			this.m_mnuDeviceImaging.Text = "&Imaging";
-			this.m_mnuDeviceImaging.Enabled = false;
+			this.m_mnuDeviceImaging.Click += new System.EventHandler(this.m_mnuDeviceImaging_Click);
 			// 
 			// m_mnuTools
 			// 
@@ -407,6 +409,7 @@ namespace ZalriNia
 			this.Click += new System.EventHandler(this.frmApplicationWindow_Click);
 			this.Shown += new System.EventHandler(this.frmApplicationWindow_Shown);
 			this.Closed += new System.EventHandler(this.frmApplicationWindow_Closed);
+			this.MdiChildActivate += new System.EventHandler(this.frmApplicationWindow_MdiChildActivate);
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpMessage)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPosition)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpDevice)).EndInit();
@@ -434,6 +437,74 @@ namespace ZalriNia
 			if (m_pEventHandler != null)
 				DisconnectDevice();
 		}
+
+		#region Imaging view
+		private void m_mnuDeviceImaging_Click(object sender, System.EventArgs e)
+		{
+			ShowImagingView();
+		}
+
+		/// <summary>Opens the Imaging view, or brings it forward.</summary>
+		public void ShowImagingView()
+		{
+			if (m_frmImagingView == null || m_frmImagingView.IsDisposed)
+			{
+				m_frmImagingView = new frmImagingView();
+				m_frmImagingView.MdiParent = this;
+				m_frmImagingView.Dock = DockStyle.Fill;
+				m_frmImagingView.m_pEventHandler += new frmImagingView.ImagingFormEventHandler(frmImagingView_Event);
+			}
+			m_frmImagingView.Show();
+			m_frmImagingView.Activate();
+			frmApplicationWindow_MdiChildActivate(this, EventArgs.Empty);
+		}
+
+		/// <summary>The Imaging view brings its own menu while it is the active window.</summary>
+		private void frmApplicationWindow_MdiChildActivate(object sender, System.EventArgs e)
+		{
+			frmImagingView pImagingView = ActiveMdiChild as frmImagingView;
+			System.Windows.Forms.MainMenu pMenu = pImagingView != null ? pImagingView.MainMenu : m_mnuMain;
+			if (this.Menu == pMenu)
+				return;
+			// setting the menu restores the designed client size: keep the window's size
+			Size sizeWindow = this.Size;
+			this.Menu = pMenu;
+			if (this.WindowState == FormWindowState.Normal)
+				this.Size = sizeWindow;
+		}
+
+		/// <summary>
+		/// The Imaging view's requests. Opening an image in a new image window (3 and 4) comes with
+		/// the image windows.
+		/// </summary>
+		private void frmImagingView_Event(object sender, int eventIndex)
+		{
+			switch ((frmImagingView.m_ImagingEvents)eventIndex)
+			{
+				case frmImagingView.m_ImagingEvents.EV_SHOW_PORT_SETTING_WINDOW:
+				case frmImagingView.m_ImagingEvents.EV_HIDE_PORT_SETTING_WINDOW:
+					bool bShown = m_frmPortSettings != null && !m_frmPortSettings.IsDisposed;
+					if (bShown != (eventIndex == (int)frmImagingView.m_ImagingEvents.EV_SHOW_PORT_SETTING_WINDOW))
+						m_mnuViewPortSettings_Click(sender, EventArgs.Empty);
+					break;
+				case frmImagingView.m_ImagingEvents.EV_SHOW_TOOLBAR:
+				case frmImagingView.m_ImagingEvents.EV_HIDE_TOOLBAR:
+					m_tbMain.Visible = eventIndex == (int)frmImagingView.m_ImagingEvents.EV_SHOW_TOOLBAR;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// An MDI parent asks its children to close before its own Closing event, so the Imaging
+		/// view learns here, on WM_CLOSE, that the main window is closing.
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == 0x0010 && m_frmImagingView != null)
+				m_frmImagingView.m_bIsMainFormClosing = true;
+			base.WndProc(ref m);
+		}
+		#endregion
 
 		#region Device
 		/// <summary>
@@ -650,6 +721,8 @@ namespace ZalriNia
 				return;
 			m_pStrSelectedItem = pTreeEvent.Node.Text;
 			m_sbpMessage.Text = m_pStrSelectedItem;
+			if (m_pStrSelectedItem == "Imaging")
+				ShowImagingView();
 		}
 
 		private void m_mnuViewExplorer_Click(object sender, System.EventArgs e)

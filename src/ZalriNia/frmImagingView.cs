@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -250,6 +251,572 @@ namespace ZalriNia
 		private unsafe CDibDoc* m_pDibDoc;
 		private System.Windows.Forms.MainMenu mnuImagingView;
 		private System.ComponentModel.Container components;
+		private System.Windows.Forms.MenuItem m_pMnuImgSaveAs;
+		private System.Windows.Forms.MenuItem m_pMnuImgSaveSettings;
+		private System.Windows.Forms.MenuItem m_pMnuImgLoadSettings;
+		private System.Windows.Forms.MenuItem m_pMnuImgPrintSetup;
+		private System.Windows.Forms.MenuItem m_pMnuImgPrintPreview;
+		private System.Windows.Forms.MenuItem m_pMnuImgPrint;
+		private System.Windows.Forms.MenuItem m_pMnuImgPreferences;
+		private System.Windows.Forms.MenuItem m_pMnuImgWindow;
+		private System.Windows.Forms.Timer m_pTmrPreview;
+		/// <summary>Where the image shown lies on the device's sensor: crop lines are relative to it.</summary>
+		private Point m_pntImageOrigin;
+		#endregion
+
+		/// <summary>
+		/// Builds the view and shows the settings kept in the registry; the first run starts from
+		/// the defaults. The view starts with a blank 640x480 image.
+		/// </summary>
+		public frmImagingView()
+		{
+			InitializeComponent();
+			m_pTempFileCollection = new System.CodeDom.Compiler.TempFileCollection();
+			m_pStrUncompressSize = "Uncompressed: ";
+			m_pStrCompressedMsg = "Compressed: ";
+			m_pStrBytesMsg = " bytes";
+			m_pStrRatio = "Ratio: ";
+			SetCropRectangle(640, 480);
+			Bitmap pBlank = new Bitmap(640, 480);
+			using (Graphics g = Graphics.FromImage(pBlank))
+			{
+				g.Clear(Color.White);
+			}
+			m_pPicImageView.Image = pBlank;
+			m_pBitmapZoom = pBlank;
+			m_bIsBlankImageOpen = true;
+			try
+			{
+				if (CApplicationSettings.ReadSetting(@"Imaging\ImgType") == null)
+				{
+					btnRestoreDefault_Click();
+				}
+				else
+				{
+					m_regSettings = CSaveLoadSettings.ReadImageSettingsFromRegistry();
+					LoadSettingsIntoControls(m_regSettings.controlSettings);
+					m_pStrOpenFileName = m_regSettings.pStrLastBaselineImage;
+				}
+			}
+			catch (FormatException)
+			{
+				btnRestoreDefault_Click();
+			}
+		}
+
+		#region Windows Form Designer generated code
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.mnuImagingView = new System.Windows.Forms.MainMenu(this.components);
+			this.m_pMnuImgFile = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgOpenImg = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgOpenBaseImg = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgOpenProcessImg = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgSaveAs = new System.Windows.Forms.MenuItem();
+			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgSaveSettings = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgLoadSettings = new System.Windows.Forms.MenuItem();
+			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgPrintSetup = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgPrintPreview = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgPrint = new System.Windows.Forms.MenuItem();
+			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgPreferences = new System.Windows.Forms.MenuItem();
+			this.menuItem4 = new System.Windows.Forms.MenuItem();
+			this.m_mnuExit = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgView = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgToolbar = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgPortSettingsWindow = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgCommunications = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgSettings = new System.Windows.Forms.MenuItem();
+			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgZoomIn = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgZoomOut = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgDevice = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgConnect = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgDisconnect = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgWindow = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgHelp = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgAbout = new System.Windows.Forms.MenuItem();
+			this.m_pDlgOpenFile = new System.Windows.Forms.OpenFileDialog();
+			this.m_pDlgSaveFile = new System.Windows.Forms.SaveFileDialog();
+			this.m_pDlgPageSetup = new System.Windows.Forms.PageSetupDialog();
+			this.m_pTmrPreview = new System.Windows.Forms.Timer(this.components);
+			this.m_pPnlImageView = new System.Windows.Forms.Panel();
+			this.m_pPicImageView = new System.Windows.Forms.PictureBox();
+			this.m_pImageSettings = new System.Windows.Forms.Panel();
+			this.m_pTbpImageSettings = new System.Windows.Forms.TabControl();
+			this.m_pTbpSizeQuality = new System.Windows.Forms.TabPage();
+			this.m_pGrpSizeQuality = new System.Windows.Forms.GroupBox();
+			this.m_pLblImgQuality = new System.Windows.Forms.Label();
+			this.m_pLblQualityPer = new System.Windows.Forms.Label();
+			this.m_pBtnDecrease = new System.Windows.Forms.Button();
+			this.m_pTbrImgQuality = new System.Windows.Forms.TrackBar();
+			this.m_pBtnIncreament = new System.Windows.Forms.Button();
+			this.m_pLblUncompressed = new System.Windows.Forms.Label();
+			this.m_pLblCompressed = new System.Windows.Forms.Label();
+			this.m_pLblRatio = new System.Windows.Forms.Label();
+			this.m_pLblCropRect = new System.Windows.Forms.Label();
+			this.m_pLblCropRectDisplay = new System.Windows.Forms.Label();
+			this.m_pGrpImageType = new System.Windows.Forms.GroupBox();
+			this.m_pOptGrayScale = new System.Windows.Forms.RadioButton();
+			this.m_pOptBlackWhite = new System.Windows.Forms.RadioButton();
+			this.m_pTbpCapture = new System.Windows.Forms.TabPage();
+			this.m_pGrpCaptureSettings = new System.Windows.Forms.GroupBox();
+			this.m_pLblImageProfile = new System.Windows.Forms.Label();
+			this.m_pCmbImageProfile = new System.Windows.Forms.ComboBox();
+			this.m_pLblExposure = new System.Windows.Forms.Label();
+			this.m_pLblExposureSec = new System.Windows.Forms.Label();
+			this.m_pTbrExposure = new System.Windows.Forms.TrackBar();
+			this.m_pLblGainName = new System.Windows.Forms.Label();
+			this.m_pLblGain = new System.Windows.Forms.Label();
+			this.m_pTbrGain = new System.Windows.Forms.TrackBar();
+			this.m_pChkLedDuringCapture = new System.Windows.Forms.CheckBox();
+			this.m_pTbpProcessing = new System.Windows.Forms.TabPage();
+			this.m_pGrpImageProcessing = new System.Windows.Forms.GroupBox();
+			this.m_pChkHistogram = new System.Windows.Forms.CheckBox();
+			this.m_pChkFlipImage = new System.Windows.Forms.CheckBox();
+			this.m_pLblGammaCorrection = new System.Windows.Forms.Label();
+			this.m_pLblGammPer = new System.Windows.Forms.Label();
+			this.m_pTbrGamma = new System.Windows.Forms.TrackBar();
+			this.m_pLblDocFilter = new System.Windows.Forms.Label();
+			this.m_pLblDocFilterPer = new System.Windows.Forms.Label();
+			this.m_pTbrDocumentFilter = new System.Windows.Forms.TrackBar();
+			this.m_pLblEdgeSharp = new System.Windows.Forms.Label();
+			this.m_pLblEdgeSharpPer = new System.Windows.Forms.Label();
+			this.m_pTbrEdgeSharp = new System.Windows.Forms.TrackBar();
+			this.m_pTbpEnable = new System.Windows.Forms.TabPage();
+			this.m_pGrpProcessEnableTest = new System.Windows.Forms.GroupBox();
+			this.m_pChkHistogramst = new System.Windows.Forms.CheckBox();
+			this.m_pLblHistogramTest = new System.Windows.Forms.Label();
+			this.m_pChkGammCorrection = new System.Windows.Forms.CheckBox();
+			this.m_pLblGammaTest = new System.Windows.Forms.Label();
+			this.m_pChkDocFilter = new System.Windows.Forms.CheckBox();
+			this.m_pLblDocTest = new System.Windows.Forms.Label();
+			this.m_pChkEdgeSharp = new System.Windows.Forms.CheckBox();
+			this.m_pLblEdgeTest = new System.Windows.Forms.Label();
+			this.m_pLblCycle = new System.Windows.Forms.Label();
+			this.m_pLblCycleSpeed = new System.Windows.Forms.Label();
+			this.m_pTbrCycleSpeed = new System.Windows.Forms.TrackBar();
+			this.m_pBtnPlay = new System.Windows.Forms.Button();
+			this.m_pBtnPause = new System.Windows.Forms.Button();
+			this.m_pBtnStop = new System.Windows.Forms.Button();
+			this.m_pBtnCaptureImage = new System.Windows.Forms.Button();
+			this.m_pBtnCaptureProcess = new System.Windows.Forms.Button();
+			this.m_pBtnSnapShot = new System.Windows.Forms.Button();
+			this.m_pBtnPreviewMode = new System.Windows.Forms.Button();
+			this.m_pBtnRestoreDefault = new System.Windows.Forms.Button();
+			this.m_pLblImageFromFile = new System.Windows.Forms.Label();
+			this.m_pLblImgPath = new System.Windows.Forms.Label();
+			((System.ComponentModel.ISupportInitialize)(this.m_pPicImageView)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrImgQuality)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrExposure)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrGain)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrGamma)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrDocumentFilter)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrEdgeSharp)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrCycleSpeed)).BeginInit();
+			this.m_pPnlImageView.SuspendLayout();
+			this.m_pImageSettings.SuspendLayout();
+			this.m_pTbpImageSettings.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// mnuImagingView: the main window shows it while the view is active
+			// 
+			this.mnuImagingView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgFile, this.m_pMnuImgView, this.m_pMnuImgDevice, this.m_pMnuImgWindow, this.m_pMnuImgHelp});
+			this.m_pMnuImgFile.Index = 0;
+			this.m_pMnuImgFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgOpenImg, this.m_pMnuImgSaveAs, this.menuItem1, this.m_pMnuImgSaveSettings,
+				this.m_pMnuImgLoadSettings, this.menuItem2, this.m_pMnuImgPrintSetup, this.m_pMnuImgPrintPreview,
+				this.m_pMnuImgPrint, this.menuItem3, this.m_pMnuImgPreferences, this.menuItem4, this.m_mnuExit});
+			this.m_pMnuImgFile.Text = "&File";
+			this.m_pMnuImgOpenImg.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgOpenBaseImg, this.m_pMnuImgOpenProcessImg});
+			this.m_pMnuImgOpenImg.Text = "&Open Image";
+			this.m_pMnuImgOpenBaseImg.Text = "&Baseline Image...";
+			this.m_pMnuImgOpenBaseImg.Click += new System.EventHandler(this.mnuImgOpenBaseImg_Click);
+			this.m_pMnuImgOpenProcessImg.Text = "&Processed Image...";
+			this.m_pMnuImgOpenProcessImg.Click += new System.EventHandler(this.mnuImgOpenProcessImg_Click);
+			this.m_pMnuImgSaveAs.Text = "Save Image &As...";
+			this.m_pMnuImgSaveAs.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
+			this.m_pMnuImgSaveAs.Click += new System.EventHandler(this.mnuImgSaveAs_Click);
+			this.menuItem1.Text = "-";
+			this.m_pMnuImgSaveSettings.Text = "Sa&ve Settings...";
+			this.m_pMnuImgSaveSettings.Click += new System.EventHandler(this.WriteSettingsToINI);
+			this.m_pMnuImgLoadSettings.Text = "&Load Settings...";
+			this.m_pMnuImgLoadSettings.Click += new System.EventHandler(this.LoadSettingsFromINIFile);
+			this.menuItem2.Text = "-";
+			this.m_pMnuImgPrintSetup.Text = "Print Set&up...";
+			this.m_pMnuImgPrintSetup.Click += new System.EventHandler(this.mnuImgPrintSetup_Click);
+			this.m_pMnuImgPrintPreview.Text = "Print Pre&view";
+			this.m_pMnuImgPrintPreview.Click += new System.EventHandler(this.mnuImgPrintPreview_Click);
+			this.m_pMnuImgPrint.Text = "&Print...";
+			this.m_pMnuImgPrint.Shortcut = System.Windows.Forms.Shortcut.CtrlP;
+			this.m_pMnuImgPrint.Click += new System.EventHandler(this.PrintImage);
+			this.menuItem3.Text = "-";
+			this.m_pMnuImgPreferences.Text = "Pr&eferences...";
+			this.m_pMnuImgPreferences.Click += new System.EventHandler(this.MnuImgPreferences_Click);
+			this.menuItem4.Text = "-";
+			this.m_mnuExit.Text = "E&xit";
+			this.m_mnuExit.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
+			this.m_pMnuImgView.Index = 1;
+			this.m_pMnuImgView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgToolbar, this.m_pMnuImgPortSettingsWindow, this.m_pMnuImgCommunications,
+				this.m_pMnuImgSettings, this.menuItem5, this.m_pMnuImgZoomIn, this.m_pMnuImgZoomOut});
+			this.m_pMnuImgView.Text = "&View";
+			this.m_pMnuImgToolbar.Checked = true;
+			this.m_pMnuImgToolbar.Text = "&Toolbar";
+			this.m_pMnuImgToolbar.Click += new System.EventHandler(this.mnuImgToolbar_Click);
+			this.m_pMnuImgPortSettingsWindow.Text = "&Port Settings Window";
+			this.m_pMnuImgPortSettingsWindow.Click += new System.EventHandler(this.MnuImgPortSettingsWindow_Click);
+			this.m_pMnuImgCommunications.Text = "&Communication Window";
+			this.m_pMnuImgCommunications.Enabled = false;
+			this.m_pMnuImgSettings.Checked = true;
+			this.m_pMnuImgSettings.Text = "Image &Settings";
+			this.m_pMnuImgSettings.Click += new System.EventHandler(this.mnuImgSettings_Click);
+			this.menuItem5.Text = "-";
+			this.m_pMnuImgZoomIn.Text = "Zoom &In";
+			this.m_pMnuImgZoomIn.Click += new System.EventHandler(this.ImageZoomIn);
+			this.m_pMnuImgZoomOut.Text = "Zoom &Out";
+			this.m_pMnuImgZoomOut.Click += new System.EventHandler(this.ImageZoomOut);
+			this.m_pMnuImgDevice.Index = 2;
+			this.m_pMnuImgDevice.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgConnect, this.m_pMnuImgDisconnect});
+			this.m_pMnuImgDevice.Text = "&Device";
+			this.m_pMnuImgDevice.Popup += new System.EventHandler(this.mnuImgDevice_Popup);
+			this.m_pMnuImgConnect.Text = "&Connect";
+			this.m_pMnuImgConnect.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
+			this.m_pMnuImgDisconnect.Text = "&Disconnect";
+			this.m_pMnuImgDisconnect.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
+			this.m_pMnuImgWindow.Index = 3;
+			this.m_pMnuImgWindow.MdiList = true;
+			this.m_pMnuImgWindow.Text = "&Window";
+			this.m_pMnuImgHelp.Index = 4;
+			this.m_pMnuImgHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+				this.m_pMnuImgAbout});
+			this.m_pMnuImgHelp.Text = "&Help";
+			this.m_pMnuImgAbout.Text = "&About...";
+			this.m_pMnuImgAbout.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
+			// 
+			// dialogs and the preview timer
+			// 
+			this.m_pDlgPageSetup.Document = new System.Drawing.Printing.PrintDocument();
+			this.m_pTmrPreview.Interval = 500;
+			this.m_pTmrPreview.Tick += new System.EventHandler(this.tmrPreview_Tick);
+			// 
+			// m_pPnlImageView: SetCropRectangle sizes it 10 pixels larger than the image
+			// 
+			this.m_pPnlImageView.AutoScroll = true;
+			this.m_pPnlImageView.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+			this.m_pPnlImageView.Controls.Add(this.m_pPicImageView);
+			this.m_pPnlImageView.Location = new System.Drawing.Point(4, 4);
+			this.m_pPnlImageView.Name = "m_pPnlImageView";
+			this.m_pPnlImageView.Size = new System.Drawing.Size(650, 490);
+			this.m_pPnlImageView.TabIndex = 0;
+			this.m_pPnlImageView.Resize += new System.EventHandler(this.pnlImageView_Resize);
+			this.m_pPicImageView.BackColor = System.Drawing.Color.White;
+			this.m_pPicImageView.Location = new System.Drawing.Point(0, 0);
+			this.m_pPicImageView.Name = "m_pPicImageView";
+			this.m_pPicImageView.Size = new System.Drawing.Size(641, 481);
+			this.m_pPicImageView.TabIndex = 0;
+			this.m_pPicImageView.TabStop = false;
+			this.m_pPicImageView.Paint += new System.Windows.Forms.PaintEventHandler(this.picImageView_Paint);
+			this.m_pPicImageView.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pnlImageView_MouseDown);
+			this.m_pPicImageView.MouseUp += new System.Windows.Forms.MouseEventHandler(this.pnlImageView_MouseUp);
+			this.m_pPicImageView.MouseMove += new System.Windows.Forms.MouseEventHandler(this.pnlImageView_MouseMove);
+			this.m_pPicImageView.MouseLeave += new System.EventHandler(this.pnlImageView_MouseLeave);
+			this.m_pPicImageView.Click += new System.EventHandler(this.pnlImagingView_Click);
+			// 
+			// m_pImageSettings: the tab pages of settings and the capture buttons
+			// 
+			this.m_pImageSettings.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pTbpImageSettings, this.m_pBtnCaptureImage, this.m_pBtnCaptureProcess, this.m_pBtnSnapShot,
+				this.m_pBtnPreviewMode, this.m_pBtnRestoreDefault, this.m_pLblImageFromFile, this.m_pLblImgPath});
+			this.m_pImageSettings.Dock = System.Windows.Forms.DockStyle.Right;
+			this.m_pImageSettings.Name = "m_pImageSettings";
+			this.m_pImageSettings.Size = new System.Drawing.Size(300, 500);
+			this.m_pImageSettings.TabIndex = 1;
+			this.m_pTbpImageSettings.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pTbpSizeQuality, this.m_pTbpCapture, this.m_pTbpProcessing, this.m_pTbpEnable});
+			this.m_pTbpImageSettings.Location = new System.Drawing.Point(4, 4);
+			this.m_pTbpImageSettings.Name = "m_pTbpImageSettings";
+			this.m_pTbpImageSettings.SelectedIndex = 0;
+			this.m_pTbpImageSettings.Size = new System.Drawing.Size(292, 330);
+			this.m_pTbpImageSettings.TabIndex = 0;
+			// 
+			// m_pTbpSizeQuality
+			// 
+			this.m_pTbpSizeQuality.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pGrpSizeQuality, this.m_pGrpImageType});
+			this.m_pTbpSizeQuality.Text = "Size/Quality";
+			this.m_pGrpSizeQuality.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pLblImgQuality, this.m_pLblQualityPer, this.m_pBtnDecrease, this.m_pTbrImgQuality, this.m_pBtnIncreament,
+				this.m_pLblUncompressed, this.m_pLblCompressed, this.m_pLblRatio, this.m_pLblCropRect, this.m_pLblCropRectDisplay});
+			this.m_pGrpSizeQuality.Location = new System.Drawing.Point(6, 6);
+			this.m_pGrpSizeQuality.Size = new System.Drawing.Size(270, 190);
+			this.m_pGrpSizeQuality.Text = "Size && Quality";
+			this.m_pLblImgQuality.Location = new System.Drawing.Point(8, 20);
+			this.m_pLblImgQuality.Size = new System.Drawing.Size(120, 16);
+			this.m_pLblImgQuality.Text = "JPEG Quality";
+			this.m_pLblQualityPer.Location = new System.Drawing.Point(206, 20);
+			this.m_pLblQualityPer.Size = new System.Drawing.Size(56, 16);
+			this.m_pLblQualityPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pBtnDecrease.Location = new System.Drawing.Point(8, 42);
+			this.m_pBtnDecrease.Size = new System.Drawing.Size(24, 24);
+			this.m_pBtnDecrease.Text = "<";
+			this.m_pBtnDecrease.Click += new System.EventHandler(this.btnQuality_Click);
+			this.m_pTbrImgQuality.Location = new System.Drawing.Point(34, 40);
+			this.m_pTbrImgQuality.Maximum = 100;
+			this.m_pTbrImgQuality.Minimum = 1;
+			this.m_pTbrImgQuality.LargeChange = 10;
+			this.m_pTbrImgQuality.Size = new System.Drawing.Size(200, 42);
+			this.m_pTbrImgQuality.TickFrequency = 10;
+			this.m_pTbrImgQuality.Value = 50;
+			this.m_pTbrImgQuality.ValueChanged += new System.EventHandler(this.tbrImgQuality_ValueChanged);
+			this.m_pBtnIncreament.Location = new System.Drawing.Point(238, 42);
+			this.m_pBtnIncreament.Size = new System.Drawing.Size(24, 24);
+			this.m_pBtnIncreament.Text = ">";
+			this.m_pBtnIncreament.Click += new System.EventHandler(this.btnQuality_Click);
+			this.m_pLblUncompressed.Location = new System.Drawing.Point(8, 88);
+			this.m_pLblUncompressed.Size = new System.Drawing.Size(254, 16);
+			this.m_pLblCompressed.Location = new System.Drawing.Point(8, 106);
+			this.m_pLblCompressed.Size = new System.Drawing.Size(254, 16);
+			this.m_pLblRatio.Location = new System.Drawing.Point(8, 124);
+			this.m_pLblRatio.Size = new System.Drawing.Size(254, 16);
+			this.m_pLblCropRect.Location = new System.Drawing.Point(8, 148);
+			this.m_pLblCropRect.Size = new System.Drawing.Size(254, 16);
+			this.m_pLblCropRect.Text = "Crop Rectangle:";
+			this.m_pLblCropRectDisplay.Location = new System.Drawing.Point(8, 166);
+			this.m_pLblCropRectDisplay.Size = new System.Drawing.Size(254, 16);
+			this.m_pGrpImageType.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pOptGrayScale, this.m_pOptBlackWhite});
+			this.m_pGrpImageType.Location = new System.Drawing.Point(6, 202);
+			this.m_pGrpImageType.Size = new System.Drawing.Size(270, 70);
+			this.m_pGrpImageType.Text = "Image Type";
+			this.m_pOptGrayScale.Checked = true;
+			this.m_pOptGrayScale.Location = new System.Drawing.Point(12, 18);
+			this.m_pOptGrayScale.Size = new System.Drawing.Size(240, 20);
+			this.m_pOptGrayScale.Text = "Grayscale";
+			this.m_pOptBlackWhite.Location = new System.Drawing.Point(12, 42);
+			this.m_pOptBlackWhite.Size = new System.Drawing.Size(240, 20);
+			this.m_pOptBlackWhite.Text = "Black and White";
+			// 
+			// m_pTbpCapture
+			// 
+			this.m_pTbpCapture.Controls.Add(this.m_pGrpCaptureSettings);
+			this.m_pTbpCapture.Text = "Capture";
+			this.m_pGrpCaptureSettings.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pLblImageProfile, this.m_pCmbImageProfile, this.m_pLblExposure, this.m_pLblExposureSec, this.m_pTbrExposure,
+				this.m_pLblGainName, this.m_pLblGain, this.m_pTbrGain, this.m_pChkLedDuringCapture});
+			this.m_pGrpCaptureSettings.Location = new System.Drawing.Point(6, 6);
+			this.m_pGrpCaptureSettings.Size = new System.Drawing.Size(270, 220);
+			this.m_pGrpCaptureSettings.Text = "Capture Settings";
+			this.m_pLblImageProfile.Location = new System.Drawing.Point(8, 24);
+			this.m_pLblImageProfile.Size = new System.Drawing.Size(84, 16);
+			this.m_pLblImageProfile.Text = "Light Profile";
+			this.m_pCmbImageProfile.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.m_pCmbImageProfile.Items.AddRange(new object[] { "Low Light", "Normal Light", "Bright Light", "Manual" });
+			this.m_pCmbImageProfile.Location = new System.Drawing.Point(96, 20);
+			this.m_pCmbImageProfile.Size = new System.Drawing.Size(166, 21);
+			this.m_pCmbImageProfile.SelectionChangeCommitted += new System.EventHandler(this.cmbImageProfile_SelectionChangeCommitted);
+			this.m_pLblExposure.Location = new System.Drawing.Point(8, 56);
+			this.m_pLblExposure.Size = new System.Drawing.Size(84, 16);
+			this.m_pLblExposure.Text = "Exposure";
+			this.m_pLblExposureSec.Location = new System.Drawing.Point(170, 56);
+			this.m_pLblExposureSec.Size = new System.Drawing.Size(92, 16);
+			this.m_pLblExposureSec.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pTbrExposure.Location = new System.Drawing.Point(8, 74);
+			this.m_pTbrExposure.Maximum = 100;
+			this.m_pTbrExposure.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrExposure.TickFrequency = 10;
+			this.m_pTbrExposure.ValueChanged += new System.EventHandler(this.tbrExposure_ValueChanged);
+			this.m_pTbrExposure.Scroll += new System.EventHandler(this.tbrExposure_Scroll);
+			this.m_pLblGainName.Location = new System.Drawing.Point(8, 122);
+			this.m_pLblGainName.Size = new System.Drawing.Size(84, 16);
+			this.m_pLblGainName.Text = "Gain";
+			this.m_pLblGain.Location = new System.Drawing.Point(170, 122);
+			this.m_pLblGain.Size = new System.Drawing.Size(92, 16);
+			this.m_pLblGain.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pLblGain.Text = "0";
+			this.m_pTbrGain.Location = new System.Drawing.Point(8, 140);
+			this.m_pTbrGain.Maximum = 3;
+			this.m_pTbrGain.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrGain.ValueChanged += new System.EventHandler(this.tbrGain_ValueChanged);
+			this.m_pTbrGain.Scroll += new System.EventHandler(this.tbrExposure_Scroll);
+			this.m_pChkLedDuringCapture.Location = new System.Drawing.Point(8, 190);
+			this.m_pChkLedDuringCapture.Size = new System.Drawing.Size(254, 20);
+			this.m_pChkLedDuringCapture.Text = "Use LEDs During Capture";
+			// 
+			// m_pTbpProcessing: the filter settings
+			// 
+			this.m_pTbpProcessing.Controls.Add(this.m_pGrpImageProcessing);
+			this.m_pTbpProcessing.Text = "Processing";
+			this.m_pGrpImageProcessing.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pChkHistogram, this.m_pChkFlipImage, this.m_pLblGammaCorrection, this.m_pLblGammPer, this.m_pTbrGamma,
+				this.m_pLblDocFilter, this.m_pLblDocFilterPer, this.m_pTbrDocumentFilter,
+				this.m_pLblEdgeSharp, this.m_pLblEdgeSharpPer, this.m_pTbrEdgeSharp});
+			this.m_pGrpImageProcessing.Location = new System.Drawing.Point(6, 6);
+			this.m_pGrpImageProcessing.Size = new System.Drawing.Size(270, 268);
+			this.m_pGrpImageProcessing.Text = "Image Processing";
+			this.m_pChkHistogram.Location = new System.Drawing.Point(8, 18);
+			this.m_pChkHistogram.Size = new System.Drawing.Size(254, 20);
+			this.m_pChkHistogram.Text = "Histogram Stretch";
+			this.m_pChkHistogram.CheckedChanged += new System.EventHandler(delegate { Histogram_CheckedChanged(); });
+			this.m_pChkFlipImage.Location = new System.Drawing.Point(8, 40);
+			this.m_pChkFlipImage.Size = new System.Drawing.Size(254, 20);
+			this.m_pChkFlipImage.Text = "Flip Image";
+			this.m_pChkFlipImage.CheckedChanged += new System.EventHandler(delegate { chkFlipImage_CheckedChanged(); });
+			this.m_pLblGammaCorrection.Location = new System.Drawing.Point(8, 68);
+			this.m_pLblGammaCorrection.Size = new System.Drawing.Size(150, 16);
+			this.m_pLblGammaCorrection.Text = "Gamma Correction";
+			this.m_pLblGammPer.Location = new System.Drawing.Point(200, 68);
+			this.m_pLblGammPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblGammPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pTbrGamma.Location = new System.Drawing.Point(8, 86);
+			this.m_pTbrGamma.Maximum = 40;
+			this.m_pTbrGamma.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrGamma.TickFrequency = 4;
+			this.m_pTbrGamma.ValueChanged += new System.EventHandler(this.tbrFilter_ValueChanged);
+			this.m_pLblDocFilter.Location = new System.Drawing.Point(8, 134);
+			this.m_pLblDocFilter.Size = new System.Drawing.Size(150, 16);
+			this.m_pLblDocFilter.Text = "Document Filter";
+			this.m_pLblDocFilterPer.Location = new System.Drawing.Point(200, 134);
+			this.m_pLblDocFilterPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblDocFilterPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pTbrDocumentFilter.Location = new System.Drawing.Point(8, 152);
+			this.m_pTbrDocumentFilter.Maximum = 20;
+			this.m_pTbrDocumentFilter.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrDocumentFilter.TickFrequency = 2;
+			this.m_pTbrDocumentFilter.ValueChanged += new System.EventHandler(this.tbrFilter_ValueChanged);
+			this.m_pLblEdgeSharp.Location = new System.Drawing.Point(8, 200);
+			this.m_pLblEdgeSharp.Size = new System.Drawing.Size(150, 16);
+			this.m_pLblEdgeSharp.Text = "Edge Sharpen";
+			this.m_pLblEdgeSharpPer.Location = new System.Drawing.Point(200, 200);
+			this.m_pLblEdgeSharpPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblEdgeSharpPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pTbrEdgeSharp.Location = new System.Drawing.Point(8, 218);
+			this.m_pTbrEdgeSharp.Maximum = 20;
+			this.m_pTbrEdgeSharp.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrEdgeSharp.TickFrequency = 2;
+			this.m_pTbrEdgeSharp.ValueChanged += new System.EventHandler(this.tbrFilter_ValueChanged);
+			// 
+			// m_pTbpEnable: which filters apply, and the cycle test through their combinations
+			// 
+			this.m_pTbpEnable.Controls.Add(this.m_pGrpProcessEnableTest);
+			this.m_pTbpEnable.Text = "Enable";
+			this.m_pGrpProcessEnableTest.Controls.AddRange(new System.Windows.Forms.Control[] {
+				this.m_pChkHistogramst, this.m_pLblHistogramTest, this.m_pChkGammCorrection, this.m_pLblGammaTest,
+				this.m_pChkDocFilter, this.m_pLblDocTest, this.m_pChkEdgeSharp, this.m_pLblEdgeTest,
+				this.m_pLblCycle, this.m_pLblCycleSpeed, this.m_pTbrCycleSpeed, this.m_pBtnPlay, this.m_pBtnPause, this.m_pBtnStop});
+			this.m_pGrpProcessEnableTest.Location = new System.Drawing.Point(6, 6);
+			this.m_pGrpProcessEnableTest.Size = new System.Drawing.Size(270, 236);
+			this.m_pGrpProcessEnableTest.Text = "Enable / Cycle Test";
+			this.m_pChkHistogramst.Location = new System.Drawing.Point(8, 18);
+			this.m_pChkHistogramst.Size = new System.Drawing.Size(200, 20);
+			this.m_pChkHistogramst.Text = "Histogram Stretch";
+			this.m_pChkHistogramst.CheckedChanged += new System.EventHandler(delegate { Histogram_CheckedChanged(); });
+			this.m_pLblHistogramTest.Location = new System.Drawing.Point(230, 20);
+			this.m_pLblHistogramTest.Size = new System.Drawing.Size(30, 16);
+			this.m_pChkGammCorrection.Location = new System.Drawing.Point(8, 40);
+			this.m_pChkGammCorrection.Size = new System.Drawing.Size(200, 20);
+			this.m_pChkGammCorrection.Text = "Gamma Correction";
+			this.m_pChkGammCorrection.CheckedChanged += new System.EventHandler(delegate { chkGammCorrection_CheckedChanged(); });
+			this.m_pLblGammaTest.Location = new System.Drawing.Point(230, 42);
+			this.m_pLblGammaTest.Size = new System.Drawing.Size(30, 16);
+			this.m_pChkDocFilter.Location = new System.Drawing.Point(8, 62);
+			this.m_pChkDocFilter.Size = new System.Drawing.Size(200, 20);
+			this.m_pChkDocFilter.Text = "Document Filter";
+			this.m_pChkDocFilter.CheckedChanged += new System.EventHandler(delegate { chkDocFilter_CheckedChanged(); });
+			this.m_pLblDocTest.Location = new System.Drawing.Point(230, 64);
+			this.m_pLblDocTest.Size = new System.Drawing.Size(30, 16);
+			this.m_pChkEdgeSharp.Location = new System.Drawing.Point(8, 84);
+			this.m_pChkEdgeSharp.Size = new System.Drawing.Size(200, 20);
+			this.m_pChkEdgeSharp.Text = "Edge Sharpen";
+			this.m_pChkEdgeSharp.CheckedChanged += new System.EventHandler(delegate { chkEdgeSharp_CheckedChanged(); });
+			this.m_pLblEdgeTest.Location = new System.Drawing.Point(230, 86);
+			this.m_pLblEdgeTest.Size = new System.Drawing.Size(30, 16);
+			this.m_pLblCycle.Location = new System.Drawing.Point(8, 116);
+			this.m_pLblCycle.Size = new System.Drawing.Size(150, 16);
+			this.m_pLblCycle.Text = "Cycle Speed";
+			this.m_pLblCycleSpeed.Location = new System.Drawing.Point(200, 116);
+			this.m_pLblCycleSpeed.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblCycleSpeed.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.m_pTbrCycleSpeed.Location = new System.Drawing.Point(8, 134);
+			this.m_pTbrCycleSpeed.Maximum = 8;
+			this.m_pTbrCycleSpeed.Minimum = 1;
+			this.m_pTbrCycleSpeed.Size = new System.Drawing.Size(254, 42);
+			this.m_pTbrCycleSpeed.Value = 1;
+			this.m_pTbrCycleSpeed.ValueChanged += new System.EventHandler(this.tbrCycleSpeed_ValueChanged);
+			this.m_pBtnPlay.Enabled = false;
+			this.m_pBtnPlay.Location = new System.Drawing.Point(8, 194);
+			this.m_pBtnPlay.Size = new System.Drawing.Size(78, 26);
+			this.m_pBtnPlay.Text = "Play";
+			this.m_pBtnPlay.Click += new System.EventHandler(this.m_pBtnPlay_Click);
+			this.m_pBtnPause.Enabled = false;
+			this.m_pBtnPause.Location = new System.Drawing.Point(96, 194);
+			this.m_pBtnPause.Size = new System.Drawing.Size(78, 26);
+			this.m_pBtnPause.Text = "Pause";
+			this.m_pBtnPause.Click += new System.EventHandler(delegate { m_pBtnPause_Click(); });
+			this.m_pBtnStop.Enabled = false;
+			this.m_pBtnStop.Location = new System.Drawing.Point(184, 194);
+			this.m_pBtnStop.Size = new System.Drawing.Size(78, 26);
+			this.m_pBtnStop.Text = "Stop";
+			this.m_pBtnStop.Click += new System.EventHandler(delegate { m_pBtnStop_Click(); });
+			// 
+			// capture buttons
+			// 
+			this.m_pBtnCaptureImage.Location = new System.Drawing.Point(4, 340);
+			this.m_pBtnCaptureImage.Size = new System.Drawing.Size(142, 26);
+			this.m_pBtnCaptureImage.Text = "Capture Image";
+			this.m_pBtnCaptureImage.Click += new System.EventHandler(this.btnCaptureImage_Click);
+			this.m_pBtnCaptureProcess.Location = new System.Drawing.Point(154, 340);
+			this.m_pBtnCaptureProcess.Size = new System.Drawing.Size(142, 26);
+			this.m_pBtnCaptureProcess.Text = "Capture && Process";
+			this.m_pBtnCaptureProcess.Click += new System.EventHandler(this.btnCaptureProcess_Click);
+			this.m_pBtnSnapShot.Location = new System.Drawing.Point(4, 372);
+			this.m_pBtnSnapShot.Size = new System.Drawing.Size(142, 26);
+			this.m_pBtnSnapShot.Text = "Snapshot";
+			this.m_pBtnSnapShot.Click += new System.EventHandler(this.btnSnapShot_Click);
+			this.m_pBtnPreviewMode.Location = new System.Drawing.Point(154, 372);
+			this.m_pBtnPreviewMode.Size = new System.Drawing.Size(142, 26);
+			this.m_pBtnPreviewMode.Text = "Preview";
+			this.m_pBtnPreviewMode.Click += new System.EventHandler(this.btnPreviewMode_Click);
+			this.m_pBtnRestoreDefault.Location = new System.Drawing.Point(4, 404);
+			this.m_pBtnRestoreDefault.Size = new System.Drawing.Size(292, 26);
+			this.m_pBtnRestoreDefault.Text = "Restore Defaults";
+			this.m_pBtnRestoreDefault.Click += new System.EventHandler(delegate { btnRestoreDefault_Click(); });
+			this.m_pLblImageFromFile.Location = new System.Drawing.Point(4, 438);
+			this.m_pLblImageFromFile.Size = new System.Drawing.Size(292, 16);
+			this.m_pLblImageFromFile.Text = "Image File:";
+			this.m_pLblImgPath.Location = new System.Drawing.Point(4, 456);
+			this.m_pLblImgPath.Size = new System.Drawing.Size(292, 40);
+			// 
+			// frmImagingView: the user cannot close it
+			// 
+			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
+			this.AutoScroll = true;
+			this.ClientSize = new System.Drawing.Size(960, 500);
+			this.Controls.Add(this.m_pPnlImageView);
+			this.Controls.Add(this.m_pImageSettings);
+			this.Name = "frmImagingView";
+			this.Text = "Imaging";
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.frmImagingView_Closing);
+			this.Load += new System.EventHandler(this.frmImagingView_Load);
+			((System.ComponentModel.ISupportInitialize)(this.m_pPicImageView)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrImgQuality)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrExposure)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrGain)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrGamma)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrDocumentFilter)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrEdgeSharp)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_pTbrCycleSpeed)).EndInit();
+			this.m_pPnlImageView.ResumeLayout(false);
+			this.m_pImageSettings.ResumeLayout(false);
+			this.m_pTbpImageSettings.ResumeLayout(false);
+			this.ResumeLayout(false);
+		}
 		#endregion
 
 		/// <summary>
@@ -370,7 +937,6 @@ namespace ZalriNia
 			m_regSettings.controlSettings = m_saveSettings;
 
 			m_regSettings.pStrLastBaselineImage = m_pStrOpenFileName;
-			m_regSettings.pStrLastCmdFile = m_pStrOpenFileName;
 
 			if (m_pOptBlackWhite.Checked == boolTemp)
 			{
@@ -519,15 +1085,151 @@ namespace ZalriNia
 				m_saveSettings.nCaptureProfile = 0;
 			}
 
-			// Here index 0 is bright, 1 low and 2 normal light. Dispose stores the array under a
-			// different mapping.
-			m_saveSettings.BrightLight = m_ArrCaptureProfile[0];
+			// Index 0 is low light, 1 normal and 2 bright, as Dispose stores the array.
+			m_saveSettings.LowLight = m_ArrCaptureProfile[0];
 			
-			m_saveSettings.LowLight = m_ArrCaptureProfile[1];
+			m_saveSettings.NormalLight = m_ArrCaptureProfile[1];
 			
-			m_saveSettings.NormalLight = m_ArrCaptureProfile[2];			
+			m_saveSettings.BrightLight = m_ArrCaptureProfile[2];			
 			
 			m_saveSettings.Manual = m_ArrCaptureProfile[3];
+		}
+
+		/// <summary>
+		/// Writes the settings, as the registry keeps them (slider positions), to an INI file the
+		/// user chooses: section Imaging and one section per light profile.
+		/// </summary>
+		private void SaveLoadSettings()
+		{
+			m_pDlgSaveFile.Filter = "Settings Files (*.ini)|*.ini|All Files (*.*)|*.*";
+			m_pDlgSaveFile.FileName = m_regSettings.pStrLastIniFile ?? "";
+			if (m_pDlgSaveFile.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			LoadSaveStructWithValue();
+			using (StreamWriter pWriter = new StreamWriter(m_pDlgSaveFile.FileName, false))
+			{
+				pWriter.WriteLine("[Imaging]");
+				pWriter.WriteLine("ImgLeft=" + m_saveSettings.nImgLeft);
+				pWriter.WriteLine("ImgTop=" + m_saveSettings.nImgTop);
+				pWriter.WriteLine("ImgRight=" + m_saveSettings.nImgRight);
+				pWriter.WriteLine("ImgBottom=" + m_saveSettings.nImgBottom);
+				pWriter.WriteLine("ImgType=" + (m_pOptBlackWhite.Checked ? "BW" : "GRAYSCALE"));
+				pWriter.WriteLine("JpegQualFactor=" + m_saveSettings.uJpegPercent);
+				pWriter.WriteLine("UseLEDS=" + m_saveSettings.bUseCaptureLEDs);
+				pWriter.WriteLine("CaptureProfile=" + m_saveSettings.nCaptureProfile);
+				pWriter.WriteLine("HistoStretch=" + m_saveSettings.bHistogram);
+				pWriter.WriteLine("HistoStretchActive=" + m_saveSettings.bHistogramStretch);
+				pWriter.WriteLine("GammaCorrectionActive=" + m_saveSettings.bGammaCorrection);
+				pWriter.WriteLine("DocumentFilterActive=" + m_saveSettings.bDocumentFilter);
+				pWriter.WriteLine("EdgeSharpenActive=" + m_saveSettings.bEdgeSharpen);
+				pWriter.WriteLine("FlipImage=" + m_saveSettings.bFlipImage);
+				pWriter.WriteLine("GammaCorrection=" + m_pTbrGamma.Value);
+				pWriter.WriteLine("DocumentFilter=" + m_pTbrDocumentFilter.Value);
+				pWriter.WriteLine("EdgeSharpen=" + m_pTbrEdgeSharp.Value);
+				pWriter.WriteLine("CycleSpeed=" + m_pTbrCycleSpeed.Value);
+				string[] pStrProfiles = { "LowLight", "NormalLight", "BrightLight", "Manual" };
+				for (int i = 0; i < pStrProfiles.Length; i++)
+				{
+					pWriter.WriteLine("[" + pStrProfiles[i] + "]");
+					pWriter.WriteLine("Exposure=" + m_ArrCaptureProfile[i].nExposure);
+					pWriter.WriteLine("Gain=" + m_ArrCaptureProfile[i].nGain);
+				}
+			}
+			m_regSettings.pStrLastIniFile = m_pDlgSaveFile.FileName;
+		}
+
+		/// <summary>Reads the settings SaveLoadSettings wrote from an INI file the user chooses.</summary>
+		private void ReadSettingsFromINI()
+		{
+			m_pDlgOpenFile.Filter = "Settings Files (*.ini)|*.ini|All Files (*.*)|*.*";
+			m_pDlgOpenFile.FileName = m_regSettings.pStrLastIniFile ?? "";
+			if (m_pDlgOpenFile.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			string pStrFile = m_pDlgOpenFile.FileName;
+			SAVE_LOAD_SETTINGS pSettings = new SAVE_LOAD_SETTINGS();
+			pSettings.nImgLeft = ReadIniValue(pStrFile, "Imaging", "ImgLeft");
+			pSettings.nImgTop = ReadIniValue(pStrFile, "Imaging", "ImgTop");
+			pSettings.nImgRight = ReadIniValue(pStrFile, "Imaging", "ImgRight");
+			pSettings.nImgBottom = ReadIniValue(pStrFile, "Imaging", "ImgBottom");
+			StringBuilder pStrValue = new StringBuilder(32);
+			Module.GetPrivateProfileString("Imaging", "ImgType", "GRAYSCALE", pStrValue, pStrValue.Capacity, pStrFile);
+			pSettings.pStrImgType = pStrValue.ToString();
+			pSettings.uJpegPercent = ReadIniValue(pStrFile, "Imaging", "JpegQualFactor");
+			pSettings.bUseCaptureLEDs = (short)ReadIniValue(pStrFile, "Imaging", "UseLEDS");
+			pSettings.nCaptureProfile = ReadIniValue(pStrFile, "Imaging", "CaptureProfile");
+			pSettings.bHistogram = (short)ReadIniValue(pStrFile, "Imaging", "HistoStretch");
+			pSettings.bHistogramStretch = (short)ReadIniValue(pStrFile, "Imaging", "HistoStretchActive");
+			pSettings.bGammaCorrection = (short)ReadIniValue(pStrFile, "Imaging", "GammaCorrectionActive");
+			pSettings.bDocumentFilter = (short)ReadIniValue(pStrFile, "Imaging", "DocumentFilterActive");
+			pSettings.bEdgeSharpen = (short)ReadIniValue(pStrFile, "Imaging", "EdgeSharpenActive");
+			pSettings.bFlipImage = (short)ReadIniValue(pStrFile, "Imaging", "FlipImage");
+			pSettings.dGamma = ReadIniValue(pStrFile, "Imaging", "GammaCorrection");
+			pSettings.nUltraText = ReadIniValue(pStrFile, "Imaging", "DocumentFilter");
+			pSettings.nEdgeSharpen = ReadIniValue(pStrFile, "Imaging", "EdgeSharpen");
+			pSettings.dCycleTestSpeed = ReadIniValue(pStrFile, "Imaging", "CycleSpeed");
+			pSettings.LowLight.nExposure = ReadIniValue(pStrFile, "LowLight", "Exposure");
+			pSettings.LowLight.nGain = ReadIniValue(pStrFile, "LowLight", "Gain");
+			pSettings.NormalLight.nExposure = ReadIniValue(pStrFile, "NormalLight", "Exposure");
+			pSettings.NormalLight.nGain = ReadIniValue(pStrFile, "NormalLight", "Gain");
+			pSettings.BrightLight.nExposure = ReadIniValue(pStrFile, "BrightLight", "Exposure");
+			pSettings.BrightLight.nGain = ReadIniValue(pStrFile, "BrightLight", "Gain");
+			pSettings.Manual.nExposure = ReadIniValue(pStrFile, "Manual", "Exposure");
+			pSettings.Manual.nGain = ReadIniValue(pStrFile, "Manual", "Gain");
+			LoadSettingsIntoControls(pSettings);
+			m_regSettings.pStrLastIniFile = pStrFile;
+		}
+
+		private int ReadIniValue(string f_pStrFile, string f_pStrSection, string f_pStrKey)
+		{
+			StringBuilder pStrValue = new StringBuilder(32);
+			Module.GetPrivateProfileString(f_pStrSection, f_pStrKey, "0", pStrValue, pStrValue.Capacity, f_pStrFile);
+			return Module.ConvertAToI(pStrValue.ToString());
+		}
+
+		/// <summary>
+		/// Shows settings kept as the registry keeps them: slider positions, flags, the crop lines
+		/// and the light profiles, whose selected one sets the exposure and gain sliders.
+		/// </summary>
+		private void LoadSettingsIntoControls(SAVE_LOAD_SETTINGS f_pSettings)
+		{
+			m_ArrCaptureProfile[0] = f_pSettings.LowLight;
+			m_ArrCaptureProfile[1] = f_pSettings.NormalLight;
+			m_ArrCaptureProfile[2] = f_pSettings.BrightLight;
+			m_ArrCaptureProfile[3] = f_pSettings.Manual;
+			m_pCmbImageProfile.SelectedIndex = Math.Max(0, Math.Min(3, f_pSettings.nCaptureProfile));
+			ShowCaptureProfile();
+			m_pChkLedDuringCapture.Checked = f_pSettings.bUseCaptureLEDs != 0;
+			m_pOptBlackWhite.Checked = f_pSettings.pStrImgType == "BW";
+			m_pOptGrayScale.Checked = !m_pOptBlackWhite.Checked;
+			SetTrackBar(m_pTbrImgQuality, f_pSettings.uJpegPercent);
+			SetTrackBar(m_pTbrGamma, (int)f_pSettings.dGamma);
+			SetTrackBar(m_pTbrDocumentFilter, f_pSettings.nUltraText);
+			SetTrackBar(m_pTbrEdgeSharp, f_pSettings.nEdgeSharpen);
+			SetTrackBar(m_pTbrCycleSpeed, (int)f_pSettings.dCycleTestSpeed);
+			m_pChkHistogram.Checked = f_pSettings.bHistogram != 0;
+			m_pChkHistogramst.Checked = f_pSettings.bHistogramStretch != 0;
+			m_pChkGammCorrection.Checked = f_pSettings.bGammaCorrection != 0;
+			m_pChkDocFilter.Checked = f_pSettings.bDocumentFilter != 0;
+			m_pChkEdgeSharp.Checked = f_pSettings.bEdgeSharpen != 0;
+			m_pChkFlipImage.Checked = f_pSettings.bFlipImage != 0;
+			if (f_pSettings.nImgRight > f_pSettings.nImgLeft && f_pSettings.nImgBottom > f_pSettings.nImgTop)
+			{
+				m_nLeftLineX = m_nCurrentLeft = f_pSettings.nImgLeft;
+				m_nTopLineY = m_nCurrentTop = f_pSettings.nImgTop;
+				m_nRightLineX = m_nCurrentRight = Math.Min(f_pSettings.nImgRight, m_pPicImageView.Width - 1);
+				m_nBottomLineY = m_nCurrentBottom = Math.Min(f_pSettings.nImgBottom, m_pPicImageView.Height - 1);
+			}
+			m_pPicImageView.Invalidate();
+			DisplayCompressSize(m_ImgAttributes);
+		}
+
+		private static void SetTrackBar(TrackBar f_pTrackBar, int f_nValue)
+		{
+			f_pTrackBar.Value = Math.Max(f_pTrackBar.Minimum, Math.Min(f_pTrackBar.Maximum, f_nValue));
 		}
 		#endregion
 
@@ -614,7 +1316,7 @@ namespace ZalriNia
 		
 			f_PrintImageObj = new CPrintOptions();
 			f_PrintImageObj.PrintImage(m_pPicImageView.Image);
-			f_PrintImageObj.__dtor();
+			f_PrintImageObj.Dispose();
 		}
 
 		private void mnuImgPrintPreview_Click(System.Object sender, System.EventArgs e)
@@ -623,12 +1325,244 @@ namespace ZalriNia
 		
 			f_PrintImageObj = new CPrintOptions();
 			f_PrintImageObj.ImagePreview(m_pPicImageView.Image);
-			f_PrintImageObj.__dtor();
+			f_PrintImageObj.Dispose();
 		}
 
 		private void printDoc_PrintPage(System.Object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
 			e.Graphics.DrawImage(m_pPicImageView.Image, 8, 80);
+		}
+		#endregion
+
+		#region "CAPTURE AND OPEN IMAGES"
+		private void btnCaptureImage_Click(object sender, System.EventArgs e)
+		{
+			CancelSnapshotPreviewMode();
+			m_bIsBaseline = true;
+			CaptureImageFromDevice(false);
+		}
+
+		private void btnCaptureProcess_Click(object sender, System.EventArgs e)
+		{
+			CancelSnapshotPreviewMode();
+			m_bIsBaseline = false;
+			CaptureImageFromDevice(true);
+		}
+
+		/// <summary>One image shown as the device sends it; the baseline stays as it was.</summary>
+		private void btnSnapShot_Click(object sender, System.EventArgs e)
+		{
+			CancelSnapshotPreviewMode();
+			m_bIsSnapShot = true;
+			m_pBtnSnapShot.Text = "Taking Snapshot...";
+			m_pBtnSnapShot.Update();
+			CaptureImageFromDevice(false);
+		}
+
+		/// <summary>Preview mode shows a processed image from the device twice a second until clicked again.</summary>
+		private void btnPreviewMode_Click(object sender, System.EventArgs e)
+		{
+			if (m_bIsPreviewModeOn)
+			{
+				CancelSnapshotPreviewMode();
+				return;
+			}
+			CancelSnapshotPreviewMode();
+			m_bIsPreviewModeOn = true;
+			m_pBtnPreviewMode.Text = "Stop Preview";
+			m_pTmrPreview.Start();
+		}
+
+		private void tmrPreview_Tick(object sender, System.EventArgs e)
+		{
+			if (m_bIsPreviewModeOn && !m_bIsImageProcessingOn)
+			{
+				m_bIsBaseline = false;
+				CaptureImageFromDevice(true);
+			}
+		}
+
+		public void CancelSnapshotPreviewMode()
+		{
+			m_pTmrPreview.Stop();
+			m_bIsPreviewModeOn = false;
+			m_bIsSnapShot = false;
+			m_pBtnSnapShot.Text = "Snapshot";
+			m_pBtnPreviewMode.Text = "Preview";
+		}
+
+		/// <summary>
+		/// Writes the acquisition and transfer settings to the device as its image commands; false
+		/// when the device refuses one.
+		/// </summary>
+		private unsafe bool WriteImageSettings(_tagIMAGE_ACQUISITION* f_pImgAcqu, _tagIMAGE_TRANSFER* f_pImgTrans)
+		{
+			string pStrCommand = "IMGEXP" + f_pImgAcqu->nExposure + ";IMGGAN" + f_pImgAcqu->nGain + ";IMGLED" + f_pImgAcqu->nRedLEDs
+				+ ";IMGHST" + f_pImgTrans->bHistogram + ";IMGGAM" + f_pImgTrans->unGamma + ";IMGDOC" + f_pImgTrans->nUltraText
+				+ ";IMGEDG" + f_pImgTrans->nEdgeSharpen + ";IMGFLP" + f_pImgTrans->ucFlipImage + ";IMGJPQ" + f_pImgTrans->nJpegQualFactor + ".";
+			const int nSize = 1024;
+			sbyte* pReply = stackalloc sbyte[nSize];
+			int nLength = 0;
+			IntPtr pCommand = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(pStrCommand);
+			int nRet = Module.DeviceHandlerQuery(Module.GetDeviceHandler(), (sbyte*)pCommand, pReply, &nLength, nSize, 2000);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pCommand);
+			string pStrReply = nRet != 0 ? new string(pReply, 0, nLength) : "";
+			return nRet != 0 && pStrReply.IndexOf('\x15') < 0 && pStrReply.IndexOf('\x05') < 0;
+		}
+
+		/// <summary>
+		/// Takes an image of the crop window from the device (processed by the device when
+		/// f_bProcess), keeps it in a DIB document and shows it through a temporary BMP file.
+		/// </summary>
+		private unsafe void CaptureImageFromDevice(bool f_bProcess)
+		{
+			CDeviceHandler* pDeviceHandler = Module.GetDeviceHandler();
+			if (Module.DeviceHandlerIsConnected(pDeviceHandler) == 0)
+			{
+				CancelSnapshotPreviewMode();
+				MessageBox.Show(this, "Connect a device to capture an image.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
+			_tagIMAGE_ACQUISITION imgAcqu = new _tagIMAGE_ACQUISITION();
+			_tagIMAGE_TRANSFER imgTrans = new _tagIMAGE_TRANSFER();
+			LoadSaveStructWithValue();
+			SetStructureForWriteSettings(&imgAcqu, &imgTrans);
+			Rectangle rectWindow = GetCropRectangle();
+			rectWindow.Offset(m_pntImageOrigin);
+			int nWidth = 0, nHeight = 0;
+			m_bIsImageProcessingOn = true;
+			SetPanelCursor(true);
+			CDeviceSession* pSession = (CDeviceSession*)Module.@new((uint)sizeof(CDeviceSession));
+			bool bCaptured = WriteImageSettings(&imgAcqu, &imgTrans) && Module.DeviceSessionOpen(pSession) != 0
+				&& Module.DeviceHandlerCaptureImage(pDeviceHandler, rectWindow.Left, rectWindow.Top, rectWindow.Right - 1,
+					rectWindow.Bottom - 1, m_pOptBlackWhite.Checked ? 1 : 8, 1, f_bProcess) != 0
+				&& Module.DeviceHandlerGetImageSize(pDeviceHandler, &nWidth, &nHeight) != 0
+				&& Module.DeviceSessionExtractImage(pSession, false, nWidth, nHeight, 8);
+			byte[] pBits = new byte[nWidth * nHeight];
+			fixed (byte* pData = pBits)
+			{
+				bCaptured = bCaptured && Module.DeviceHandlerReadDataBlock(pDeviceHandler, 0, pBits.Length, pData) == pBits.Length;
+			}
+			Module.delete(pSession);
+			m_bIsImageProcessingOn = false;
+			SetPanelCursor(false);
+			if (!bCaptured)
+			{
+				CancelSnapshotPreviewMode();
+				MessageBox.Show(this, "The device did not send an image.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+
+			CDib* pDib = Module.DibConstruct((CDib*)Module.@new((uint)sizeof(CDib)));
+			CSize size;
+			size.cx = nWidth;
+			size.cy = nHeight;
+			fixed (byte* pData = pBits)
+			{
+				Module.DibCopyBits(pDib, pData, size, 0, 0);
+			}
+			CDibDoc* pDibDoc = Module.DibDocConstruct((CDibDoc*)Module.@new((uint)sizeof(CDibDoc)), pDib);
+			Module.delete(pDib);
+			string pStrFileName = Path.GetTempFileName();
+			IntPtr pName = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(pStrFileName);
+			Module.SaveDibImage(pDibDoc, (sbyte*)pName, (int)ImageFormat.BMP_FORMAT);
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pName);
+
+			if (nWidth != m_nMaxImgWidth || nHeight != m_nMaxImgHeight)
+			{
+				SetCropRectangle(nWidth, nHeight);
+			}
+			m_pntImageOrigin = rectWindow.Location;
+			m_bIsBlankImageOpen = false;
+			CDibDoc* pOldDibDoc = m_pDibDoc;
+			ShowBaselineImage(pDibDoc, pStrFileName);
+			if (pOldDibDoc != null && pOldDibDoc != m_pDibDoc)
+			{
+				Module.delete(pOldDibDoc);
+			}
+			this.Text = "Imaging - " + nWidth + " x " + nHeight + (f_bProcess ? " processed" : "");
+			m_pTempFileCollection.AddFile(pStrFileName, false);
+			DisplayCompressSize(m_ImgAttributes);
+		}
+
+		private void mnuImgOpenBaseImg_Click(object sender, System.EventArgs e)
+		{
+			OpenImageFile(true);
+		}
+
+		private void mnuImgOpenProcessImg_Click(object sender, System.EventArgs e)
+		{
+			OpenImageFile(false);
+		}
+
+		/// <summary>
+		/// Opens a KIM, BMP or JPEG file. A baseline must be 8-bit grayscale so that the filters
+		/// apply to it; any other image is shown as a processed image.
+		/// </summary>
+		private void OpenImageFile(bool f_bBaseline)
+		{
+			CancelSnapshotPreviewMode();
+			m_pDlgOpenFile.Filter = "Images (*.kim;*.bmp;*.jpg)|*.kim;*.bmp;*.jpg;*.jpeg|All Files (*.*)|*.*";
+			m_pDlgOpenFile.FileName = "";
+			if (m_pDlgOpenFile.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			string pStrFileName = m_pDlgOpenFile.FileName, pStrImageFile = pStrFileName;
+			CImageProcessing pImgProcessing = new CImageProcessing();
+			short sResult = pImgProcessing.OpenImage(pStrFileName, 0);
+			if (sResult == (short)CImageProcessing.FileOpenStatus.IMAGE_OPEN_FAIL)
+			{
+				MessageBox.Show(this, pStrFileName + " is not an image that can be opened.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
+			if (sResult == (short)CImageProcessing.FileOpenStatus.IMAGE_OPEN_KIM)
+			{
+				pStrImageFile = pImgProcessing.m_pStrKimBitmapFile;
+				m_pTempFileCollection.AddFile(pStrImageFile, false);
+			}
+			bool bGrayScale = sResult != (short)CImageProcessing.FileOpenStatus.IMAGE_OPEN_SUCCESSFULLY;
+			if (f_bBaseline && !bGrayScale)
+			{
+				MessageBox.Show(this, pStrFileName + " is not an 8-bit grayscale image: it opens as a processed image, without filters.",
+					Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			Image pImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(pStrImageFile)));
+			SetCropRectangle(pImage.Width, pImage.Height);
+			m_pPicImageView.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
+			m_bIsTakenFromDevice = false;
+			m_bIsBlankImageOpen = false;
+			if (f_bBaseline && bGrayScale)
+			{
+				m_pPicImageView.Image = pImage;
+				m_bIs8bitGrayScale = true;
+				m_pBitmapOriginal = (Bitmap)pImage;
+				m_pBitmapZoom = m_pBitmapOriginal;
+				UpdateImage(m_ImgAttributes);
+			}
+			else
+			{
+				ShowProcessedImage(pStrImageFile);
+				m_bIs8bitGrayScale = false;
+			}
+			m_bIsImageSaved = true;
+			m_pStrOpenFileName = pStrFileName;
+			m_pLblImgPath.Text = pStrFileName;
+			this.Text = pStrFileName;
+			DisplayCompressSize(m_ImgAttributes);
+		}
+
+		/// <summary>Saves the image shown, filters and zoom included, as KIM, JPEG (at the quality chosen) or BMP.</summary>
+		private void mnuImgSaveAs_Click(object sender, System.EventArgs e)
+		{
+			m_pDlgSaveFile.Filter = "KIM Image (*.kim)|*.kim|JPEG Image (*.jpg)|*.jpg|Bitmap Image (*.bmp)|*.bmp";
+			m_pDlgSaveFile.FileName = "";
+			if (m_pDlgSaveFile.ShowDialog(this) != DialogResult.OK)
+			{
+				return;
+			}
+			ImageFormat[] formats = { ImageFormat.KIM_FORMAT, ImageFormat.JPG_FORMAT, ImageFormat.BMP_FORMAT };
+			SaveImageInBMPAndJPEG(m_pDlgSaveFile.FileName, (int)formats[Math.Max(0, Math.Min(2, m_pDlgSaveFile.FilterIndex - 1))]);
 		}
 		#endregion
 
@@ -759,6 +1693,61 @@ namespace ZalriNia
 			}
 
 			m_pPicImageView.Invalidate();
+		}
+
+		/// <summary>
+		/// The image pixels inside the crop lines. A line at 0 or 1 is the first pixel; lines past
+		/// the image are its last pixel.
+		/// </summary>
+		private Rectangle GetCropRectangle()
+		{
+			int nLeft = m_nLeftLineX <= 1 ? 0 : m_nLeftLineX;
+			int nTop = m_nTopLineY <= 1 ? 0 : m_nTopLineY;
+			int nRight = Math.Min(m_nRightLineX, m_nMaxImgWidth - 1);
+			int nBottom = Math.Min(m_nBottomLineY, m_nMaxImgHeight - 1);
+			return Rectangle.FromLTRB(nLeft, nTop, Math.Max(nLeft, nRight + 1), Math.Max(nTop, nBottom + 1));
+		}
+
+		/// <summary>
+		/// Shows the crop rectangle, its uncompressed size (one byte a pixel), the size of the
+		/// cropped image as JPEG at nJpegQualFactor, and their ratio.
+		/// </summary>
+		public void DisplayCompressSize(CImageProcessing.ImageSettingAttribute f_ImgAttributes)
+		{
+			Rectangle rectCrop = GetCropRectangle();
+			m_pLblCropRectDisplay.Text = "(" + rectCrop.Left + "," + rectCrop.Top + "),(" + (rectCrop.Right - 1) + ","
+				+ (rectCrop.Bottom - 1) + ")";
+			long nUncompressed = (long)rectCrop.Width * rectCrop.Height;
+			long nCompressed = 0;
+			Image pSource = m_bIs8bitGrayScale && m_pBitmap != null ? m_pBitmap : m_pBitmapZoom;
+			if (pSource != null && nUncompressed > 0)
+			{
+				using (Bitmap pCrop = new Bitmap(rectCrop.Width, rectCrop.Height, PixelFormat.Format24bppRgb))
+				using (MemoryStream pStream = new MemoryStream())
+				{
+					using (Graphics g = Graphics.FromImage(pCrop))
+					{
+						g.DrawImage(pSource, new Rectangle(0, 0, rectCrop.Width, rectCrop.Height), rectCrop, GraphicsUnit.Pixel);
+					}
+					pCrop.Save(pStream, GetJpegEncoder(), GetJpegQuality(Math.Max(1, f_ImgAttributes.nJpegQualFactor)));
+					nCompressed = pStream.Length;
+				}
+			}
+			m_pLblUncompressed.Text = m_pStrUncompressSize + nUncompressed + m_pStrBytesMsg;
+			m_pLblCompressed.Text = m_pStrCompressedMsg + nCompressed + m_pStrBytesMsg;
+			m_pLblRatio.Text = m_pStrRatio + (nCompressed > 0 ? ((double)nUncompressed / nCompressed).ToString("0.0") + " : 1" : "-");
+		}
+
+		private static ImageCodecInfo GetJpegEncoder()
+		{
+			return Array.Find(ImageCodecInfo.GetImageEncoders(), c => c.FormatID == System.Drawing.Imaging.ImageFormat.Jpeg.Guid);
+		}
+
+		private static EncoderParameters GetJpegQuality(int f_nQuality)
+		{
+			EncoderParameters pParameters = new EncoderParameters(1);
+			pParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)f_nQuality);
+			return pParameters;
 		}
         
         #region "MOVING THE LINES"
@@ -1057,7 +2046,7 @@ namespace ZalriNia
 			m_nTopLineY = 0;
 			m_nLeftLineX = 0;
 			m_pChkLedDuringCapture.Checked = false;
-			m_pTbrExposure.Value = 0;
+			m_pTbrExposure.Value = 5;
 			m_pLblExposureSec.Text = "50 msecs";
 			m_pTbrGain.Value = 0;
 			m_pChkHistogram.Checked = false;
@@ -1282,7 +2271,16 @@ namespace ZalriNia
 
 				if ((nTemp & nSumOfCycle) == nTemp)
 				{
-					ApplyTestImageProcess(nTemp);
+					// The controls belong to the UI thread. BeginInvoke, not Invoke: Stop and Dispose
+					// join this thread on the UI thread, which would then never run an Invoke.
+					int nSettings = nTemp;
+					try
+					{
+						BeginInvoke(new MethodInvoker(delegate { if (m_bTestCycle) ApplyTestImageProcess(nSettings); }));
+					}
+					catch (InvalidOperationException)
+					{
+					}
 				}
 
 				nTemp += 1;
@@ -1353,6 +2351,41 @@ namespace ZalriNia
 		}
 		
 		#region "PLAY PAUSE STOP EVENTS"
+		/// <summary>
+		/// Starts the cycle test through the combinations of the enabled filters (bits 1 histogram
+		/// stretch, 2 gamma, 4 document filter, 8 edge sharpen), or resumes it after Pause.
+		/// </summary>
+		private void m_pBtnPlay_Click(object sender, System.EventArgs e)
+		{
+			if (m_pThreadTestCycle != null && m_pIsThreadSuspend)
+			{
+				m_pIsThreadSuspend = false;
+				m_pThreadTestCycle.Resume();
+			}
+			else
+			{
+				m_nCycleTest = new int[4];
+				m_nNumTestCycle = 0;
+				CheckBox[] pChkEnables = { m_pChkHistogramst, m_pChkGammCorrection, m_pChkDocFilter, m_pChkEdgeSharp };
+				for (int i = 0; i < pChkEnables.Length; i++)
+				{
+					if (pChkEnables[i].Checked)
+					{
+						m_nCycleTest[m_nNumTestCycle++] = 1 << i;
+					}
+				}
+				EnableDisableProcessingControl(false);
+				m_bTestCycle = true;
+				m_pDelThreadCycleCode = new ThreadStart(TestCycleThread);
+				m_pThreadTestCycle = new Thread(m_pDelThreadCycleCode);
+				m_pThreadTestCycle.IsBackground = true;
+				m_pThreadTestCycle.Start();
+			}
+			m_pBtnPlay.Enabled = false;
+			m_pBtnPause.Enabled = true;
+			m_pBtnStop.Enabled = true;
+		}
+
 		/// <summary>
 		/// Suspend is recorded in m_pIsThreadSuspend so that Stop and Dispose know they must resume
 		/// the thread before joining it.
@@ -1425,6 +2458,15 @@ namespace ZalriNia
 		#endregion "CYCLE THREAD"
 
 		
+
+		/// <summary>
+		/// Font scaling on Load resizes every control; the image keeps its own size (SetCropRectangle).
+		/// </summary>
+		private void frmImagingView_Load(object sender, System.EventArgs e)
+		{
+			m_pPnlImageView.Size = new System.Drawing.Size(m_nMaxImgWidth + 10, m_nMaxImgHeight + 10);
+			m_pPicImageView.Size = new System.Drawing.Size(m_nMaxImgWidth + 1, m_nMaxImgHeight + 1);
+		}
 
 		#region "DIRECT FORM CLOSING"
 		/// <summary>
@@ -1555,7 +2597,7 @@ namespace ZalriNia
 				else if (f_nFormat == 6)
 				{
 					//'//Saves as JPEG file
-					pImageTemp.Save(f_pStrFileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+					pImageTemp.Save(f_pStrFileName, GetJpegEncoder(), GetJpegQuality(m_pTbrImgQuality.Value));
 				}
 				else if (f_nFormat == 0)
 
@@ -1666,6 +2708,73 @@ namespace ZalriNia
 		}
 		#endregion
 
+		#region "SLIDERS"
+		/// <summary>Gamma is 2.5 percent a step, document filter and edge sharpen 5 percent.</summary>
+		private void tbrFilter_ValueChanged(object sender, System.EventArgs e)
+		{
+			m_ImgAttributes.dGamma = m_pTbrGamma.Value * 2.5;
+			m_ImgAttributes.nUltraText = m_pTbrDocumentFilter.Value * 5;
+			m_ImgAttributes.nEdgeSharpen = m_pTbrEdgeSharp.Value * 5;
+			m_pLblGammPer.Text = m_ImgAttributes.dGamma + "%";
+			m_pLblDocFilterPer.Text = m_ImgAttributes.nUltraText + "%";
+			m_pLblEdgeSharpPer.Text = m_ImgAttributes.nEdgeSharpen + "%";
+			UpdateImage(m_ImgAttributes);
+		}
+
+		private void tbrImgQuality_ValueChanged(object sender, System.EventArgs e)
+		{
+			m_ImgAttributes.nJpegQualFactor = m_pTbrImgQuality.Value;
+			m_pLblQualityPer.Text = m_pTbrImgQuality.Value + "%";
+			DisplayCompressSize(m_ImgAttributes);
+		}
+
+		private void btnQuality_Click(object sender, System.EventArgs e)
+		{
+			SetTrackBar(m_pTbrImgQuality, m_pTbrImgQuality.Value + (sender == m_pBtnIncreament ? 1 : -1));
+		}
+
+		/// <summary>An exposure step is 78 device units, about 10 msecs.</summary>
+		private void tbrExposure_ValueChanged(object sender, System.EventArgs e)
+		{
+			m_pLblExposureSec.Text = (m_pTbrExposure.Value * 10) + " msecs";
+		}
+
+		private void tbrGain_ValueChanged(object sender, System.EventArgs e)
+		{
+			m_pLblGain.Text = m_pTbrGain.Value.ToString();
+		}
+
+		/// <summary>Moving exposure or gain changes the light profile chosen.</summary>
+		private void tbrExposure_Scroll(object sender, System.EventArgs e)
+		{
+			if (m_pCmbImageProfile.SelectedIndex >= 0)
+			{
+				m_ArrCaptureProfile[m_pCmbImageProfile.SelectedIndex].nExposure = m_pTbrExposure.Value * 78;
+				m_ArrCaptureProfile[m_pCmbImageProfile.SelectedIndex].nGain = m_pTbrGain.Value;
+			}
+		}
+
+		private void cmbImageProfile_SelectionChangeCommitted(object sender, System.EventArgs e)
+		{
+			ShowCaptureProfile();
+		}
+
+		/// <summary>Sets the exposure and gain sliders to the light profile chosen.</summary>
+		private void ShowCaptureProfile()
+		{
+			if (m_pCmbImageProfile.SelectedIndex >= 0)
+			{
+				SetTrackBar(m_pTbrExposure, m_ArrCaptureProfile[m_pCmbImageProfile.SelectedIndex].nExposure / 78);
+				SetTrackBar(m_pTbrGain, m_ArrCaptureProfile[m_pCmbImageProfile.SelectedIndex].nGain);
+			}
+		}
+
+		private void tbrCycleSpeed_ValueChanged(object sender, System.EventArgs e)
+		{
+			m_pLblCycleSpeed.Text = m_pTbrCycleSpeed.Value + "Sec";
+		}
+		#endregion
+
 		#region"Menu"
 		private void mnuImgSettings_Click(System.Object sender, System.EventArgs e)
 		{
@@ -1698,6 +2807,48 @@ namespace ZalriNia
 			}
 		}
 
+		private void mnuImgToolbar_Click(System.Object sender, System.EventArgs e)
+		{
+			m_pMnuImgToolbar.Checked = !m_pMnuImgToolbar.Checked;
+			if (m_pEventHandler != null)
+			{
+				m_pEventHandler(sender, (int)(m_pMnuImgToolbar.Checked ? m_ImagingEvents.EV_SHOW_TOOLBAR : m_ImagingEvents.EV_HIDE_TOOLBAR));
+			}
+		}
+
+		/// <summary>Connect, Disconnect, About and Exit are the main window's own commands.</summary>
+		private void mnuImgMainWindow_Click(System.Object sender, System.EventArgs e)
+		{
+			frmApplicationWindow pMainWindow = MdiParent as frmApplicationWindow;
+			if (pMainWindow == null)
+			{
+				return;
+			}
+			if (sender == m_pMnuImgConnect)
+			{
+				pMainWindow.m_mnuDeviceConnect.PerformClick();
+			}
+			else if (sender == m_pMnuImgDisconnect)
+			{
+				pMainWindow.m_mnuDeviceDisconnect.PerformClick();
+			}
+			else if (sender == m_pMnuImgAbout)
+			{
+				pMainWindow.m_mnuHelpAbout.PerformClick();
+			}
+			else
+			{
+				pMainWindow.Close();
+			}
+		}
+
+		private unsafe void mnuImgDevice_Popup(System.Object sender, System.EventArgs e)
+		{
+			bool bConnected = Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+			m_pMnuImgConnect.Enabled = !bConnected;
+			m_pMnuImgDisconnect.Enabled = bConnected;
+		}
+
 		#endregion
 
 		private string GetStringLiteral(string f_pStrLiteralId)
@@ -1727,6 +2878,7 @@ namespace ZalriNia
 			m_nCurrentBottom = m_nBottomLineY;
 			m_nMaxImgWidth = f_nImgWidth;
 			m_nMaxImgHeight = f_nImgHeight;
+			m_pntImageOrigin = Point.Empty;
           
 		}
 		public void SetPanelCursor(bool f_bIsProcessingOn)
