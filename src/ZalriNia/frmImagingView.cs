@@ -1103,12 +1103,16 @@ namespace ZalriNia
 		{
 			m_pDlgSaveFile.Filter = "Settings Files (*.ini)|*.ini|All Files (*.*)|*.*";
 			m_pDlgSaveFile.FileName = m_regSettings.pStrLastIniFile ?? "";
-			if (m_pDlgSaveFile.ShowDialog(this) != DialogResult.OK)
+			if (m_pDlgSaveFile.ShowDialog(this) == DialogResult.OK)
 			{
-				return;
+				WriteSettingsFile(m_pDlgSaveFile.FileName);
 			}
+		}
+
+		private void WriteSettingsFile(string f_pStrFileName)
+		{
 			LoadSaveStructWithValue();
-			using (StreamWriter pWriter = new StreamWriter(m_pDlgSaveFile.FileName, false))
+			using (StreamWriter pWriter = new StreamWriter(f_pStrFileName, false))
 			{
 				pWriter.WriteLine("[Imaging]");
 				pWriter.WriteLine("ImgLeft=" + m_saveSettings.nImgLeft);
@@ -1137,7 +1141,7 @@ namespace ZalriNia
 					pWriter.WriteLine("Gain=" + m_ArrCaptureProfile[i].nGain);
 				}
 			}
-			m_regSettings.pStrLastIniFile = m_pDlgSaveFile.FileName;
+			m_regSettings.pStrLastIniFile = f_pStrFileName;
 		}
 
 		/// <summary>Reads the settings SaveLoadSettings wrote from an INI file the user chooses.</summary>
@@ -1145,42 +1149,45 @@ namespace ZalriNia
 		{
 			m_pDlgOpenFile.Filter = "Settings Files (*.ini)|*.ini|All Files (*.*)|*.*";
 			m_pDlgOpenFile.FileName = m_regSettings.pStrLastIniFile ?? "";
-			if (m_pDlgOpenFile.ShowDialog(this) != DialogResult.OK)
+			if (m_pDlgOpenFile.ShowDialog(this) == DialogResult.OK)
 			{
-				return;
+				ReadSettingsFile(m_pDlgOpenFile.FileName);
 			}
-			string pStrFile = m_pDlgOpenFile.FileName;
+		}
+
+		private void ReadSettingsFile(string f_pStrFileName)
+		{
 			SAVE_LOAD_SETTINGS pSettings = new SAVE_LOAD_SETTINGS();
-			pSettings.nImgLeft = ReadIniValue(pStrFile, "Imaging", "ImgLeft");
-			pSettings.nImgTop = ReadIniValue(pStrFile, "Imaging", "ImgTop");
-			pSettings.nImgRight = ReadIniValue(pStrFile, "Imaging", "ImgRight");
-			pSettings.nImgBottom = ReadIniValue(pStrFile, "Imaging", "ImgBottom");
+			pSettings.nImgLeft = ReadIniValue(f_pStrFileName, "Imaging", "ImgLeft");
+			pSettings.nImgTop = ReadIniValue(f_pStrFileName, "Imaging", "ImgTop");
+			pSettings.nImgRight = ReadIniValue(f_pStrFileName, "Imaging", "ImgRight");
+			pSettings.nImgBottom = ReadIniValue(f_pStrFileName, "Imaging", "ImgBottom");
 			StringBuilder pStrValue = new StringBuilder(32);
-			Module.GetPrivateProfileString("Imaging", "ImgType", "GRAYSCALE", pStrValue, pStrValue.Capacity, pStrFile);
+			Module.GetPrivateProfileString("Imaging", "ImgType", "GRAYSCALE", pStrValue, pStrValue.Capacity, f_pStrFileName);
 			pSettings.pStrImgType = pStrValue.ToString();
-			pSettings.uJpegPercent = ReadIniValue(pStrFile, "Imaging", "JpegQualFactor");
-			pSettings.bUseCaptureLEDs = (short)ReadIniValue(pStrFile, "Imaging", "UseLEDS");
-			pSettings.nCaptureProfile = ReadIniValue(pStrFile, "Imaging", "CaptureProfile");
-			pSettings.bHistogram = (short)ReadIniValue(pStrFile, "Imaging", "HistoStretch");
-			pSettings.bHistogramStretch = (short)ReadIniValue(pStrFile, "Imaging", "HistoStretchActive");
-			pSettings.bGammaCorrection = (short)ReadIniValue(pStrFile, "Imaging", "GammaCorrectionActive");
-			pSettings.bDocumentFilter = (short)ReadIniValue(pStrFile, "Imaging", "DocumentFilterActive");
-			pSettings.bEdgeSharpen = (short)ReadIniValue(pStrFile, "Imaging", "EdgeSharpenActive");
-			pSettings.bFlipImage = (short)ReadIniValue(pStrFile, "Imaging", "FlipImage");
-			pSettings.dGamma = ReadIniValue(pStrFile, "Imaging", "GammaCorrection");
-			pSettings.nUltraText = ReadIniValue(pStrFile, "Imaging", "DocumentFilter");
-			pSettings.nEdgeSharpen = ReadIniValue(pStrFile, "Imaging", "EdgeSharpen");
-			pSettings.dCycleTestSpeed = ReadIniValue(pStrFile, "Imaging", "CycleSpeed");
-			pSettings.LowLight.nExposure = ReadIniValue(pStrFile, "LowLight", "Exposure");
-			pSettings.LowLight.nGain = ReadIniValue(pStrFile, "LowLight", "Gain");
-			pSettings.NormalLight.nExposure = ReadIniValue(pStrFile, "NormalLight", "Exposure");
-			pSettings.NormalLight.nGain = ReadIniValue(pStrFile, "NormalLight", "Gain");
-			pSettings.BrightLight.nExposure = ReadIniValue(pStrFile, "BrightLight", "Exposure");
-			pSettings.BrightLight.nGain = ReadIniValue(pStrFile, "BrightLight", "Gain");
-			pSettings.Manual.nExposure = ReadIniValue(pStrFile, "Manual", "Exposure");
-			pSettings.Manual.nGain = ReadIniValue(pStrFile, "Manual", "Gain");
+			pSettings.uJpegPercent = ReadIniValue(f_pStrFileName, "Imaging", "JpegQualFactor");
+			pSettings.bUseCaptureLEDs = (short)ReadIniValue(f_pStrFileName, "Imaging", "UseLEDS");
+			pSettings.nCaptureProfile = ReadIniValue(f_pStrFileName, "Imaging", "CaptureProfile");
+			pSettings.bHistogram = (short)ReadIniValue(f_pStrFileName, "Imaging", "HistoStretch");
+			pSettings.bHistogramStretch = (short)ReadIniValue(f_pStrFileName, "Imaging", "HistoStretchActive");
+			pSettings.bGammaCorrection = (short)ReadIniValue(f_pStrFileName, "Imaging", "GammaCorrectionActive");
+			pSettings.bDocumentFilter = (short)ReadIniValue(f_pStrFileName, "Imaging", "DocumentFilterActive");
+			pSettings.bEdgeSharpen = (short)ReadIniValue(f_pStrFileName, "Imaging", "EdgeSharpenActive");
+			pSettings.bFlipImage = (short)ReadIniValue(f_pStrFileName, "Imaging", "FlipImage");
+			pSettings.dGamma = ReadIniValue(f_pStrFileName, "Imaging", "GammaCorrection");
+			pSettings.nUltraText = ReadIniValue(f_pStrFileName, "Imaging", "DocumentFilter");
+			pSettings.nEdgeSharpen = ReadIniValue(f_pStrFileName, "Imaging", "EdgeSharpen");
+			pSettings.dCycleTestSpeed = ReadIniValue(f_pStrFileName, "Imaging", "CycleSpeed");
+			pSettings.LowLight.nExposure = ReadIniValue(f_pStrFileName, "LowLight", "Exposure");
+			pSettings.LowLight.nGain = ReadIniValue(f_pStrFileName, "LowLight", "Gain");
+			pSettings.NormalLight.nExposure = ReadIniValue(f_pStrFileName, "NormalLight", "Exposure");
+			pSettings.NormalLight.nGain = ReadIniValue(f_pStrFileName, "NormalLight", "Gain");
+			pSettings.BrightLight.nExposure = ReadIniValue(f_pStrFileName, "BrightLight", "Exposure");
+			pSettings.BrightLight.nGain = ReadIniValue(f_pStrFileName, "BrightLight", "Gain");
+			pSettings.Manual.nExposure = ReadIniValue(f_pStrFileName, "Manual", "Exposure");
+			pSettings.Manual.nGain = ReadIniValue(f_pStrFileName, "Manual", "Gain");
 			LoadSettingsIntoControls(pSettings);
-			m_regSettings.pStrLastIniFile = pStrFile;
+			m_regSettings.pStrLastIniFile = f_pStrFileName;
 		}
 
 		private int ReadIniValue(string f_pStrFile, string f_pStrSection, string f_pStrKey)
@@ -2222,6 +2229,8 @@ namespace ZalriNia
 				{
 					m_pBitmap = ImgSettings.ApplyImageSettings(m_pBitmap, f_ImgAttributes);
 					m_pPicImageView.Image = m_pBitmap;
+					// zooming resamples this copy, so it keeps the filters
+					m_pBitmapZoom = m_pBitmap;
 				}
 			}
 			catch (Exception)
