@@ -143,7 +143,7 @@ namespace ZalriNia.Tests
 				long nLow = long.Parse(pCompressed.Text.Split(' ')[1]);
 				Assert.True(nLow < nHigh);
 				Assert.Equal("Ratio: " + (76800.0 / nLow).ToString("0.0") + " : 1", ((Label)Field(pView, "m_pLblRatio")).Text);
-				pView.m_bIsMainFormClosing = true;
+				pView.btnRestoreDefault_Click();
 			}
 		}
 
@@ -173,7 +173,6 @@ namespace ZalriNia.Tests
 				Assert.Equal(300, Field(pView, "m_nRightLineX"));
 				Assert.Equal(156, pView.m_ArrCaptureProfile[2].nExposure);
 				pView.btnRestoreDefault_Click();
-				pView.m_bIsMainFormClosing = true;
 			}
 			File.Delete(strIni);
 		}
@@ -207,7 +206,7 @@ namespace ZalriNia.Tests
 				Field(pView, "m_canMove2", Enum.Parse(tLine, "None"));
 				drag("TopLine", 10, 250, 1, 640);
 				Assert.Equal(199, Field(pView, "m_nTopLineY"));
-				pView.m_bIsMainFormClosing = true;
+				pView.btnRestoreDefault_Click();
 			}
 		}
 	}

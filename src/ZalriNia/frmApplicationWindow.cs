@@ -453,6 +453,9 @@ namespace ZalriNia
 				m_frmImagingView.MdiParent = this;
 				m_frmImagingView.Dock = DockStyle.Fill;
 				m_frmImagingView.m_pEventHandler += new frmImagingView.ImagingFormEventHandler(frmImagingView_Event);
+				// MDI activation by a click raises only the child's own events
+				m_frmImagingView.Activated += new System.EventHandler(this.frmApplicationWindow_MdiChildActivate);
+				m_frmImagingView.Deactivate += delegate { BeginInvoke(new EventHandler(frmApplicationWindow_MdiChildActivate), this, EventArgs.Empty); };
 			}
 			m_frmImagingView.Show();
 			m_frmImagingView.Activate();

@@ -326,6 +326,7 @@ namespace ZalriNia
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.m_mnuExit = new System.Windows.Forms.MenuItem();
 			this.m_pMnuImgView = new System.Windows.Forms.MenuItem();
+			this.m_pMnuImgFunctionExp = new System.Windows.Forms.MenuItem();
 			this.m_pMnuImgToolbar = new System.Windows.Forms.MenuItem();
 			this.m_pMnuImgPortSettingsWindow = new System.Windows.Forms.MenuItem();
 			this.m_pMnuImgCommunications = new System.Windows.Forms.MenuItem();
@@ -463,9 +464,11 @@ namespace ZalriNia
 			this.m_mnuExit.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
 			this.m_pMnuImgView.Index = 1;
 			this.m_pMnuImgView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.m_pMnuImgToolbar, this.m_pMnuImgPortSettingsWindow, this.m_pMnuImgCommunications,
+				this.m_pMnuImgFunctionExp, this.m_pMnuImgToolbar, this.m_pMnuImgPortSettingsWindow, this.m_pMnuImgCommunications,
 				this.m_pMnuImgSettings, this.menuItem5, this.m_pMnuImgZoomIn, this.m_pMnuImgZoomOut});
 			this.m_pMnuImgView.Text = "&View";
+			this.m_pMnuImgFunctionExp.Text = "Application &Explorer";
+			this.m_pMnuImgFunctionExp.Click += new System.EventHandler(this.mnuImgMainWindow_Click);
 			this.m_pMnuImgToolbar.Checked = true;
 			this.m_pMnuImgToolbar.Text = "&Toolbar";
 			this.m_pMnuImgToolbar.Click += new System.EventHandler(this.mnuImgToolbar_Click);
@@ -2825,7 +2828,7 @@ namespace ZalriNia
 			}
 		}
 
-		/// <summary>Connect, Disconnect, About and Exit are the main window's own commands.</summary>
+		/// <summary>Application Explorer, Connect, Disconnect, About and Exit are the main window's own commands.</summary>
 		private void mnuImgMainWindow_Click(System.Object sender, System.EventArgs e)
 		{
 			frmApplicationWindow pMainWindow = MdiParent as frmApplicationWindow;
@@ -2833,7 +2836,11 @@ namespace ZalriNia
 			{
 				return;
 			}
-			if (sender == m_pMnuImgConnect)
+			if (sender == m_pMnuImgFunctionExp)
+			{
+				pMainWindow.m_mnuViewExplorer.PerformClick();
+			}
+			else if (sender == m_pMnuImgConnect)
 			{
 				pMainWindow.m_mnuDeviceConnect.PerformClick();
 			}
