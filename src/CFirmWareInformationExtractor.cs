@@ -10,6 +10,25 @@ public class CFirmWareInformationExtractor
 	public CFirmWareInformationExtractor()
 	{ }
 
+	// The fields a firmware file carries in lines before its records, e.g. "Revision=22" (no ':',
+	// which would start a record).
+	public string GetProduct()
+	{
+		return GetField("PRODUCT=");
+	}
+	public string GetRevision()
+	{
+		return GetField("REVISION=");
+	}
+	public string GetDate()
+	{
+		return GetField("DATE=");
+	}
+	public string GetDescription()
+	{
+		return GetField("DESCRIPTION=");
+	}
+
 	 /// <summary>
 	 /// Returns the trimmed text after strTitle on the first matching line. It returns null when no
 	 /// line matches or the file is missing.

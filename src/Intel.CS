@@ -46,6 +46,7 @@ internal unsafe class Intel
             byte bIn = binReader.ReadByte();
             l_pBufferStart [i]=  (sbyte)(bIn);
         }
+        binReader.Close();
         uint l_dwOutSize = (uint)(l_pFileSize*0.6);
         m_hCompressedBuffer = (sbyte *)Module.@new(l_dwOutSize);
         if (m_hCompressedBuffer==null)
@@ -83,6 +84,7 @@ internal unsafe class Intel
                 i++;
                 if (i >= l_pFileSize)
                 {
+                    Module.delete((void *)l_pBufferStart);
                     return true;
                 }
             } while (*pNew != ':');
@@ -158,8 +160,8 @@ internal unsafe class Intel
             }
         }
 
+        // m_pCompressedIntel keeps the packed records for the caller, who frees it.
         Module.delete((void *)l_pBufferStart);
-        Module.delete((void *)m_hCompressedBuffer);
         return true;              
     }
 

@@ -853,17 +853,6 @@ ushort* s2);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerSendData(
-        CDeviceHandler* pThis,
-        sbyte* p0,
-        int p1,
-        sbyte* p2,
-        bool p3,
-        bool p4,
-        bool p5);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
     public static extern uint _WinMainCRTStartup();
 
     /// <summary>

@@ -111,6 +111,40 @@ partial class Module
         return 1;
     }
 
+    /// <summary>
+    /// Sends p1 bytes of raw data p0. Firmware (Intel records, see StandInScanner.Firmware.cs) is
+    /// written to the device, to its flash when p4 is true, else to its RAM; p3: wait for the
+    /// device's second ACK, after it has written the image; p5 is not used. Anything else is
+    /// executed as commands, and the reply is also delivered through the event handler. p2
+    /// (256 bytes) receives the device's answer. 0 when the device refused the data or is not
+    /// connected.
+    /// </summary>
+    public unsafe static int DeviceHandlerSendData(
+        CDeviceHandler* pThis,
+        sbyte* p0,
+        int p1,
+        sbyte* p2,
+        bool p3,
+        bool p4,
+        bool p5)
+    {
+        if (!StandInScanner.Instance.IsConnected)
+            return 0;
+        byte[] data = new byte[p1];
+        Marshal.Copy((IntPtr)p0, data, 0, p1);
+        string reply;
+        bool bTaken = true;
+        if (StandInScanner.IsFirmware(data))
+            bTaken = StandInScanner.Instance.TakeFirmware(data, p4, out reply);
+        else
+        {
+            reply = StandInScanner.Instance.Execute(System.Text.Encoding.GetEncoding(28591).GetString(data));
+            StandInScanner.Instance.Deliver(reply);
+        }
+        CopyToBuffer(reply, p2, 256);
+        return bTaken ? 1 : 0;
+    }
+
     private unsafe static int CopyToBuffer(string f_strText, sbyte* f_pBuffer, int f_nSize)
     {
         int n = Math.Min(f_strText.Length, f_nSize - 1);

@@ -165,18 +165,36 @@ public partial class Device : IDisposable
     }
 
     /// <summary>
-    /// Sends the firmware file to the device through the device layer; f_strResult receives the
-    /// device's answer.
+    /// Sends the firmware file to the device through the device layer, into its flash or its RAM;
+    /// f_strResult receives the device's answer. With a compression mode the file is Intel HEX: it
+    /// is packed (Intel.Compress, progress in m_pDownloadPrgBar, which must be set) and nothing is
+    /// sent when a record is bad. Other files are sent as they are.
     /// </summary>
-    public unsafe bool WriteMemory(string f_strFilename, ref string f_strResult)
+    public unsafe bool WriteMemory(string f_strFilename, ref string f_strResult, int f_nCompressionMode = 0, bool f_bWaitForSecondACK = true, bool f_bWriteToFlash = true)
     {
-        byte[] data = System.IO.File.ReadAllBytes(f_strFilename);
+        byte[] data;
+        if (f_nCompressionMode != 0)
+        {
+            Intel pIntel = new Intel(f_strFilename);
+            bool bPacked = pIntel.Compress(m_pDownloadPrgBar);
+            data = new byte[bPacked ? pIntel.GetCompressedSize() : 0];
+            if (bPacked)
+                System.Runtime.InteropServices.Marshal.Copy((IntPtr)pIntel.m_pCompressedIntel, data, 0, data.Length);
+            Module.delete(pIntel.m_pCompressedIntel);
+            if (!bPacked)
+            {
+                f_strResult = GetStringLiteral("IDS_DOWNLOAD_BAD_HEX_FILE");
+                return false;
+            }
+        }
+        else
+            data = System.IO.File.ReadAllBytes(f_strFilename);
         sbyte* pResult = stackalloc sbyte[256];
         pResult[0] = 0;
         int nRet;
         fixed (byte* pData = data)
         {
-            nRet = Module.DeviceHandlerSendData(Module.GetDeviceHandler(), (sbyte*)pData, data.Length, pResult, true, true, false);
+            nRet = Module.DeviceHandlerSendData(Module.GetDeviceHandler(), (sbyte*)pData, data.Length, pResult, f_bWaitForSecondACK, f_bWriteToFlash, false);
         }
         f_strResult = new string(pResult);
         return nRet != 0;
@@ -723,9 +741,19 @@ public partial class Device : IDisposable
 
         return bRet;
     }
+    /// <summary>
+    /// Shows how much of the data has reached the device in the download progress window, if one
+    /// is open. 1: go on.
+    /// </summary>
     public virtual int ReportProgress(int f_iTransferType, int f_iEventType, int f_iNumberOfBytesSentSinceLastUpdate, int f_iTotalBytesTransmitted, int f_iTotalBytesToBeSent)
     {
         int iRet = 1;
+        if (m_pDownloadPrgBar != null && f_iTotalBytesToBeSent > 0)
+        {
+            m_pDownloadPrgBar.SetRange(0, f_iTotalBytesToBeSent);
+            m_pDownloadPrgBar.SetPos(Math.Min(f_iTotalBytesTransmitted, f_iTotalBytesToBeSent));
+            m_pDownloadPrgBar.Refresh();
+        }
         return iRet;
     }
 
@@ -808,7 +836,7 @@ public partial class Device : IDisposable
 
     public virtual bool FlashFirmWareFile(ref string strResult, string strFilename, int CodeCompressionMode, bool WaitForSecondACK, bool WriteToFlash)
     {
-        return WriteMemory(strFilename, ref strResult);
+        return WriteMemory(strFilename, ref strResult, CodeCompressionMode, WaitForSecondACK, WriteToFlash);
     }
 
     /// <summary>

@@ -36,10 +36,13 @@ namespace ZalriNia
 			[MarshalAs(UnmanagedType.U1)] bool WaitForSecondACK,
 			[MarshalAs(UnmanagedType.U1)] bool WriteToFlash)
 		{
-			return true;
+			bool bRet = base.FlashFirmWareFile(ref strResult, strFilename, CodeCompressionMode, WaitForSecondACK, WriteToFlash);
+			// An imager restarts on firmware written to its flash and drops the connection.
+			*DeviceRequiresReconnect = bRet && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) == 0;
+			return bRet;
 		}
 		/// <summary>
-		/// Always returns 1, whatever byte counts are passed in.
+		/// Shows the progress as Device does.
 		/// </summary>
 		public override int ReportProgress(
 			int f_iTransferType,
@@ -48,7 +51,7 @@ namespace ZalriNia
 			int f_iTotalBytesTransmitted,
 			int f_iTotalBytesToBeSent)
 		{
-			return 1;
+			return base.ReportProgress(f_iTransferType, f_iEventType, f_iNumberOfBytesSentSinceLastUpdate, f_iTotalBytesTransmitted, f_iTotalBytesToBeSent);
 		}
 	}
 

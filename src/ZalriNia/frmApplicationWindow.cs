@@ -106,6 +106,10 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		/// <summary>The Download view, null until it is first opened.</summary>
+		public frmDownload m_frmDownload;
+		/// <summary>Kept referenced while the device layer can call it.</summary>
+		private xferdlg.ProgressDelegate m_pProgressDelegate;
 
 		public frmApplicationWindow()
 		{
@@ -305,7 +309,7 @@ namespace ZalriNia
 			this.m_mnuDeviceWriteAllTables.Enabled = false;
 			this.m_mnuDeviceSep2.Text = "-";
 			this.m_mnuDeviceDownload.Text = "Download &Firmware";
-			this.m_mnuDeviceDownload.Enabled = false;
+			this.m_mnuDeviceDownload.Click += new System.EventHandler(this.m_mnuDeviceDownload_Click);
 			this.m_mnuDeviceImaging.Text = "&Imaging";
 			this.m_mnuDeviceImaging.Enabled = false;
 			// 
@@ -435,6 +439,59 @@ namespace ZalriNia
 				DisconnectDevice();
 		}
 
+		#region Firmware Download view
+		/// <summary>Opens the Download view (once) with the current device.</summary>
+		private void m_mnuDeviceDownload_Click(object sender, System.EventArgs e)
+		{
+			if (m_frmDownload == null || m_frmDownload.IsDisposed)
+			{
+				m_frmDownload = new frmDownload();
+				m_frmDownload.MdiParent = this;
+				m_frmDownload.m_pEventHandler += new frmDownload.DownloadFormEventHandler(m_frmDownload_DownloadEvent);
+			}
+			m_frmDownload.set_Device(m_pDevice);
+			m_frmDownload.Show();
+			m_frmDownload.Activate();
+		}
+
+		private void m_frmDownload_DownloadEvent(object sender, int eventIndex)
+		{
+			bool bPortSettingsShown = m_frmPortSettings != null && !m_frmPortSettings.IsDisposed;
+			switch ((frmDownload.m_downloadEvents)eventIndex)
+			{
+				case frmDownload.m_downloadEvents.EV_SHOW_TOOLBAR:
+				case frmDownload.m_downloadEvents.EV_HIDE_TOOLBAR:
+					m_tbMain.Visible = eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_TOOLBAR;
+					break;
+				case frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW:
+				case frmDownload.m_downloadEvents.EV_HIDE_PORT_SETTING_WINDOW:
+					if (bPortSettingsShown != (eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW))
+						m_mnuViewPortSettings.PerformClick();
+					break;
+				case frmDownload.m_downloadEvents.EV_BROWSE_ON:
+				case frmDownload.m_downloadEvents.EV_BROWSE_OFF:
+					if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+						m_frmLeftDockBar.Enabled = eventIndex == (int)frmDownload.m_downloadEvents.EV_BROWSE_ON;
+					break;
+				case frmDownload.m_downloadEvents.EV_RECONNECTDEVICE:
+					DisconnectDevice();
+					ConnectDevice();
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Called by the device layer, on the thread that sends, with the progress of a transfer:
+		/// the Download view's device shows it in its progress window.
+		/// </summary>
+		private int ApplicationEventHandlerOnProgress(int f_iTransferType, int f_iEventType, int f_iNumberOfBytesSentSinceLastUpdate, int f_iTotalBytesTransmitted, int f_iTotalBytesToBeSent)
+		{
+			if (m_frmDownload == null || m_frmDownload.IsDisposed || m_frmDownload.get_Device() == null)
+				return 1;
+			return m_frmDownload.ReportProgress(f_iTransferType, f_iEventType, f_iNumberOfBytesSentSinceLastUpdate, f_iTotalBytesTransmitted, f_iTotalBytesToBeSent);
+		}
+		#endregion
+
 		#region Device
 		/// <summary>
 		/// Opens the port chosen in the preferences, installs the event handler, asks the device
@@ -460,6 +517,8 @@ namespace ZalriNia
 			m_pDataDelegate = new Data_Delegate_Wrapper();
 			m_pDataDelegate._theDelegate = new ReceivedDataDelegate(ApplicationEventHandlerOnData);
 			Marshal.StructureToPtr(m_pDataDelegate, (IntPtr)(&m_pEventHandler->m_Base.m_pfnOnData), false);
+			m_pProgressDelegate = new xferdlg.ProgressDelegate(ApplicationEventHandlerOnProgress);
+			m_pEventHandler->m_Base.m_pfnOnProgress = Marshal.GetFunctionPointerForDelegate(m_pProgressDelegate);
 			Module.DeviceHandlerSetEventHandler(pDeviceHandler, (XEventHandler*)m_pEventHandler);
 
 			// "REVINF<prod id> <base number> <revision> <date>" + ACK
@@ -576,6 +635,8 @@ namespace ZalriNia
 			bool bConnected = m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
 			m_mnuDeviceConnect.Enabled = m_btnTBConnect.Enabled = !bConnected;
 			m_mnuDeviceDisconnect.Enabled = m_btnTBDisconnect.Enabled = bConnected;
+			if (m_frmDownload != null)
+				m_frmDownload.set_Device(m_pDevice);
 			if (m_pEventHandler != null && !bConnected)
 				DisconnectDevice();
 		}
@@ -650,6 +711,8 @@ namespace ZalriNia
 				return;
 			m_pStrSelectedItem = pTreeEvent.Node.Text;
 			m_sbpMessage.Text = m_pStrSelectedItem;
+			if (m_pStrSelectedItem == "Download")
+				m_mnuDeviceDownload.PerformClick();
 		}
 
 		private void m_mnuViewExplorer_Click(object sender, System.EventArgs e)

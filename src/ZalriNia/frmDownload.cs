@@ -306,5 +306,117 @@ namespace ZalriNia
 			// Returns the field itself, which may still be null.
 			return m_pDevice;
 		}
+
+		//Setter function of the m_pDevice member variable: the main window hands in its device, null when there is none.
+		public void		set_Device(Device f_pDevice)
+		{
+			m_pDevice = f_pDevice;
+		}
+
+		private void RaiseDownloadEvent(m_downloadEvents f_eEvent)
+		{
+			if (m_pEventHandler != null)
+				m_pEventHandler(this, (int)f_eEvent);
+		}
+
+		private void frmDownload_Load(object sender, System.EventArgs e)
+		{
+			m_ApplicationPath			= AppDomain.CurrentDomain.BaseDirectory;
+			m_strFileName				= "";
+			m_tbFilepath.Text			= "";
+			m_opendlg					= new System.Windows.Forms.OpenFileDialog();
+			m_opendlg.Filter			= GetStringLiteral("IDS_DOWNLOAD_FILE_FILTER");
+			m_opendlg.InitialDirectory	= m_ApplicationPath;
+		}
+
+		private void frmDownload_Closed(object sender, System.EventArgs e)
+		{
+			m_opendlg.Dispose();
+		}
+
+		//Fills Product, Revision and Date from the device's answer to REVINF.
+		private void m_btnQueryDevFWRev_Click(object sender, System.EventArgs e)
+		{
+			frmApplicationWindow pMain = MdiParent as frmApplicationWindow;
+			// "REVINF<prod id> <base number> <revision> <date>" + ACK + '.'
+			string strReply = m_pDevice != null && pMain != null ? pMain.QueryDevice("REVINF.") : "";
+			string[] strarrayParts = strReply.Length > 8 ? strReply.Substring(6, strReply.Length - 8).Split(' ') : new string[0];
+			if (strarrayParts.Length < 4)
+			{
+				MessageBox.Show(this, GetStringLiteral("IDS_DOWNLOAD_NO_DEVICE"), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			m_tbProduct.Text	= strarrayParts[0];
+			m_tbRevision.Text	= strarrayParts[2];
+			m_tbDate.Text		= strarrayParts[3];
+		}
+
+		private void butt_Browse_Click(object sender, System.EventArgs e)
+		{
+			if (m_opendlg.ShowDialog(this) != DialogResult.OK)
+				return;
+			m_strFileName		= m_opendlg.FileName;
+			m_tbFilepath.Text	= m_strFileName;
+		}
+
+		private void m_btnDwnToDev_Click(object sender, System.EventArgs e)
+		{
+			DownloadFirmware(true);
+		}
+
+		private void m_btnDWToRAM_Click(object sender, System.EventArgs e)
+		{
+			DownloadFirmware(false);
+		}
+
+		//Sends the chosen file into the device's flash or RAM: an Intel HEX file (.hex) packed, any other as it is.
+		//Meanwhile a progress window shows, and the toolbar, the port settings window and the explorer are off.
+		//A device that restarts on its new firmware is reconnected by the main window.
+		private unsafe void DownloadFirmware(bool f_bWriteToFlash)
+		{
+			Device pDevice = m_pDevice;
+			if (pDevice == null || !File.Exists(m_strFileName))
+			{
+				MessageBox.Show(this, GetStringLiteral(pDevice == null ? "IDS_DOWNLOAD_NO_DEVICE" : "IDS_DOWNLOAD_NO_FILE"), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			CFirmWareInformationExtractor pFileInfo = new CFirmWareInformationExtractor(m_strFileName);
+			frmApplicationWindow pMain = MdiParent as frmApplicationWindow;
+			m_TBVisible = pMain != null && pMain.m_tbMain.Visible;
+			m_PSVisible = pMain != null && pMain.m_frmPortSettings != null && !pMain.m_frmPortSettings.IsDisposed;
+			RaiseDownloadEvent(m_downloadEvents.EV_BROWSE_OFF);
+			RaiseDownloadEvent(m_downloadEvents.EV_HIDE_TOOLBAR);
+			RaiseDownloadEvent(m_downloadEvents.EV_HIDE_PORT_SETTING_WINDOW);
+			pDevice.m_pDownloadPrgBar = new FormConfigureProgressBar(1, false);
+			pDevice.m_pDownloadPrgBar[0].Text = String.Format(GetStringLiteral("IDS_DOWNLOAD_PROGRESS"), Path.GetFileName(m_strFileName));
+			pDevice.m_pDownloadPrgBar.StartPosition = FormStartPosition.CenterScreen;
+			pDevice.m_pDownloadPrgBar.Show(this);
+			pDevice.SetFocus();
+			string strResult = "";
+			bool bReconnect = false, bOk;
+			int nCompressionMode = m_strFileName.EndsWith(".hex", StringComparison.OrdinalIgnoreCase) ? 1 : 0;
+			try
+			{
+				ImageDevice pImageDevice = pDevice as ImageDevice;
+				bOk = pImageDevice != null ? pImageDevice.FlashFirmWareFile(ref strResult, m_strFileName, nCompressionMode, &bReconnect, true, f_bWriteToFlash)
+					: pDevice.FlashFirmWareFile(ref strResult, m_strFileName, nCompressionMode, true, f_bWriteToFlash);
+				if (bOk)
+					MessageBox.Show(this, String.Format(GetStringLiteral("IDS_DOWNLOAD_DONE"), strResult.TrimEnd('\x06'), pFileInfo.GetRevision(), pFileInfo.GetDate(), pFileInfo.GetDescription()), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				else
+					MessageBox.Show(this, String.Format(GetStringLiteral("IDS_DOWNLOAD_FAILED"), strResult.TrimEnd('\x06', '\x15')), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			finally
+			{
+				pDevice.m_pDownloadPrgBar.Close();
+				pDevice.m_pDownloadPrgBar = null;
+				if (m_TBVisible)
+					RaiseDownloadEvent(m_downloadEvents.EV_SHOW_TOOLBAR);
+				if (m_PSVisible)
+					RaiseDownloadEvent(m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW);
+				RaiseDownloadEvent(m_downloadEvents.EV_BROWSE_ON);
+			}
+			if (bReconnect)
+				RaiseDownloadEvent(m_downloadEvents.EV_RECONNECTDEVICE);
+		}
 	}
 }
