@@ -391,6 +391,7 @@ namespace ZalriNia
 			pDevice.m_pDownloadPrgBar[0].Text = String.Format(GetStringLiteral("IDS_DOWNLOAD_PROGRESS"), Path.GetFileName(m_strFileName));
 			pDevice.m_pDownloadPrgBar.StartPosition = FormStartPosition.CenterScreen;
 			pDevice.m_pDownloadPrgBar.Show(this);
+			Application.DoEvents();
 			pDevice.SetFocus();
 			string strResult = "";
 			bool bReconnect = false, bOk;
@@ -409,14 +410,14 @@ namespace ZalriNia
 			{
 				pDevice.m_pDownloadPrgBar.Close();
 				pDevice.m_pDownloadPrgBar = null;
+				if (bReconnect)
+					RaiseDownloadEvent(m_downloadEvents.EV_RECONNECTDEVICE);
 				if (m_TBVisible)
 					RaiseDownloadEvent(m_downloadEvents.EV_SHOW_TOOLBAR);
 				if (m_PSVisible)
 					RaiseDownloadEvent(m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW);
 				RaiseDownloadEvent(m_downloadEvents.EV_BROWSE_ON);
 			}
-			if (bReconnect)
-				RaiseDownloadEvent(m_downloadEvents.EV_RECONNECTDEVICE);
 		}
 	}
 }
