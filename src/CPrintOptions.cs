@@ -51,6 +51,20 @@ public partial class CPrintOptions
     {
         return CApplicationSettings.GetStringLiteral(f_pStrLiteralId);
     }
+    //True when a printer is installed; otherwise tells the user so
+    private bool IsPrinterInstalled()
+    {
+        try
+        {
+            if(PrinterSettings.InstalledPrinters.Count > 0)
+                return true;
+        }
+        catch(Exception)
+        {
+        }
+        MessageBox.Show(GetStringLiteral("IDS_NO_PRINTER_INSTALLED"), GetStringLiteral("IDS_APP_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+        return false;
+    }
     #endregion 
 
     #region Constructor
@@ -116,8 +130,9 @@ public partial class CPrintOptions
             // Rows that fit: for example, a margin height of 900 with a line height of 15 gives 60
             // rows.
             linesPerPage =(e.MarginBounds.Height/(newFont.GetHeight(e.Graphics)));
-            // Characters per row: for example, 900 divided by a 10-point font size gives 90.
-            nCountPerLine=(int)(e.MarginBounds.Height/(newFont.Size));
+            // Characters per row: for example, a margin width of 900 divided by a 10-point font size
+            // gives 90.
+            nCountPerLine=(int)(e.MarginBounds.Width/(newFont.Size));
             
             if(linesPerPage>0)
             {

@@ -39,11 +39,6 @@ partial class Module {
             nValue = unchecked(nValue * 10 + (f_pStrValue[i++] - '0'));
         return nSign * nValue;
     }
-    /// <summary>
-    /// The file name must be a null-terminated ANSI string.
-    /// </summary>
-    [DllImport("azten32.dll", EntryPoint = "waAztecEncodeFile", CharSet = System.Runtime.InteropServices.CharSet.Ansi, SetLastError=false, ExactSpelling=false)]
-    public static extern unsafe int waAztecEncodeFile(BarCodeImages.AztecInput_t* pIn, sbyte* pszFileName);
 
     /// <summary>
     /// wParam and lParam are fixed as 32-bit uints in this signature.
@@ -850,17 +845,6 @@ ushort* s2);
         HSTRING* s,
         bool bCheckScriptTag,
         bool bParseData);
-
-    [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [System.Security.SuppressUnmanagedCodeSecurity()]
-    public unsafe static extern int DeviceHandlerSendData(
-        CDeviceHandler* pThis,
-        sbyte* p0,
-        int p1,
-        sbyte* p2,
-        bool p3,
-        bool p4,
-        bool p5);
 
     [MethodImplAttribute(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity()]

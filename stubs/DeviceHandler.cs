@@ -69,6 +69,26 @@ partial class Module
         return 1;
     }
 
+    /// <summary>
+    /// Sends the p1 bytes at p0 as they are (a raw command). The stand-in takes them as command
+    /// text; the device's reply arrives through the event handler. p2 (the result text) and the
+    /// flags p3..p5 are for firmware data.
+    /// </summary>
+    public unsafe static int DeviceHandlerSendData(
+        CDeviceHandler* pThis,
+        sbyte* p0,
+        int p1,
+        sbyte* p2,
+        bool p3,
+        bool p4,
+        bool p5)
+    {
+        if (!StandInScanner.Instance.IsConnected)
+            return 0;
+        StandInScanner.Instance.Deliver(StandInScanner.Instance.Execute(new string(p0, 0, p1, System.Text.Encoding.GetEncoding(28591))));
+        return 1;
+    }
+
     /// <summary>Sets a port parameter by name (Port, RTS).</summary>
     public unsafe static int DeviceHandlerSetParameter(
         CDeviceHandler* pThis,

@@ -57,5 +57,7 @@ namespace ATL
 
 namespace BarCodeImages
 {
-	public struct AztecInput_t { }
+	/// <summary>What waAztecEncodeFile encodes: nDataLength bytes at pData, nXDimension pixels per module.</summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public unsafe struct AztecInput_t { public sbyte* pData; public int nDataLength; public int nXDimension; }
 }

@@ -64,6 +64,7 @@ namespace ZalriNia
 			this.Load += new System.EventHandler(this.BarCodeWindow_Load);
 			this.Activated += new System.EventHandler(this.BarCodeWindow_Activated);
 			this.Deactivate += new System.EventHandler(this.BarCodeWindow_Deactivate);
+			this.Closed += new System.EventHandler(this.BarCodeWindow_Closed);
 			this.ResumeLayout(false);
 
 		}
@@ -145,9 +146,6 @@ namespace ZalriNia
 			this.m_mnuTemp = new System.Windows.Forms.MenuItem(this.Text,new System.EventHandler(this.My_Click));
 			menuWindow.MenuItems.Add(this.m_mnuTemp);
 
-			/* paint event handler */
-			this.m_picBarCode.Paint += new System.Windows.Forms.PaintEventHandler(this.m_picBarCode_Paint);
-
 			/* toolbar */
 			this.m_CtrlCollection = this.MdiParent.Controls;
 
@@ -170,6 +168,40 @@ namespace ZalriNia
 		private void My_Click(object f_sender, System.EventArgs f_e)
 		{
 			this.Activate();
+		}
+		private void BarCodeWindow_Closed(object f_sender, System.EventArgs f_e)
+		{
+			// Removes this window's entry from the WINDOW menu.
+			this.m_mnuTemp.Parent.MenuItems.Remove(this.m_mnuTemp);
+		}
+		/// <summary>
+		/// Left button zooms in and right button zooms out. Other buttons do nothing.
+		/// </summary>
+		private void m_picBarCode_MouseDown(object sender, System.Windows.Forms.MouseEventArgs f_pE)
+		{
+			switch (f_pE.Button)
+			{
+				case MouseButtons.Left:
+					UpdateZoomWindow(true);
+					break;
+				case MouseButtons.Right:
+					UpdateZoomWindow(false);
+					break;
+			}
+		}
+		/// <summary>
+		/// One zoom step in or out: the bar code is shown at 1 to 5 times its size (m_nZoomCount 0
+		/// to 4), so its modules stay whole pixels.
+		/// </summary>
+		public void UpdateZoomWindow(bool f_bZoomIn)
+		{
+			if (f_bZoomIn && this.m_nZoomCount < 4)
+				this.m_nZoomCount++;
+			else if (!f_bZoomIn && this.m_nZoomCount > 0)
+				this.m_nZoomCount--;
+			this.m_nZoomWd = this.m_Img.Width * (this.m_nZoomCount + 1);
+			this.m_nZoomHt = this.m_Img.Height * (this.m_nZoomCount + 1);
+			this.m_picBarCode.Invalidate();
 		}
 	/// <summary>
 	/// m_Img and the zoom size must be set before the first paint. The image is stretched to
@@ -202,6 +234,19 @@ namespace ZalriNia
 		int l_iYPos = f_pE.Y, l_iXPos = f_pE.X;
 		m_Panel1.Text = string.Format("( {0},{1} )", l_iXPos, l_iYPos);
 	}
+		private void BarCodeWindow_Activated(object sender, System.EventArgs f_pE)
+		{
+			// The reverse of Deactivate: checks this window's entry in the window menu and shows
+			// the zoom items and buttons.
+			m_mnuTemp.Checked = true;
+			Menu.MenuItemCollection menuItemsEditUI = ((Menu)this.m_MenuItems[2]).MenuItems ;
+			menuItemsEditUI[3].Visible = (true);
+			menuItemsEditUI[4].Visible = (true);
+			menuItemsEditUI[5].Visible = (true);
+			menuItemsEditUI[6].Visible = (true);
+			this.m_btnTBZoomIn.Enabled = true;
+			this.m_btnTBZoomOut.Enabled = true;
+		}
 		/////////////////////////////////////////////////////////////////////
 		// Name   : private void BarCodeWindow_Deactivate(object sender, System.EventArgs f_pE)
 		// Returns: None
@@ -216,9 +261,12 @@ namespace ZalriNia
 			Menu.MenuItemCollection menuItemsEditUI = ((Menu)this.m_MenuItems[2]).MenuItems ;
 
 
-			menuItemsEditUI[2].Visible = (false);
 			menuItemsEditUI[3].Visible = (false);
 			menuItemsEditUI[4].Visible = (false);
+			menuItemsEditUI[5].Visible = (false);
+			menuItemsEditUI[6].Visible = (false);
+			this.m_btnTBZoomIn.Enabled = false;
+			this.m_btnTBZoomOut.Enabled = false;
 
 			
 		}

@@ -49,10 +49,12 @@ namespace ZalriNia
         private System.Windows.Forms.MenuItem m_mnuDeviceSubItems;
         private System.Windows.Forms.MenuItem m_mnuImageShiping;
         private System.Windows.Forms.Label m_lbCmdCenter;
-        private ChildForm m_frmChild;
+        private System.Windows.Forms.Form m_frmChild;
         private System.Drawing.Bitmap m_bmImage;
         private string m_strCmd;
         private bool m_bCommTextFlag;
+        private string m_strLastText = "";
+        private string m_strUndoText = "";
         private static int m_BarCodeNumber;
 
         public CommandCenter()
@@ -304,6 +306,122 @@ namespace ZalriNia
         private void CommandCenter_Activated(object f_pSender, System.EventArgs f_pE)
         {
         }
+        /// <summary>
+        /// The main window sets m_ParentForm and m_mnuItemsCollection before it shows this form.
+        /// </summary>
+        private void CommandCenter_Load(object f_pSender, System.EventArgs f_pE)
+        {
+            m_mnuDeviceSubItems = m_mnuItemsCollection[3];
+            m_CtrlCollection = m_ParentForm.Controls;
+            for(int i = 0; i < m_CtrlCollection.Count; i++)
+            {
+                if(m_CtrlCollection[i].GetType().Equals(typeof(System.Windows.Forms.ToolBar)))
+                    m_ToolBar = (System.Windows.Forms.ToolBar)m_CtrlCollection[i];
+            }
+            m_TBCollection = m_ToolBar.Buttons;
+            m_btnTBSave = m_TBCollection[1];
+            m_btnTBPrint = m_TBCollection[2];
+            m_btnTBZoomIn = m_TBCollection[4];
+            m_btnTBZoomOut = m_TBCollection[5];
+            m_btnTBZoomSEP = m_TBCollection[6];
+        }
+        private void CommandCenter_Closed(object f_pSender, System.EventArgs f_pE)
+        {
+            // View > Communication Window is checked only while this window is open.
+            m_mnuItemsCollection[2].MenuItems[2].Checked = false;
+        }
+        /// <summary>
+        /// Sends the typed text as a menu command, which ends with '.', ';' or '!': a '.' is added
+        /// when it has none. The device's reply shows in the scan data window.
+        /// </summary>
+        private void m_btnSendMenuCmd_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            m_strCmd = m_cmbComm.Text;
+            if(this.StoreCmd())
+                this.ExecuteCommand(m_strCmd.TrimEnd().EndsWith(".") || m_strCmd.TrimEnd().EndsWith(";") || m_strCmd.TrimEnd().EndsWith("!") ? m_strCmd : m_strCmd + ".");
+            m_cmbComm.Text = m_strCmd;
+        }
+        /// <summary>
+        /// Sends the typed text as it is, for commands outside the menu.
+        /// </summary>
+        private void m_btnSendNonMenuCmd_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            m_strCmd = m_cmbComm.Text;
+            if(this.StoreCmd())
+                this.ExecuteCommand(m_strCmd);
+            m_cmbComm.Text = m_strCmd;
+        }
+        /// <summary>
+        /// Sends the typed text byte for byte as raw data; control characters are typed as the
+        /// scan data window shows them expanded (e.g. "<SYN>M<CR>").
+        /// </summary>
+        private unsafe void m_btnSendRawCmd_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            m_strCmd = m_cmbComm.Text;
+            if(this.StoreCmd())
+            {
+                byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(ScanDataForm.CollapseControlChars(m_strCmd));
+                fixed(byte* pBytes = pData)
+                {
+                    Module.DeviceHandlerSendData(Module.GetDeviceHandler(), (sbyte*)pBytes, pData.Length, null, false, false, false);
+                }
+            }
+            m_cmbComm.Text = m_strCmd;
+        }
+        private void DisplayAllSetting_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            // The current value of every setting.
+            this.ExecuteCommand("?.");
+        }
+        private void DisplaySettingRanges_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            // The range of every setting.
+            this.ExecuteCommand("*.");
+        }
+        private void DisplayFirmwareRevision_Click(object f_pSender, System.EventArgs f_pE)
+        {
+            this.ExecuteCommand("REVINF.");
+        }
+        /// <summary>
+        /// Encodes f_pStrCmd as an Aztec bar code and shows it in a new bar-code window; the
+        /// windows are numbered by m_BarCodeNumber. Blank text builds nothing.
+        /// </summary>
+        private unsafe void BuildBarCode(string f_pStrCmd)
+        {
+            if(f_pStrCmd.Trim().Length == 0)
+                return;
+            string pStrFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CommandBarCode" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bmp");
+            byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(f_pStrCmd);
+            IntPtr pIntFile = Marshal.StringToHGlobalAnsi(pStrFile);
+            int nRet;
+            fixed(byte* pBytes = pData)
+            {
+                BarCodeImages.AztecInput_t pInput;
+                pInput.pData = (sbyte*)pBytes;
+                pInput.nDataLength = pData.Length;
+                pInput.nXDimension = 3;
+                nRet = Module.waAztecEncodeFile(&pInput, (sbyte*)pIntFile.ToPointer());
+            }
+            Marshal.FreeHGlobal(pIntFile);
+            if(nRet != 0)
+            {
+                MessageBox.Show(this, GetStringLiteral("IDS_BARCODE_NOT_BUILT"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            // A copy of the image is kept, so the file is not held open.
+            using(Bitmap pFileImage = new Bitmap(pStrFile))
+            {
+                m_bmImage = new Bitmap(pFileImage);
+            }
+            System.IO.File.Delete(pStrFile);
+            this.GetBarCodeWindow();
+            m_BarWin.m_Img = m_bmImage;
+            m_BarWin.m_nZoomWd = m_bmImage.Width;
+            m_BarWin.m_nZoomHt = m_bmImage.Height;
+            m_BarCodeNumber++;
+            m_BarWin.Text = "Bar Code " + m_BarCodeNumber + " - " + f_pStrCmd;
+            m_BarWin.Show();
+        }
         private void m_btnBuildCommandBarCode_Click(object f_pSender, System.EventArgs f_pE)
         {
             // Text is captured before BuildBarCode and StoreCmd run and is written back afterward,
@@ -316,7 +434,18 @@ namespace ZalriNia
         }
         private void m_mnuUndo_Click(object sender, System.EventArgs e)
         {
-
+            // Undo and redo alternate: the text goes back to what it was before its last change.
+            m_cmbComm.Text = m_strUndoText;
+            m_cmbComm.SelectionStart = m_cmbComm.Text.Length;
+        }
+        private void m_mnuCut_Click(object sender, System.EventArgs e)
+        {
+            this.m_mnuCopy_Click(sender, e);
+            m_cmbComm.SelectedText = "";
+        }
+        private void m_mnuDelete_Click(object sender, System.EventArgs e)
+        {
+            m_cmbComm.SelectedText = "";
         }
         private void m_mnuCopy_Click(object sender, System.EventArgs e)
         {
@@ -390,6 +519,8 @@ namespace ZalriNia
         private void m_cmbComm_TextChanged(object sender, System.EventArgs e)
         {
             m_bCommTextFlag = true;
+            m_strUndoText = m_strLastText;
+            m_strLastText = m_cmbComm.Text;
         }
         private void GetBarCodeWindow()
         {
@@ -401,12 +532,13 @@ namespace ZalriNia
         {
             bool blStoreCmd = false;
             // Whitespace-only text stores nothing and returns false; true means the text was
-            // non-blank, even if the history was empty and nothing was inserted.
+            // non-blank and is now the first entry of the history.
             if(m_cmbComm.Text.Trim().ToString().Length > 0)
             {
                 blStoreCmd = true;
-                // The loop body never runs on an empty history, so a first command is never
-                // inserted; later commands are added only when the list already has entries.
+                if(m_cmbComm.Items.Count == 0)
+                    m_cmbComm.Items.Insert(0,m_cmbComm.Text);
+                else
                 for(int nCmdCount=0; nCmdCount<m_cmbComm.Items.Count; nCmdCount++)
                 {
                     // Matching ignores case, so "abc" and "ABC" occupy one slot and the most
@@ -444,9 +576,9 @@ namespace ZalriNia
                     // code page do not reach the device unchanged.
                     IntPtr pIntLiteral = Marshal.StringToHGlobalAnsi(f_pStrCommandText);
                     sbyte * pSbLiteral = (sbyte *)pIntLiteral.ToPointer();
-                    Module.SendCommand(pDeviceHandler, pSbLiteral);    
+                    Module.DeviceHandlerSendCommand(pDeviceHandler, pSbLiteral);    
                     IntPtr lPtr = new IntPtr(pSbLiteral);
-                    // The buffer is freed straight after SendCommand returns, so the native side
+                    // The buffer is freed straight after DeviceHandlerSendCommand returns, so the native side
                     // must not keep the pointer.
                     Marshal.FreeHGlobal(lPtr); 
                 }	
@@ -467,7 +599,7 @@ namespace ZalriNia
         }
         private string GetStringLiteral(string f_pStrLiteralId)
         {
-            return ZalriNia.CApplicationSettings.GetStringLiteral(f_pStrLiteralId);
+            return CApplicationSettings.GetStringLiteral(f_pStrLiteralId);
         }
         private void m_cmbComm_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {

@@ -79,6 +79,12 @@ namespace ZalriNia
 		private HelpProvider m_pSDWHelpProvider;
 		#endregion
 		private bool			m_UndoRedoFlag;
+		/// <summary>Prints and previews the text; keeps the page settings between prints.</summary>
+		private CPrintOptions	m_pPrintOptions;
+		/// <summary>The names the control characters 0 to 31 are shown with when expanded.</summary>
+		private static readonly string[] m_strarrControlNames = { "NUL", "SOH", "STX", "ETX", "EOT", "ENQ", "ACK", "BEL",
+			"BS", "HT", "LF", "VT", "FF", "CR", "SO", "SI", "DLE", "DC1", "DC2", "DC3", "DC4", "NAK", "SYN", "ETB",
+			"CAN", "EM", "SUB", "ESC", "FS", "GS", "RS", "US" };
 
 		/// <summary>
 		/// Constructor
@@ -316,6 +322,195 @@ namespace ZalriNia
 		{
 			Activate();	
 		}
+
+		/// <summary>
+		/// Event: Load. Takes the main window's File, Edit and View items and its toolbar buttons,
+		/// restores the font of the last scan data window, lays the controls out and adds this
+		/// window's entry to the WINDOW menu.
+		/// </summary>
+		private void ScanDataForm_Load(Object f_pSender, EventArgs f_pE)
+		{
+			m_micItems				= MdiParent.Menu.MenuItems;
+			m_mnuFileSubItems		= m_micItems[0];
+			m_mnuSave				= m_mnuFileSubItems.MenuItems[1];
+			m_mnuSaveAs				= m_mnuFileSubItems.MenuItems[2];
+			m_mnuPrintSetup			= m_mnuFileSubItems.MenuItems[4];
+			m_mnuprintPriview		= m_mnuFileSubItems.MenuItems[5];
+			m_mnuPrint				= m_mnuFileSubItems.MenuItems[6];
+			m_mnuEditSubItems		= m_micItems[1];
+			m_mnuMainWndCut			= m_mnuEditSubItems.MenuItems[1];
+			m_mnuMainWndCopy		= m_mnuEditSubItems.MenuItems[2];
+			m_mnuMainWndPaste		= m_mnuEditSubItems.MenuItems[3];
+
+			m_CtrlCollection		= MdiParent.Controls;
+			for (int i = 0; i < m_CtrlCollection.Count; i++)
+			{
+				if (m_CtrlCollection[i].GetType().Equals(typeof(System.Windows.Forms.ToolBar)))
+					m_ToolBar = (System.Windows.Forms.ToolBar)m_CtrlCollection[i];
+			}
+			m_TBCollection			= m_ToolBar.Buttons;
+			m_btnTBSave				= m_TBCollection[1];
+			m_btnTBPrint			= m_TBCollection[2];
+			m_btnTBZoomIn			= m_TBCollection[4];
+			m_btnTBZoomOut			= m_TBCollection[5];
+			m_btnTBZoomSEP			= m_TBCollection[6];
+
+			m_FontName = CApplicationSettings.ReadSetting(@"ScanDataWindow\FontName");
+			if (m_FontName != null)
+			{
+				m_FontSize		= float.Parse(CApplicationSettings.ReadSetting(@"ScanDataWindow\FontSize", "11.25"), System.Globalization.CultureInfo.InvariantCulture);
+				m_FontStyle		= int.Parse(CApplicationSettings.ReadSetting(@"ScanDataWindow\FontStyle", "0"));
+				m_FrontColor	= long.Parse(CApplicationSettings.ReadSetting(@"ScanDataWindow\FontColor", "-16777216"));
+				m_rtbScanData.Font		= new Font(m_FontName, m_FontSize, (FontStyle)m_FontStyle);
+				m_rtbScanData.ForeColor	= Color.FromArgb((int)m_FrontColor);
+			}
+
+			// The buttons keep the gap below them that the designer gave them (12 pixels), and
+			// m_ndiff is that gap plus the button height, the borders and the caption, less 8.
+			m_ndiff		= this.Height - this.ClientSize.Height + m_btnScanDataFonts.Height + 12 - 8;
+			m_nHeight	= 0;
+			ScanDataForm_SizeChanged(this, EventArgs.Empty);
+
+			m_NewWndMenuItem	= new XtendedMenuItem(this.Text, new System.EventHandler(this.My_Click));
+			m_mnuTemp			= m_NewWndMenuItem;
+			m_micItems[5].MenuItems.Add(m_mnuTemp);
+		}
+
+		/// <summary>
+		/// Event: Closing. Offers to save text that was received or edited since it was last saved.
+		/// </summary>
+		private void ScanDataForm_Closing(Object f_pSender, CancelEventArgs f_pE)
+		{
+			if (m_rtbScanData.Text.Length == 0 || (!m_bScanDataFlag && !m_bScanDataTextFlag))
+				return;
+			DialogResult nResult = MessageBox.Show(this, GetStringLiteral("IDS_SCANDATA_SAVE_CHANGES"), Text,
+				MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+			if (nResult == DialogResult.Cancel || (nResult == DialogResult.Yes && !SaveScanData(false)))
+				f_pE.Cancel = true;
+		}
+
+		/// <summary>
+		/// Event: Closed. Removes this window's entry from the WINDOW menu.
+		/// </summary>
+		private void ScanDataForm_Close(Object f_pSender, EventArgs f_pE)
+		{
+			if (m_mnuTemp != null && m_mnuTemp.Parent != null)
+				m_mnuTemp.Parent.MenuItems.Remove(m_mnuTemp);
+		}
+
+		/// <summary>
+		/// Keeps the text box's font and colour in m_FontName, m_FontSize, m_FontStyle and
+		/// m_FrontColor and in the registry, from where the next scan data window takes them.
+		/// </summary>
+		private void SaveFontForView()
+		{
+			m_FontName		= m_rtbScanData.Font.Name;
+			m_FontSize		= m_rtbScanData.Font.Size;
+			m_FontStyle		= (int)m_rtbScanData.Font.Style;
+			m_FrontColor	= m_rtbScanData.ForeColor.ToArgb();
+			CApplicationSettings.WriteSetting(@"ScanDataWindow\FontName", m_FontName);
+			CApplicationSettings.WriteSetting(@"ScanDataWindow\FontSize", m_FontSize.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			CApplicationSettings.WriteSetting(@"ScanDataWindow\FontStyle", m_FontStyle);
+			CApplicationSettings.WriteSetting(@"ScanDataWindow\FontColor", (int)m_FrontColor);
+		}
+
+		/// <summary>
+		/// Event: CheckedChanged. Shows the control characters of the text expanded (e.g. "<CR><LF>"),
+		/// or as they were received.
+		/// </summary>
+		private void m_chkScanDataCheckBox_CheckedChanged(Object f_pSender, EventArgs f_pE)
+		{
+			bool bEdited = m_bScanDataTextFlag;
+			m_rtbScanData.Text = m_chkScanDataCheckBox.Checked ? ExpandControlChars(m_rtbScanData.Text)
+				: CollapseControlChars(m_rtbScanData.Text);
+			m_bScanDataTextFlag = bEdited;
+		}
+
+		/// <summary>
+		/// Writes each control character of f_strText as its name in angle brackets; a line feed
+		/// also keeps its line break, e.g. "A\r\n" becomes "A<CR><LF>\n".
+		/// </summary>
+		public static string ExpandControlChars(string f_strText)
+		{
+			System.Text.StringBuilder pStrExpanded = new System.Text.StringBuilder();
+			foreach (char c in f_strText)
+			{
+				if (c < ' ')
+					pStrExpanded.Append('<').Append(m_strarrControlNames[c]).Append('>').Append(c == '\n' ? "\n" : "");
+				else
+					pStrExpanded.Append(c);
+			}
+			return pStrExpanded.ToString();
+		}
+
+		/// <summary>
+		/// The reverse of ExpandControlChars: each control character name in angle brackets
+		/// becomes the character again.
+		/// </summary>
+		public static string CollapseControlChars(string f_strText)
+		{
+			System.Text.StringBuilder pStrCollapsed = new System.Text.StringBuilder();
+			for (int i = 0; i < f_strText.Length; i++)
+			{
+				int nEnd = f_strText[i] == '<' ? f_strText.IndexOf('>', i) : -1;
+				int nChar = nEnd > i ? Array.IndexOf(m_strarrControlNames, f_strText.Substring(i + 1, nEnd - i - 1)) : -1;
+				if (nChar < 0)
+				{
+					pStrCollapsed.Append(f_strText[i]);
+					continue;
+				}
+				pStrCollapsed.Append((char)nChar);
+				i = nEnd;
+				// the line break that follows an expanded line feed
+				if (nChar == '\n' && i + 1 < f_strText.Length && f_strText[i + 1] == '\n')
+					i++;
+			}
+			return pStrCollapsed.ToString();
+		}
+
+		/// <summary>
+		/// File > Save (f_bSaveAs false; asks for a name only the first time) and Save As: writes
+		/// the text to a file. False when the user cancelled.
+		/// </summary>
+		public bool SaveScanData(bool f_bSaveAs)
+		{
+			if (f_bSaveAs || m_strFilePath == null)
+			{
+				m_dlgSaveScanData.Filter	= "Text files (*.txt)|*.txt|All files (*.*)|*.*";
+				m_dlgSaveScanData.FileName	= m_strFileName != null ? m_strFileName : "";
+				if (m_dlgSaveScanData.ShowDialog(this) != DialogResult.OK)
+					return false;
+				m_strFilePath	= m_dlgSaveScanData.FileName;
+				m_strFileName	= Path.GetFileName(m_strFilePath);
+			}
+			File.WriteAllText(m_strFilePath, m_rtbScanData.Text, System.Text.Encoding.GetEncoding(28591));
+			m_bScanDataFlag			= false;
+			m_bScanDataTextFlag		= false;
+			return true;
+		}
+
+		/// <summary>
+		/// File > Print (f_bPreview false) and Print Preview: the text in the text box's font and colour.
+		/// </summary>
+		public void PrintScanData(bool f_bPreview)
+		{
+			if (m_pPrintOptions == null)
+				m_pPrintOptions = new CPrintOptions();
+			if (f_bPreview)
+				m_pPrintOptions.TextPreview(m_rtbScanData.Text, m_rtbScanData.Font, new SolidBrush(m_rtbScanData.ForeColor));
+			else
+				m_pPrintOptions.PrintText(m_rtbScanData.Text, m_rtbScanData.Font, new SolidBrush(m_rtbScanData.ForeColor));
+		}
+
+		/// <summary>
+		/// File > Print Setup: the page settings the following prints use.
+		/// </summary>
+		public void PrintSetupScanData()
+		{
+			if (m_pPrintOptions == null)
+				m_pPrintOptions = new CPrintOptions();
+			m_pPrintOptions.DisplayPageSettings();
+		}
 				
 		/// <summary>
 		/// Event: SizeChanged
@@ -502,6 +697,15 @@ namespace ZalriNia
 				if ( iData != null )
 					m_rtbScanData.SelectedText = iData.ToString();
 			}
+		}
+
+		/// <summary>
+		/// Cuts the selected text to the clipboard
+		/// </summary>
+		private void m_mnuCut_Click(Object sender, System.EventArgs e)
+		{
+			m_mnuCopy_Click(sender, e);
+			m_rtbScanData.SelectedText = "";
 		}
 
 		/// <summary>

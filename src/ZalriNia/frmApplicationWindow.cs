@@ -106,6 +106,9 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		/// <summary>The primary scan data window, where the data the device sends is shown; null while closed.</summary>
+		public ScanDataForm m_frmScanData;
+		public CommandCenter m_frmCommandCenter;
 
 		public frmApplicationWindow()
 		{
@@ -219,16 +222,21 @@ namespace ZalriNia
 			this.m_mnuFileSave.Text = "&Save";
 			this.m_mnuFileSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.m_mnuFileSave.Enabled = false;
+			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSaveAs.Text = "Save &As...";
 			this.m_mnuFileSaveAs.Enabled = false;
+			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSep1.Text = "-";
 			this.m_mnuFilePrintSetup.Text = "Print Set&up...";
 			this.m_mnuFilePrintSetup.Enabled = false;
+			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFilePrintPreview.Text = "Print Pre&view";
 			this.m_mnuFilePrintPreview.Enabled = false;
+			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFilePrint.Text = "&Print...";
 			this.m_mnuFilePrint.Shortcut = System.Windows.Forms.Shortcut.CtrlP;
 			this.m_mnuFilePrint.Enabled = false;
+			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSep2.Text = "-";
 			this.m_mnuFilePreferences.Text = "Pr&eferences...";
 			this.m_mnuFilePreferences.Click += new System.EventHandler(this.m_mnuFilePreferences_Click);
@@ -246,10 +254,13 @@ namespace ZalriNia
 			this.m_mnuEditUndo.Enabled = false;
 			this.m_mnuEditCut.Text = "Cu&t";
 			this.m_mnuEditCut.Enabled = false;
+			this.m_mnuEditCut.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			this.m_mnuEditCopy.Text = "&Copy";
 			this.m_mnuEditCopy.Enabled = false;
+			this.m_mnuEditCopy.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			this.m_mnuEditPaste.Text = "&Paste";
 			this.m_mnuEditPaste.Enabled = false;
+			this.m_mnuEditPaste.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			// 
 			// m_mnuView: items 3 to 6 are the zoom group that image and bar-code windows show
 			// 
@@ -264,17 +275,19 @@ namespace ZalriNia
 			this.m_mnuViewPortSettings.Text = "&Port Settings Window";
 			this.m_mnuViewPortSettings.Click += new System.EventHandler(this.m_mnuViewPortSettings_Click);
 			this.m_mnuViewCommunication.Text = "&Communication Window";
-			this.m_mnuViewCommunication.Enabled = false;
+			this.m_mnuViewCommunication.Click += new System.EventHandler(this.m_mnuViewCommunication_Click);
 			this.m_mnuViewZoomSep1.Text = "-";
 			this.m_mnuViewZoomSep1.Visible = false;
 			this.m_mnuViewZoomIn.Text = "Zoom &In";
 			this.m_mnuViewZoomIn.Visible = false;
+			this.m_mnuViewZoomIn.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
 			this.m_mnuViewZoomOut.Text = "Zoom &Out";
 			this.m_mnuViewZoomOut.Visible = false;
+			this.m_mnuViewZoomOut.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
 			this.m_mnuViewZoomSep2.Text = "-";
 			this.m_mnuViewZoomSep2.Visible = false;
 			this.m_mnuViewScanData.Text = "&Scan Data Window";
-			this.m_mnuViewScanData.Enabled = false;
+			this.m_mnuViewScanData.Click += new System.EventHandler(this.m_mnuViewScanData_Click);
 			this.m_mnuViewPrevPage.Text = "P&revious Page";
 			this.m_mnuViewPrevPage.Enabled = false;
 			this.m_mnuViewNextPage.Text = "&Next Page";
@@ -435,6 +448,130 @@ namespace ZalriNia
 				DisconnectDevice();
 		}
 
+		#region Scan Data window, Command Center
+		/// <summary>
+		/// Opens the primary scan data window, or brings it to the front; the scan data window is
+		/// then the current module.
+		/// </summary>
+		public void ShowScanDataWindow()
+		{
+			if (m_frmScanData == null || m_frmScanData.IsDisposed)
+			{
+				m_frmScanData = new ScanDataForm();
+				m_frmScanData.m_bIsScanDataWindow = true;
+				m_frmScanData.MdiParent = this;
+				m_frmScanData.Closed += new System.EventHandler(this.ScanDataWindow_Closed);
+				m_frmScanData.Show();
+			}
+			m_frmScanData.Activate();
+			Module.g_bScanModule = true;
+		}
+
+		private void ScanDataWindow_Closed(object sender, System.EventArgs e)
+		{
+			if (sender == m_frmScanData)
+			{
+				m_frmScanData = null;
+				Module.g_bScanModule = false;
+			}
+		}
+
+		/// <summary>
+		/// Appends data the device sent to the primary scan data window, opening it when it is closed
+		/// (the window that was active stays active).
+		/// </summary>
+		private void AppendScanData(string f_strData)
+		{
+			if (m_frmScanData == null || m_frmScanData.IsDisposed)
+			{
+				Form pActive = ActiveMdiChild;
+				ShowScanDataWindow();
+				if (pActive != null)
+					pActive.Activate();
+			}
+			// Data from the device is not an edit of the user's (no Undo), but it is unsaved.
+			m_frmScanData.m_bSaveDataFlag = true;
+			m_frmScanData.m_bScanDataFlag = true;
+			m_frmScanData.m_rtbScanData.AppendText(m_frmScanData.m_chkScanDataCheckBox.Checked
+				? ScanDataForm.ExpandControlChars(f_strData) : f_strData);
+		}
+
+		private void m_mnuViewScanData_Click(object sender, System.EventArgs e)
+		{
+			ShowScanDataWindow();
+		}
+
+		/// <summary>
+		/// Opens the Command Center, or brings it to the front.
+		/// </summary>
+		public void ShowCommandCenter()
+		{
+			if (m_frmCommandCenter == null || m_frmCommandCenter.IsDisposed)
+			{
+				m_frmCommandCenter = new CommandCenter();
+				m_frmCommandCenter.m_ParentForm = this;
+				m_frmCommandCenter.m_mnuItemsCollection = m_mnuMain.MenuItems;
+				m_frmCommandCenter.MdiParent = this;
+				m_frmCommandCenter.Show();
+			}
+			m_frmCommandCenter.Activate();
+			m_mnuViewCommunication.Checked = true;
+		}
+
+		/// <summary>
+		/// View > Communication Window opens the Command Center, or closes it when it is open.
+		/// </summary>
+		private void m_mnuViewCommunication_Click(object sender, System.EventArgs e)
+		{
+			if (m_frmCommandCenter != null && !m_frmCommandCenter.IsDisposed)
+				m_frmCommandCenter.Close();
+			else
+				ShowCommandCenter();
+		}
+
+		/// <summary>
+		/// File > Save, Save As, Print Setup, Print Preview and Print of the active scan data window.
+		/// </summary>
+		private void m_mnuFileScanData_Click(object sender, System.EventArgs e)
+		{
+			ScanDataForm pScanData = ActiveMdiChild as ScanDataForm;
+			if (pScanData == null)
+				return;
+			if (sender == m_mnuFileSave || sender == m_mnuFileSaveAs)
+				pScanData.SaveScanData(sender == m_mnuFileSaveAs);
+			else if (sender == m_mnuFilePrintSetup)
+				pScanData.PrintSetupScanData();
+			else
+				pScanData.PrintScanData(sender == m_mnuFilePrintPreview);
+		}
+
+		/// <summary>
+		/// Edit > Cut, Copy and Paste in the active scan data window.
+		/// </summary>
+		private void m_mnuEditScanData_Click(object sender, System.EventArgs e)
+		{
+			ScanDataForm pScanData = ActiveMdiChild as ScanDataForm;
+			if (pScanData == null)
+				return;
+			if (sender == m_mnuEditCut)
+				pScanData.m_rtbScanData.Cut();
+			else if (sender == m_mnuEditCopy)
+				pScanData.m_rtbScanData.Copy();
+			else
+				pScanData.m_rtbScanData.Paste();
+		}
+
+		/// <summary>
+		/// View > Zoom In and Zoom Out of the active bar-code window.
+		/// </summary>
+		private void m_mnuViewZoom_Click(object sender, System.EventArgs e)
+		{
+			BarCodeWindow pBarCodeWindow = ActiveMdiChild as BarCodeWindow;
+			if (pBarCodeWindow != null)
+				pBarCodeWindow.UpdateZoomWindow(sender == m_mnuViewZoomIn);
+		}
+		#endregion
+
 		#region Device
 		/// <summary>
 		/// Opens the port chosen in the preferences, installs the event handler, asks the device
@@ -569,6 +706,7 @@ namespace ZalriNia
 		private void ShowReceivedData(string f_strData)
 		{
 			m_sbpMessage.Text = f_strData.TrimEnd();
+			AppendScanData(f_strData);
 		}
 
 		private unsafe void UpdateDeviceCommands()
@@ -613,6 +751,14 @@ namespace ZalriNia
 				m_mnuDeviceConnect.PerformClick();
 			else if (e.Button == m_btnTBDisconnect)
 				m_mnuDeviceDisconnect.PerformClick();
+			else if (e.Button == m_btnTBSave)
+				m_mnuFileSave.PerformClick();
+			else if (e.Button == m_btnTBPrint)
+				m_mnuFilePrint.PerformClick();
+			else if (e.Button == m_btnTBZoomIn)
+				m_mnuViewZoomIn.PerformClick();
+			else if (e.Button == m_btnTBZoomOut)
+				m_mnuViewZoomOut.PerformClick();
 		}
 
 		private void m_mnuViewPortSettings_Click(object sender, System.EventArgs e)
@@ -650,6 +796,10 @@ namespace ZalriNia
 				return;
 			m_pStrSelectedItem = pTreeEvent.Node.Text;
 			m_sbpMessage.Text = m_pStrSelectedItem;
+			if (m_pStrSelectedItem == "Scan Data")
+				ShowScanDataWindow();
+			else if (m_pStrSelectedItem == "Command Center")
+				ShowCommandCenter();
 		}
 
 		private void m_mnuViewExplorer_Click(object sender, System.EventArgs e)
