@@ -353,7 +353,7 @@ namespace ZalriNia
         }
         /// <summary>
         /// Sends the typed text byte for byte as raw data; control characters are typed as the
-        /// scan data window shows them expanded (e.g. "<SYN>M<CR>").
+        /// scan data window shows them expanded (e.g. "<CR>").
         /// </summary>
         private unsafe void m_btnSendRawCmd_Click(object f_pSender, System.EventArgs f_pE)
         {
@@ -461,7 +461,7 @@ namespace ZalriNia
             IDataObject data = Clipboard.GetDataObject();
             // Only plain text is pasted; it replaces the current selection or is inserted at the
             // caret.
-            if(data.GetDataPresent(DataFormats.Text))
+            if(data != null && data.GetDataPresent(DataFormats.Text))
             {
                 object val = data.GetData(DataFormats.Text);
                 if(val != null)
@@ -479,7 +479,7 @@ namespace ZalriNia
              // Paste, cut, copy, delete and select all are enabled again each time the menu opens,
              // based on the clipboard and the current selection.
              IDataObject pData = Clipboard.GetDataObject();
-             if(pData.GetDataPresent(DataFormats.Text))
+             if(pData != null && pData.GetDataPresent(DataFormats.Text))
                  m_mnuPaste.Enabled = true;
              else
                  m_mnuPaste.Enabled = false;

@@ -184,7 +184,7 @@ namespace ZalriNia
 			m_dlgFontScanData.ShowColor = true;
 
 			//- (4) RichTextBox
-			m_rtbScanData.AutoSize = true;
+			m_rtbScanData.AutoSize = false;	// the layout sizes it (AutoSize would shrink it to one line under Mono)
 			m_rtbScanData.ContextMenu = this.m_mnuPopUp;
 
 			m_rtbScanData.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -610,7 +610,7 @@ namespace ZalriNia
 		private void m_mnuPopUp_Popup(Object sender, System.EventArgs e)
 		{
 			// If the clipboard contains text, enable the paste option
-			if ( Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) )
+			if ( Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) )
 			{
 				m_mnuPaste.Enabled = true;
 			}
@@ -689,7 +689,7 @@ namespace ZalriNia
 		/// </summary>
 		private void m_mnuPaste_Click(Object sender, System.EventArgs e)
 		{
-			if ( Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) )
+			if ( Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.Text) )
 			{
 				object iData = Clipboard.GetDataObject().GetData(DataFormats.Text);
 				// Pasting replaces the selection, or inserts at the caret when nothing is
