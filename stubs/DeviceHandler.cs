@@ -115,9 +115,9 @@ partial class Module
     /// Sends p1 bytes of raw data p0. Firmware (Intel records, see StandInScanner.Firmware.cs) is
     /// written to the device, to its flash when p4 is true, else to its RAM; p3: wait for the
     /// device's second ACK, after it has written the image; p5 is not used. Anything else is
-    /// executed as commands, and the reply is also delivered through the event handler. p2
-    /// (256 bytes) receives the device's answer. 0 when the device refused the data or is not
-    /// connected.
+    /// executed as commands (a raw command), and the reply is delivered through the event handler.
+    /// p2 (256 bytes, or null) receives the device's answer. 0 when the device refused the data or
+    /// is not connected.
     /// </summary>
     public unsafe static int DeviceHandlerSendData(
         CDeviceHandler* pThis,
@@ -141,7 +141,8 @@ partial class Module
             reply = StandInScanner.Instance.Execute(System.Text.Encoding.GetEncoding(28591).GetString(data));
             StandInScanner.Instance.Deliver(reply);
         }
-        CopyToBuffer(reply, p2, 256);
+        if (p2 != null)
+            CopyToBuffer(reply, p2, 256);
         return bTaken ? 1 : 0;
     }
 
