@@ -764,7 +764,6 @@ namespace ZalriNia
 
 		private void ShowReceivedData(string f_strData)
 		{
-			m_sbpMessage.Text = f_strData.TrimEnd();
 			AppendScanData(f_strData);
 		}
 
