@@ -74,6 +74,108 @@ namespace ZalriNia
             m_rDevFile = deviceFile;
         }
         //
+        // This function builds one configure form per tree node of the device data file, in the
+        // file's order. Rows whose command the device has no setting for are skipped.
+        //
+        public void BuildForms()
+        {
+            ArrayList strarrayNodeRows = new ArrayList();
+            string strCommand = null, strTab = null, strControl = null, strType = null, strStatic = null, strProducts = null, strGroupList = null, strSecured = null, strHelpID = null;
+
+            DeleteAllForms();
+            m_strarrayTreeItemName.Clear();
+            m_nCountOfFormsBuilt = 0;
+            for (int nRow = 0; nRow < m_rDevFile.GetNumTableEntries(); nRow++)
+            {
+                ArrayList strarrayRow = new ArrayList();
+                m_rDevFile.GetRow(nRow, ref strarrayRow);
+                ParseColumns(ref strarrayRow, ref strCommand, ref strTab, ref strControl, ref strType, ref strStatic, ref strProducts, ref strGroupList, ref strSecured, ref strHelpID);
+                if (m_rDevice.GetSettingsTableIndex(strCommand) == -1)
+                    continue;
+                m_bNewTreeNode = !m_strarrayTreeItemName.Contains(strTab);
+                if (m_bNewTreeNode)
+                {
+                    m_strarrayTreeItemName.Add(strTab);
+                    strarrayNodeRows.Add(new ArrayList());
+                }
+                ((ArrayList)strarrayNodeRows[m_strarrayTreeItemName.IndexOf(strTab)]).Add(strarrayRow);
+            }
+            m_NumberOfTreeItems = m_strarrayTreeItemName.Count;
+            for (int nTreeNode = 0; nTreeNode < GetNumberOfTreeItems(); nTreeNode++)
+            {
+                BuildForm(nTreeNode, (ArrayList)strarrayNodeRows[nTreeNode]);
+            }
+        }
+
+        //
+        // This function builds the form of one tree node: a box per static group, in the order
+        // of the group's first row, stacked in columns no higher than the form's maximum size.
+        //
+        private void BuildForm(int f_nTreeNode, ArrayList f_strarrayRows)
+        {
+            ArrayList strarrayStatic = new ArrayList();
+            string strCommand = null, strTab = null, strControl = null, strType = null, strStatic = null, strProducts = null, strGroupList = null, strSecured = null, strHelpID = null;
+            FormConfigure pForm = new FormConfigure(m_strDefaultFont, m_rDevice);
+
+            pForm.Text = (string)m_strarrayTreeItemName[f_nTreeNode];
+            m_rConfigureForms.Add(pForm);
+            m_currentFormBeingBuilt = f_nTreeNode;
+            m_MaxFormSize = pForm.m_oMaxFormSize;
+            m_EntryNumber = 0;
+            foreach (ArrayList strarrayRow in f_strarrayRows)
+            {
+                if (!strarrayStatic.Contains(strarrayRow[4]))
+                    strarrayStatic.Add(strarrayRow[4]);
+            }
+            m_oCurrentPosition = new Rectangle(pForm.m_oCurrentLocation.Left, pForm.m_oCurrentLocation.Top, 0, 0);
+            int nColumnTop = m_oCurrentPosition.Top, nColumnRight = m_oCurrentPosition.Left;
+            for (int nStatic = 0; nStatic < strarrayStatic.Count && nStatic < FormConfigure.m_oStaticGroup.Length; nStatic++)
+            {
+                ArrayList strarrayGroupRows = new ArrayList(), oSizes = new ArrayList();
+                Size oGroupSize = new Size(0, 24);
+                foreach (ArrayList strarrayRow in f_strarrayRows)
+                {
+                    ArrayList strarrayItem = strarrayRow;
+                    if ((string)strarrayItem[4] != (string)strarrayStatic[nStatic])
+                        continue;
+                    ParseColumns(ref strarrayItem, ref strCommand, ref strTab, ref strControl, ref strType, ref strStatic, ref strProducts, ref strGroupList, ref strSecured, ref strHelpID);
+                    Size oControl = new Size();
+                    DetermineSize(ref oControl, ref m_rDevice, m_rDevice.GetSettingsTableIndex(strCommand), ref strCommand, ref strControl, ref strType, ref strGroupList);
+                    strarrayGroupRows.Add(strarrayItem);
+                    oSizes.Add(oControl);
+                    oGroupSize.Width = Math.Max(oGroupSize.Width, oControl.Width + 16);
+                    oGroupSize.Height += oControl.Height + 6;
+                }
+                // A group that does not fit below the previous one starts a new column.
+                if (m_oCurrentPosition.Top + oGroupSize.Height > m_MaxFormSize.Height && m_oCurrentPosition.Top > nColumnTop)
+                    m_oCurrentPosition.Location = new Point(nColumnRight + 8, nColumnTop);
+                m_oCurrentPosition.Size = oGroupSize;
+
+                FormConfigure.STATICGROUPTYPE pGroup = new FormConfigure.STATICGROUPTYPE();
+                pGroup.m_strName = (string)strarrayStatic[nStatic];
+                pGroup.m_nStartIndex = m_EntryNumber;
+                pGroup.m_nNumberControls = strarrayGroupRows.Count;
+                pGroup.m_bExists = true;
+                FormConfigure.m_oStaticGroup[nStatic] = pGroup;
+                pForm.m_oCurrentLocation = new FormRect(m_oCurrentPosition.Left, m_oCurrentPosition.Top, m_oCurrentPosition.Right, m_oCurrentPosition.Bottom);
+                BuildStaticHeader(f_nTreeNode, nStatic);
+                for (int i = 0; i < strarrayGroupRows.Count; i++)
+                {
+                    ArrayList strarrayItem = (ArrayList)strarrayGroupRows[i];
+                    Size oControl = (Size)oSizes[i];
+                    ParseColumns(ref strarrayItem, ref strCommand, ref strTab, ref strControl, ref strType, ref strStatic, ref strProducts, ref strGroupList, ref strSecured, ref strHelpID);
+                    AddControl(f_nTreeNode, ref oControl, ref m_rDevice, m_rDevice.GetSettingsTableIndex(strCommand), nStatic, strControl, strCommand, strType, strStatic, strGroupList, strHelpID, pForm.Text);
+                }
+                m_EntryNumber += strarrayGroupRows.Count;
+                pForm.AddStaticGroupHeaderToControlCollection(nStatic);
+                Rectangle oBox = pGroup.m_pGbStaticGroupBox.Bounds;
+                nColumnRight = Math.Max(nColumnRight, oBox.Right);
+                m_oCurrentPosition.Location = new Point(oBox.Left, oBox.Bottom + 8);
+            }
+            m_nCountOfFormsBuilt++;
+        }
+
+        //
         // This function builds the static header control
         // Format: BarCode, IN/OUT, Text
         // Format: "BarCode.IN Text" etc.

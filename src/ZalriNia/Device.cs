@@ -805,6 +805,32 @@ public partial class Device : IDisposable
         }
     }
 
+    /// <summary>
+    /// The command string a write sends ("CMDvalue;...;CMDvalue.", "" when there is nothing to
+    /// write), with the current table's values: the settings the user changed, or with
+    /// f_bAllSettings every one that is not read-only (commands have no range, so they are). Settings
+    /// shared by all tables only come with f_bSharedSettings, so they go once per write.
+    /// </summary>
+    public string GetWriteCommandString(bool f_bAllSettings, bool f_bSharedSettings)
+    {
+        ArrayList strarrayCommands = new ArrayList();
+        foreach (DeviceSetting pSetting in m_ObArraySettings)
+        {
+            if ((f_bAllSettings ? !pSetting.IsReadOnly() : pSetting.m_bDefaultModified) && (f_bSharedSettings || !pSetting.m_bSameForAllTables))
+                strarrayCommands.Add(pSetting.m_strCmd + pSetting.GetCurrentValue(this));
+        }
+        return strarrayCommands.Count > 0 ? string.Join(";", (string[])strarrayCommands.ToArray(typeof(string))) + "." : "";
+    }
+
+    /// <summary>
+    /// Sorts the device's reply to a write into the lists of WriteCommandErrorsDlg (range errors,
+    /// unknown commands, commands without an answer).
+    /// </summary>
+    public void SortWriteReply(string f_strReply, StringCollection f_strarrayRangeError, StringCollection f_strarrayCommandError, StringCollection f_strarrayNoResponseError)
+    {
+        GetResponseError(ref f_strReply, ref f_strarrayRangeError, ref f_strarrayCommandError, ref f_strarrayNoResponseError);
+    }
+
 
     public virtual bool FlashFirmWareFile(ref string strResult, string strFilename, int CodeCompressionMode, bool WaitForSecondACK, bool WriteToFlash)
     {

@@ -18,7 +18,7 @@ public class DeviceSetting : IDisposable
     public ArrayList m_strarrayFileList;//For the advanced device configuration files (they get a separate string buffer)
 
     public ArrayList m_strarrayCurrent; //String array with one entry per table. (if all tables are combined into one, then only one entry in the arraylist)
-    public bool m_bDefaultModified;
+    public bool m_bDefaultModified;    //True once the user changed the value; cleared when it is written
 
     /// <summary>
     /// A setting whose minimum equals its maximum allows only one value, so it is treated as
@@ -28,6 +28,18 @@ public class DeviceSetting : IDisposable
     {
         return m_nMin == m_nMax;
 
+    }
+
+    /// <summary>
+    /// A number must lie in m_nMin..m_nMax; a text (f_bIsText) may have at most m_nMax characters.
+    /// </summary>
+    public bool IsValueInRange(string f_strValue, bool f_bIsText)
+    {
+        int nValue;
+
+        if (f_bIsText)
+            return f_strValue.Length <= m_nMax;
+        return int.TryParse(f_strValue, out nValue) && nValue >= m_nMin && nValue <= m_nMax;
     }
 
     public string GetCurrentValue(Device a_pDevice)

@@ -108,6 +108,38 @@ namespace ZalriNia
                 m_pEventHandler(i1, i2, i3);
         }
         //
+        // Creates an empty page for f_pDevice; ConfigureManager adds its controls. A device with
+        // several keyboard tables gets the table choice at the top of the page.
+        //
+        public FormConfigure(string f_strFont, Device f_pDevice)
+        {
+            InitializeComponent();
+            m_strFont = f_strFont;
+            m_pCurrentDevice = f_pDevice;
+            m_oCurrentLocation = new FormRect(8, 8, 8, 8);
+            if (f_pDevice.DisplayTableBox())
+            {
+                m_pLbEditLabel = new Label();
+                m_pLbEditLabel.Text = GetStringLiteral("IDS_CONFIGURE_TABLE");
+                m_pLbEditLabel.Location = new Point(8, 11);
+                m_pLbEditLabel.AutoSize = true;
+                m_pCbComboBox = new ComboBox();
+                m_pCbComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+                m_pCbComboBox.Location = new Point(64, 8);
+                m_pCbComboBox.Width = 48;
+                for (int i = 1; i <= f_pDevice.GetNumberOfTables(); i++)
+                    m_pCbComboBox.Items.Add(i.ToString());
+                m_pCbComboBox.SelectedIndex = f_pDevice.GetCurrentTable();
+                // No setting behind it: the main window takes a change as the choice of table.
+                m_pCbComboBox.Tag = NewControlInfo(ControlInfo.m_ctrlType.CTRL_COMBO_BOX, -1, -1, "");
+                m_pCbComboBox.SelectedIndexChanged += new System.EventHandler(OnComboBox_Changed);
+                Controls.Add(m_pLbEditLabel);
+                Controls.Add(m_pCbComboBox);
+                m_oCurrentLocation = new FormRect(8, 40, 8, 40);
+            }
+        }
+
+        //
         // This function determines the size of an edit box
         //
         public void DetermineEditSize(string strControl, string f_pStrTypeName, ref Device Device, int f_nIndex, ref SizeF pStaticTextSize, ref SizeF pEditSize, ref System.Drawing.Size Control, bool bBlock)
@@ -242,6 +274,47 @@ namespace ZalriNia
             }
         }
         //
+        // This function determines the size of a group of radio buttons: its caption over one or
+        // two columns of buttons (RADIO2), one per entry of the setting's list.
+        //
+        public unsafe void DetermineGroupBoxSize(ref Size Control, Device Device, string f_pStrControlName, string f_pStrCommandName, string f_pStrTypeName, string f_pStrGroupListName)
+        {
+            DeviceSetting pSetting = (DeviceSetting)Device.m_ObArraySettings[Device.GetSettingsTableIndex(f_pStrCommandName)];
+            ArrayList strarrayButton = (ArrayList)pSetting.m_strarrayFileList.Clone();
+            int nButtons, nInColumn1;
+            bool bTwoColumns = false;
+            Size oButton = new Size(), oSize = new Size();
+
+            DetermineNumberOfButtons(f_pStrTypeName, ref strarrayButton, &nButtons, &nInColumn1, ref bTwoColumns);
+            for (int i = 0; i < nButtons; i++)
+            {
+                DetermineControlSize((string)strarrayButton[i], ref oSize);
+                oButton.Width = Math.Max(oButton.Width, oSize.Width);
+                oButton.Height = Math.Max(oButton.Height, oSize.Height);
+            }
+            DetermineControlSize(f_pStrControlName, ref oSize);
+            Control.Width = Math.Max(oSize.Width, oButton.Width * (bTwoColumns ? 2 : 1)) + 16;
+            Control.Height = nInColumn1 * (oButton.Height + 2) + 24;
+        }
+
+        //
+        // This function determines the size of a combo box with its label above it.
+        //
+        public void DetermineComboSize(ref Size Control, DeviceSetting f_pSetting)
+        {
+            Size oSize = new Size();
+
+            Control.Width = 0;
+            Control.Height = 0;
+            for (int i = 0; i < f_pSetting.m_strarrayFileList.Count; i++)
+            {
+                DetermineControlSize((string)f_pSetting.m_strarrayFileList[i], ref oSize);
+                Control.Width = Math.Max(Control.Width, oSize.Width);
+                Control.Height = Math.Max(Control.Height, oSize.Height);
+            }
+            Control.Height = 2 * Control.Height + 4;
+        }
+        //
         // This function adds the static header to the form.
         //
         public void AddStaticGroupHeaderToControlCollection(int f_nGroupBoxNum)
@@ -251,6 +324,189 @@ namespace ZalriNia
             {
                  Controls.Add(m_oStaticGroup[f_nGroupBoxNum].m_pGbStaticGroupBox);
             }
+        }
+        //
+        // Creates the group box of the static group f_nNumber at m_oCurrentLocation; the group's
+        // controls then go in rows from its top left.
+        //
+        public void AddStaticHeaderControl(int f_nNumber)
+        {
+            m_pGbStaticHeader = new GroupBox();
+            m_pGbStaticHeader.Text = m_oStaticGroup[f_nNumber].m_strName;
+            m_pGbStaticHeader.Bounds = Rectangle.FromLTRB(m_oCurrentLocation.Left, m_oCurrentLocation.Top, m_oCurrentLocation.Right, m_oCurrentLocation.Bottom);
+            m_pGbStaticHeader.Tag = NewControlInfo(ControlInfo.m_ctrlType.CTRL_STATIC_HEADER, -1, f_nNumber, "");
+            m_oStaticGroup[f_nNumber].m_oBox = m_oCurrentLocation;
+            m_oStaticGroup[f_nNumber].m_pGbStaticGroupBox = m_pGbStaticHeader;
+            m_oCurrentLocation = new FormRect(8, 20, 8, 20);
+        }
+
+        public void AddCheckBoxControl(int f_nStaticBoxNum, string f_pStrControlName, int f_nIndex, ref Size Control, DeviceSetting f_pSetting, ref Device Device, string f_pStrHelpID)
+        {
+            m_bIsFromUser = false;
+            m_pChkCheckBox = new CheckBox();
+            m_pChkCheckBox.Text = f_pStrControlName;
+            m_pChkCheckBox.Size = Control;
+            m_pChkCheckBox.Checked = f_pSetting.GetCurrentValue(Device) == "1";
+            m_pChkCheckBox.Click += new System.EventHandler(OnButton_Click);
+            PlaceControl(f_nStaticBoxNum, m_pChkCheckBox, 0, NewControlInfo(ControlInfo.m_ctrlType.CTRL_CHECK_BUTTON, f_nIndex, f_nStaticBoxNum, f_pStrHelpID));
+            m_oCurrentLocation.Top += Control.Height + 6;
+            m_bIsFromUser = true;
+        }
+
+        //
+        // Adds a label and its edit box. In the data edit wizard mode a BLOCK (prefix, suffix,
+        // data format) is a button that opens the Data Formatter instead.
+        //
+        public void AddEditBoxControl(string f_pStrControlName, string f_pStrTypeName, int f_nIndex, int f_nStaticBoxNum, ref Size Control, ref Device Device, bool bBlock, string f_pStrHelpID, string f_strTreeNodeName)
+        {
+            DeviceSetting pSetting = (DeviceSetting)Device.m_ObArraySettings[f_nIndex];
+            SizeF oSizeStatic = new SizeF(), oSizeEdit = new SizeF();
+            ControlInfo.m_ctrlType eType = ControlInfo.m_ctrlType.CTRL_TEXT_BOX;
+            ControlInfo pInfo;
+
+            if (f_pStrTypeName == "BLOCK")
+                eType = ControlInfo.m_ctrlType.CTRL_BLOCK;
+            else if (f_pStrTypeName == "BLOCK_STRING")
+                eType = ControlInfo.m_ctrlType.CTRL_BLOCK_STRING;
+            else if (f_pStrTypeName == "EDIT_READONLY" || pSetting.IsReadOnly())
+                eType = ControlInfo.m_ctrlType.CTRL_TEXT_READONLY;
+            pInfo = NewControlInfo(eType, f_nIndex, f_nStaticBoxNum, f_pStrHelpID);
+            pInfo.m_strTreeNodeName = f_strTreeNodeName;
+
+            m_bIsFromUser = false;
+            DetermineEditSize(f_pStrControlName, f_pStrTypeName, ref Device, f_nIndex, ref oSizeStatic, ref oSizeEdit, ref Control, bBlock);
+            if (eType == ControlInfo.m_ctrlType.CTRL_BLOCK && Device.m_bDataEditWizardMode)
+            {
+                m_pBtnButton = new Button();
+                m_pBtnButton.Text = f_pStrControlName;
+                m_pBtnButton.Size = new Size((int)oSizeStatic.Width + 17, Control.Height);
+                m_pBtnButton.Click += new System.EventHandler(OnDataFormat_Click);
+                PlaceControl(f_nStaticBoxNum, m_pBtnButton, 0, pInfo);
+            }
+            else
+            {
+                m_pLbEditLabel = new Label();
+                m_pLbEditLabel.Text = f_pStrControlName;
+                m_pLbEditLabel.Size = new Size((int)oSizeStatic.Width, Control.Height);
+                m_pLbEditLabel.TextAlign = ContentAlignment.MiddleLeft;
+                PlaceControl(f_nStaticBoxNum, m_pLbEditLabel, 0, NewControlInfo(ControlInfo.m_ctrlType.CTRL_EDIT_LABEL, f_nIndex, f_nStaticBoxNum, f_pStrHelpID));
+                m_pTbTextBox = new TextBox();
+                m_pTbTextBox.Size = new Size((int)oSizeEdit.Width, Control.Height);
+                m_pTbTextBox.Text = pSetting.GetCurrentValue(Device);
+                m_pTbTextBox.ReadOnly = eType == ControlInfo.m_ctrlType.CTRL_TEXT_READONLY;
+                m_pTbTextBox.Enter += new System.EventHandler(OnControl_Focused);
+                m_pTbTextBox.Leave += new System.EventHandler(OnControl_LeftFocus);
+                PlaceControl(f_nStaticBoxNum, m_pTbTextBox, (int)oSizeStatic.Width, pInfo);
+            }
+            m_oCurrentLocation.Top += Control.Height + 6;
+            m_bIsFromUser = true;
+        }
+
+        //
+        // Adds a group of radio buttons, one per entry of the setting's list except "N/A". Each
+        // button's ControlInfo holds the value it stands for (m_strText).
+        //
+        public unsafe void AddGroupBoxControl(int TreeNodeNum, int f_nStaticBoxNum, ref Size Control, DeviceSetting f_pSetting, ref Device Device, int f_nIndex, string f_pStrControlName, string f_pStrCommandName, string f_pStrTypeName, string f_pStrGroupListName, string f_pStrHelpID)
+        {
+            ArrayList strarrayButton = (ArrayList)f_pSetting.m_strarrayFileList.Clone();
+            int nButtons, nInColumn1, nButton = 0;
+            bool bTwoColumns = false;
+            string strCurrent = f_pSetting.GetCurrentValue(Device);
+
+            m_bIsFromUser = false;
+            DetermineNumberOfButtons(f_pStrTypeName, ref strarrayButton, &nButtons, &nInColumn1, ref bTwoColumns);
+            m_pGroupBox = new GroupBox();
+            m_pGroupBox.Text = f_pStrControlName;
+            m_pGroupBox.Size = Control;
+            PlaceControl(f_nStaticBoxNum, m_pGroupBox, 0, NewControlInfo(ControlInfo.m_ctrlType.CTRL_GROUP_BOX, f_nIndex, f_nStaticBoxNum, f_pStrHelpID));
+            int nWidth = (Control.Width - 16) / (bTwoColumns ? 2 : 1);
+            int nHeight = (Control.Height - 24) / Math.Max(nInColumn1, 1);
+            for (int i = 0; i < f_pSetting.m_strarrayFileList.Count && nButton < nButtons; i++)
+            {
+                if (string.Compare((string)f_pSetting.m_strarrayFileList[i], "N/A") == 0)
+                    continue;
+                RadioButton pRadio = new RadioButton();
+                ControlInfo pInfo = NewControlInfo(ControlInfo.m_ctrlType.CTRL_RADIO_BUTTON, f_nIndex, f_nStaticBoxNum, f_pStrHelpID);
+                pInfo.m_strText = i < f_pSetting.m_strarrayList.Count ? (string)f_pSetting.m_strarrayList[i] : i.ToString();
+                pInfo.m_pRadioBtnGroupBox = m_pGroupBox;
+                pRadio.Text = (string)f_pSetting.m_strarrayFileList[i];
+                pRadio.Bounds = new Rectangle(8 + (nButton < nInColumn1 ? 0 : nWidth), 18 + (nButton < nInColumn1 ? nButton : nButton - nInColumn1) * nHeight, nWidth, nHeight);
+                pRadio.Checked = pInfo.m_strText == strCurrent;
+                pRadio.Tag = pInfo;
+                pRadio.Click += new System.EventHandler(OnButton_Click);
+                m_pGroupBox.Controls.Add(pRadio);
+                nButton++;
+            }
+            m_oCurrentLocation.Top += Control.Height + 6;
+            m_bIsFromUser = true;
+        }
+
+        //
+        // Adds a button that sends its command (COMMAND, MSGCMD or DEFCMD, kept in the button's
+        // ControlInfo.m_strButtonType).
+        //
+        public void AddCommandBoxControl(int f_nStaticBoxNum, string f_pStrTypeName, string f_pStrControlName, int f_nIndex, ref Size Control, string f_pStrHelpID)
+        {
+            ControlInfo pInfo = NewControlInfo(ControlInfo.m_ctrlType.CTRL_BUTTON, f_nIndex, f_nStaticBoxNum, f_pStrHelpID);
+
+            pInfo.m_strButtonType = f_pStrTypeName;
+            pInfo.m_strText = f_pStrControlName;
+            m_pBtnButton = new Button();
+            m_pBtnButton.Text = f_pStrControlName;
+            m_pBtnButton.Size = Control;
+            m_pBtnButton.Click += new System.EventHandler(OnButton_Click);
+            PlaceControl(f_nStaticBoxNum, m_pBtnButton, 0, pInfo);
+            m_oCurrentLocation.Top += Control.Height + 6;
+        }
+
+        public void AddComboBoxControl(int f_nStaticBoxNum, string f_pStrControlName, int f_nIndex, ref Size Control, DeviceSetting f_pSetting, ref Device Device, string f_pStrHelpID)
+        {
+            m_bIsFromUser = false;
+            m_pLbEditLabel = new Label();
+            m_pLbEditLabel.Text = f_pStrControlName;
+            m_pLbEditLabel.AutoSize = true;
+            PlaceControl(f_nStaticBoxNum, m_pLbEditLabel, 0, NewControlInfo(ControlInfo.m_ctrlType.CTRL_EDIT_LABEL, f_nIndex, f_nStaticBoxNum, f_pStrHelpID));
+            m_oCurrentLocation.Top += Control.Height / 2;
+            m_pCbComboBox = new ComboBox();
+            m_pCbComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            InitComboBox(m_pCbComboBox, f_pSetting, ref Device);
+            m_pCbComboBox.SelectedIndexChanged += new System.EventHandler(OnComboBox_Changed);
+            PlaceControl(f_nStaticBoxNum, m_pCbComboBox, 0, NewControlInfo(ControlInfo.m_ctrlType.CTRL_COMBO_BOX, f_nIndex, f_nStaticBoxNum, f_pStrHelpID));
+            m_oCurrentLocation.Top += Control.Height - Control.Height / 2 + 6;
+            m_bIsFromUser = true;
+        }
+
+        //
+        // Puts a control of the static group f_nGroupBoxNum at f_nLeft in the group's current row
+        // and grows the group box to hold it. A group named "None" is not shown, so its controls
+        // go on the page itself.
+        //
+        private void PlaceControl(int f_nGroupBoxNum, Control f_pControl, int f_nLeft, ControlInfo f_pInfo)
+        {
+            GroupBox pBox = m_oStaticGroup[f_nGroupBoxNum].m_pGbStaticGroupBox;
+
+            f_pControl.Location = new Point(m_oCurrentLocation.Left + f_nLeft, m_oCurrentLocation.Top);
+            f_pControl.Tag = f_pInfo;
+            pBox.Width = Math.Max(pBox.Width, f_pControl.Right + 8);
+            pBox.Height = Math.Max(pBox.Height, f_pControl.Bottom + 8);
+            if (string.Compare(m_oStaticGroup[f_nGroupBoxNum].m_strName, "None") == 0)
+            {
+                f_pControl.Location += (Size)pBox.Location;
+                Controls.Add(f_pControl);
+            }
+            else
+                pBox.Controls.Add(f_pControl);
+        }
+
+        private ControlInfo NewControlInfo(ControlInfo.m_ctrlType f_eType, int f_nIndex, int f_nGroupBoxNum, string f_strHelpId)
+        {
+            ControlInfo pInfo = new ControlInfo();
+            pInfo.m_nCtrlType = (int)f_eType;
+            pInfo.m_nSettingsTableIndex = f_nIndex;
+            pInfo.m_nGroupIndex = f_nGroupBoxNum;
+            pInfo.m_strHelpId = f_strHelpId;
+            pInfo.m_strTreeNodeName = Text;
+            return pInfo;
         }
         //
         // This function initializes the combo box

@@ -82,6 +82,16 @@ namespace ZalriNia
 		public MatrixRFBaseDevice():base()
 		{
 		}
+		/// <summary>
+		/// Makes table f_nTable (from 0) the one whose values the settings show and write.
+		/// </summary>
+		public override bool SetCurrentTableIndex(uint f_nTable, bool f_bOffline)
+		{
+			if(f_nTable >= GetNumberOfTables())
+				return false;
+			m_nCurrentTable = (int)f_nTable;
+			return true;
+		}
 		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool DisplayTableBox()
 		{

@@ -104,6 +104,24 @@ namespace ZalriNia
 			this.ResumeLayout(false);
 		}
 
+		/// <summary>
+		/// Lists each command the device refused beside the kind of error: commands it does not
+		/// know, values out of range, and commands it did not answer.
+		/// </summary>
+		private void OnCmdErrorDlg_Load(object sender, System.EventArgs e)
+		{
+			m_LstBxCommandErrors.Items.Clear();
+			AddCommandErrors(m_strarrayCommandList, GetStringLiteral("IDS_WRITE_ERROR_COMMAND"));
+			AddCommandErrors(m_strarrayRangeList, GetStringLiteral("IDS_WRITE_ERROR_RANGE"));
+			AddCommandErrors(m_strarrayNoResponseList, GetStringLiteral("IDS_WRITE_ERROR_NO_RESPONSE"));
+		}
+
+		private void AddCommandErrors(StringCollection f_strarrayCommands, string f_strError)
+		{
+			foreach (string strCommand in f_strarrayCommands)
+				m_LstBxCommandErrors.Items.Add(strCommand + "\t" + f_strError);
+		}
+
 		private void OnOk_Click(object sender, System.EventArgs e)
 		{
 			

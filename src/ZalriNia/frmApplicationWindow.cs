@@ -106,6 +106,10 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		/// <summary>Builds and holds the Configure pages of m_pDevice.</summary>
+		public ConfigureManager m_pConfigureManager;
+		/// <summary>The Configure page shown; -1 while the Configure view is closed.</summary>
+		public int m_nConfigurePage = -1;
 
 		public frmApplicationWindow()
 		{
@@ -277,8 +281,10 @@ namespace ZalriNia
 			this.m_mnuViewScanData.Enabled = false;
 			this.m_mnuViewPrevPage.Text = "P&revious Page";
 			this.m_mnuViewPrevPage.Enabled = false;
+			this.m_mnuViewPrevPage.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuViewNextPage.Text = "&Next Page";
 			this.m_mnuViewNextPage.Enabled = false;
+			this.m_mnuViewNextPage.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			// 
 			// m_mnuDevice
 			// 
@@ -298,11 +304,13 @@ namespace ZalriNia
 			this.m_mnuDeviceChoose.Click += new System.EventHandler(this.m_mnuDeviceChoose_Click);
 			this.m_mnuDeviceSep1.Text = "-";
 			this.m_mnuDeviceConfigure.Text = "C&onfigure";
-			this.m_mnuDeviceConfigure.Enabled = false;
+			this.m_mnuDeviceConfigure.Click += new System.EventHandler(this.m_mnuDeviceConfigure_Click);
 			this.m_mnuDeviceWriteSettings.Text = "&Write Settings";
 			this.m_mnuDeviceWriteSettings.Enabled = false;
+			this.m_mnuDeviceWriteSettings.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuDeviceWriteAllTables.Text = "Write &All Tables";
 			this.m_mnuDeviceWriteAllTables.Enabled = false;
+			this.m_mnuDeviceWriteAllTables.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuDeviceSep2.Text = "-";
 			this.m_mnuDeviceDownload.Text = "Download &Firmware";
 			this.m_mnuDeviceDownload.Enabled = false;
@@ -434,6 +442,323 @@ namespace ZalriNia
 			if (m_pEventHandler != null)
 				DisconnectDevice();
 		}
+
+		#region Configure view
+		private unsafe bool IsDeviceConnected()
+		{
+			return m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+		}
+
+		private void m_mnuDeviceConfigure_Click(object sender, System.EventArgs e)
+		{
+			OpenConfigure();
+		}
+
+		/// <summary>Write Settings, Write All Tables, Previous Page and Next Page.</summary>
+		private void m_mnuConfigureEvent_Click(object sender, System.EventArgs e)
+		{
+			FormConfigure.m_configureEvents eEvent = FormConfigure.m_configureEvents.EV_WINDOW_NEXT;
+			if (sender == m_mnuDeviceWriteSettings)
+				eEvent = FormConfigure.m_configureEvents.EV_DEVICE_WRITE_SETTINGS;
+			else if (sender == m_mnuDeviceWriteAllTables)
+				eEvent = FormConfigure.m_configureEvents.EV_DEVICE_WRITE_ALL_TABLES;
+			else if (sender == m_mnuViewPrevPage)
+				eEvent = FormConfigure.m_configureEvents.EV_WINDOW_PREV;
+			OnConfigureEvent(sender, (int)eEvent, e);
+		}
+
+		/// <summary>
+		/// Opens the Configure view of m_pDevice: builds its pages from the device data file, lists
+		/// them under the explorer's "Configure" node and shows the first. An open view shows its
+		/// current page.
+		/// </summary>
+		public void OpenConfigure()
+		{
+			if (m_pDevice == null)
+			{
+				m_sbpMessage.Text = "Connect a device or choose one offline first.";
+				return;
+			}
+			if (m_nConfigurePage >= 0)
+			{
+				ShowConfigurePage(m_nConfigurePage);
+				return;
+			}
+			BuildConfigurePages(0);
+			BeginInvoke(new MethodInvoker(ReshowExplorer));
+		}
+
+		private void BuildConfigurePages(int f_nPage)
+		{
+			CloseConfigure();
+			if (m_pConfigureManager == null)
+				m_pConfigureManager = new ConfigureManager();
+			m_pConfigureManager.SetupDeviceFile(ref m_pDevice, ref m_pDeviceDataFile);
+			m_pConfigureManager.BuildForms();
+			for (int i = 0; i < m_pConfigureManager.m_nCountOfFormsBuilt; i++)
+			{
+				m_pConfigureManager[i].MdiParent = this;
+				// Placed beside the explorer when shown: a maximized child would cover it.
+				m_pConfigureManager[i].WindowState = FormWindowState.Normal;
+				m_pConfigureManager[i].m_pEventHandler += new FormConfigure.ConfigureFormEventHandler(OnConfigureEvent);
+				m_trvAppItems.Nodes[0].Nodes.Add((string)m_pConfigureManager.GetTreeStringArray()[i]);
+			}
+			m_trvAppItems.Nodes[0].Expand();
+			ShowConfigurePage(f_nPage);
+		}
+
+		/// <summary>Builds the pages again, after their values changed behind them.</summary>
+		private void RebuildConfigurePages()
+		{
+			if (m_nConfigurePage >= 0)
+				BuildConfigurePages(m_nConfigurePage);
+		}
+
+		private void CloseConfigure()
+		{
+			if (m_pConfigureManager != null)
+				m_pConfigureManager.DeleteAllForms();
+			m_trvAppItems.Nodes[0].Nodes.Clear();
+			m_nConfigurePage = -1;
+		}
+
+		private void ShowConfigurePage(int f_nPage)
+		{
+			if (f_nPage < 0 || f_nPage >= m_pConfigureManager.m_nCountOfFormsBuilt)
+				return;
+			if (m_nConfigurePage >= 0 && m_nConfigurePage != f_nPage)
+				m_pConfigureManager[m_nConfigurePage].Hide();
+			m_nConfigurePage = f_nPage;
+			m_pConfigureManager[f_nPage].Show();
+			foreach (Control pClient in Controls)
+			{
+				if (pClient is MdiClient)
+					m_pConfigureManager[f_nPage].Bounds = Rectangle.FromLTRB(m_frmLeftDockBar != null && m_frmLeftDockBar.Visible
+						? m_frmLeftDockBar.Right : 0, 0, pClient.ClientSize.Width, pClient.ClientSize.Height);
+			}
+			m_pConfigureManager[f_nPage].Activate();
+			UpdateConfigureCommands();
+		}
+
+		/// <summary>The explorer copies the tree when it loads, so a new one shows the pages.</summary>
+		private void ReshowExplorer()
+		{
+			if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+				m_frmLeftDockBar.Close();
+			m_mnuViewExplorer.PerformClick();
+			m_frmLeftDockBar.trvAppItem.ExpandAll();
+			ShowConfigurePage(m_nConfigurePage);
+		}
+
+		private void ConfigureNodeSelected(TreeNode f_pNode)
+		{
+			if (f_pNode.Parent == null && f_pNode.Index == 0)
+				OpenConfigure();
+			else if (f_pNode.Parent != null && f_pNode.Parent.Index == 0 && f_pNode.Parent.Parent == null)
+				ShowConfigurePage(f_pNode.Index);
+		}
+
+		/// <summary>Closes pages left from another device and enables what the view offers.</summary>
+		private void UpdateConfigureCommands()
+		{
+			if (m_nConfigurePage >= 0 && m_pConfigureManager[m_nConfigurePage].m_pCurrentDevice != m_pDevice)
+			{
+				CloseConfigure();
+				if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+					ReshowExplorer();
+			}
+			bool bOpen = m_nConfigurePage >= 0;
+			m_mnuDeviceConfigure.Enabled = m_pDevice != null;
+			m_mnuDeviceWriteSettings.Enabled = m_mnuDeviceWriteAllTables.Enabled = m_btnTBWriteSettings.Enabled = bOpen;
+			m_mnuViewPrevPage.Enabled = bOpen && m_nConfigurePage > 0;
+			m_mnuViewNextPage.Enabled = bOpen && m_nConfigurePage < m_pConfigureManager.m_nCountOfFormsBuilt - 1;
+		}
+
+		/// <summary>The Configure pages' events, and the menu commands that act on the pages.</summary>
+		private void OnConfigureEvent(object sender, int eventIndex, System.EventArgs e)
+		{
+			Control pControl = sender as Control;
+			FormConfigure pPage = pControl != null ? pControl.FindForm() as FormConfigure : null;
+			// Pages fill their controls, or close, without the user: nothing to take then.
+			if (pPage != null && (!pPage.m_bIsFromUser || pPage.m_pCurrentDevice != m_pDevice))
+				return;
+			switch ((FormConfigure.m_configureEvents)eventIndex)
+			{
+				case FormConfigure.m_configureEvents.EV_BUTTON_CLICK:
+					OnConfigureButton(pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_TEXT_BOX_CHANGED:
+					OnConfigureTextChanged((TextBox)pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_TEXT_BOX_FOCUSED:
+					pPage.m_pCurrentFocusedTxtBox = (TextBox)pControl;
+					DeviceSetting pSetting = GetConfigureSetting(pControl);
+					m_sbpMessage.Text = pSetting.m_strCmd + ": " + (pSetting.IsReadOnly() ? "read only" : pSetting.m_nMin + " to " + pSetting.m_nMax);
+					break;
+				case FormConfigure.m_configureEvents.EV_COMBOBOX_CHANGED:
+					OnConfigureComboChanged((ComboBox)pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_WINDOW_NEXT:
+					ShowConfigurePage(m_nConfigurePage + 1);
+					break;
+				case FormConfigure.m_configureEvents.EV_WINDOW_PREV:
+					ShowConfigurePage(m_nConfigurePage - 1);
+					break;
+				case FormConfigure.m_configureEvents.EV_VIEW_APPLICATION_EXPLORER:
+					ReshowExplorer();
+					break;
+				case FormConfigure.m_configureEvents.EV_VIEW_PORT_SETTINGS_WINDOW:
+					m_mnuViewPortSettings.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_CONNECT:
+					m_mnuDeviceConnect.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_DISCONNECT:
+					m_mnuDeviceDisconnect.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_WRITE_SETTINGS:
+					WriteSettings(false);
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_WRITE_ALL_TABLES:
+					WriteSettings(true);
+					break;
+				case FormConfigure.m_configureEvents.EV_HELP_ABOUT:
+					m_mnuHelpAbout.PerformClick();
+					break;
+			}
+		}
+
+		private DeviceSetting GetConfigureSetting(Control f_pControl)
+		{
+			return (DeviceSetting)m_pDevice.m_ObArraySettings[((ControlInfo)f_pControl.Tag).m_nSettingsTableIndex];
+		}
+
+		/// <summary>A change the user made: it is written with the next Write Settings.</summary>
+		private void SetConfigureValue(DeviceSetting f_pSetting, string f_strValue)
+		{
+			if (f_pSetting.GetCurrentValue(m_pDevice) == f_strValue)
+				return;
+			f_pSetting.SetCurrentValue(m_pDevice, f_strValue);
+			f_pSetting.m_bDefaultModified = true;
+		}
+
+		/// <summary>
+		/// Check boxes and radio buttons set their setting; command buttons send their command:
+		/// MSGCMD shows the device's answer, DEFCMD reads all settings back.
+		/// </summary>
+		private void OnConfigureButton(Control f_pControl)
+		{
+			ControlInfo pInfo = (ControlInfo)f_pControl.Tag;
+			DeviceSetting pSetting = GetConfigureSetting(f_pControl);
+			if (pInfo.m_nCtrlType == (int)ControlInfo.m_ctrlType.CTRL_CHECK_BUTTON)
+				SetConfigureValue(pSetting, ((CheckBox)f_pControl).Checked ? "1" : "0");
+			else if (pInfo.m_nCtrlType == (int)ControlInfo.m_ctrlType.CTRL_RADIO_BUTTON)
+				SetConfigureValue(pSetting, pInfo.m_strText);
+			else if (pInfo.m_nCtrlType != (int)ControlInfo.m_ctrlType.CTRL_BUTTON)
+				return;
+			else if (!IsDeviceConnected())
+				MessageBox.Show(this, "No device is connected.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			else
+			{
+				string strReply = QueryDevice(pSetting.m_strCmd + ".");
+				string strResult = pInfo.m_strText + (strReply.EndsWith("\x06.") ? ": done" : ": the device did not accept the command");
+				m_sbpMessage.Text = strResult;
+				if (pInfo.m_strButtonType == "MSGCMD")
+					MessageBox.Show(this, strResult, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				if (pInfo.m_strButtonType == "DEFCMD")
+				{
+					m_pDevice.SetValuesFromReply(QueryDevice("?."));
+					foreach (DeviceSetting pEach in m_pDevice.m_ObArraySettings)
+						pEach.m_bDefaultModified = false;
+					BeginInvoke(new MethodInvoker(RebuildConfigurePages));
+				}
+			}
+		}
+
+		/// <summary>An edit box was left: its value is taken if it is in range, else refused.</summary>
+		private void OnConfigureTextChanged(TextBox f_pTextBox)
+		{
+			int nType = ((ControlInfo)f_pTextBox.Tag).m_nCtrlType;
+			if (nType == (int)ControlInfo.m_ctrlType.CTRL_TEXT_READONLY)
+				return;
+			DeviceSetting pSetting = GetConfigureSetting(f_pTextBox);
+			bool bText = nType == (int)ControlInfo.m_ctrlType.CTRL_BLOCK || nType == (int)ControlInfo.m_ctrlType.CTRL_BLOCK_STRING;
+			if (pSetting.IsValueInRange(f_pTextBox.Text, bText))
+			{
+				SetConfigureValue(pSetting, f_pTextBox.Text);
+				return;
+			}
+			MessageBox.Show(this, "\"" + f_pTextBox.Text + "\" is out of range: " + (bText ? "at most " + pSetting.m_nMax + " characters"
+				: "enter a number from " + pSetting.m_nMin + " to " + pSetting.m_nMax) + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			f_pTextBox.Text = pSetting.GetCurrentValue(m_pDevice);
+		}
+
+		/// <summary>
+		/// A combo box's value is the stored value at its text's position in the setting's list. The
+		/// page's table choice (no setting) makes the chosen table current.
+		/// </summary>
+		private void OnConfigureComboChanged(ComboBox f_pComboBox)
+		{
+			if (((ControlInfo)f_pComboBox.Tag).m_nSettingsTableIndex < 0)
+			{
+				m_pDevice.SetCurrentTableIndex((uint)f_pComboBox.SelectedIndex, !IsDeviceConnected());
+				BeginInvoke(new MethodInvoker(RebuildConfigurePages));
+				return;
+			}
+			DeviceSetting pSetting = GetConfigureSetting(f_pComboBox);
+			for (int i = 0; i < pSetting.m_strarrayFileList.Count && i < pSetting.m_strarrayList.Count; i++)
+			{
+				if (Module.RemoveWhiteSpaces((string)pSetting.m_strarrayFileList[i]) == f_pComboBox.Text)
+				{
+					SetConfigureValue(pSetting, (string)pSetting.m_strarrayList[i]);
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the changed settings of the current table, or every setting of every table, and
+		/// lists the commands the device refused.
+		/// </summary>
+		private void WriteSettings(bool f_bAllTables)
+		{
+			if (m_nConfigurePage < 0)
+				return;
+			m_pConfigureManager[m_nConfigurePage].RaiseLeaveFocusEvent();
+			if (!IsDeviceConnected())
+			{
+				MessageBox.Show(this, "No device is connected: connect it to write the settings.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			uint nTables = f_bAllTables ? m_pDevice.GetNumberOfTables() : 1;
+			int nCurrentTable = m_pDevice.GetCurrentTable();
+			using (WriteCommandErrorsDlg pErrors = new WriteCommandErrorsDlg())
+			using (FormConfigureProgressBar pProgress = new FormConfigureProgressBar(1, false))
+			{
+				pProgress[0].Text = f_bAllTables ? "Writing all tables to the device" : "Writing the changed settings to the device";
+				pProgress.SetRange(0, (int)nTables + 1);
+				pProgress.StartPosition = FormStartPosition.CenterParent;
+				pProgress.Show(this);
+				pProgress.HighlightItem(0);
+				for (uint nTable = 0; nTable < nTables; nTable++)
+				{
+					if (f_bAllTables)
+						m_pDevice.SetCurrentTableIndex(nTable, false);
+					string strCommands = m_pDevice.GetWriteCommandString(f_bAllTables, nTable == 0);
+					if (strCommands.Length > 0)
+						m_pDevice.SortWriteReply(QueryDevice(strCommands), pErrors.m_strarrayRangeList, pErrors.m_strarrayCommandList, pErrors.m_strarrayNoResponseList);
+					pProgress.SetPos((int)nTable + 1);
+				}
+				m_pDevice.SetCurrentTableIndex((uint)nCurrentTable, false);
+				foreach (DeviceSetting pSetting in m_pDevice.m_ObArraySettings)
+					pSetting.m_bDefaultModified = false;
+				pProgress.Close();
+				m_sbpMessage.Text = "Settings written";
+				if (pErrors.m_strarrayRangeList.Count + pErrors.m_strarrayCommandList.Count + pErrors.m_strarrayNoResponseList.Count > 0)
+					pErrors.ShowDialog(this);
+			}
+		}
+		#endregion
 
 		#region Device
 		/// <summary>
@@ -576,6 +901,7 @@ namespace ZalriNia
 			bool bConnected = m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
 			m_mnuDeviceConnect.Enabled = m_btnTBConnect.Enabled = !bConnected;
 			m_mnuDeviceDisconnect.Enabled = m_btnTBDisconnect.Enabled = bConnected;
+			UpdateConfigureCommands();
 			if (m_pEventHandler != null && !bConnected)
 				DisconnectDevice();
 		}
@@ -613,6 +939,8 @@ namespace ZalriNia
 				m_mnuDeviceConnect.PerformClick();
 			else if (e.Button == m_btnTBDisconnect)
 				m_mnuDeviceDisconnect.PerformClick();
+			else if (e.Button == m_btnTBWriteSettings)
+				m_mnuDeviceWriteSettings.PerformClick();
 		}
 
 		private void m_mnuViewPortSettings_Click(object sender, System.EventArgs e)
@@ -650,6 +978,7 @@ namespace ZalriNia
 				return;
 			m_pStrSelectedItem = pTreeEvent.Node.Text;
 			m_sbpMessage.Text = m_pStrSelectedItem;
+			ConfigureNodeSelected(pTreeEvent.Node);
 		}
 
 		private void m_mnuViewExplorer_Click(object sender, System.EventArgs e)
