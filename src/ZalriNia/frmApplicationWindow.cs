@@ -106,6 +106,17 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		/// <summary>Builds and holds the Configure pages of m_pDevice.</summary>
+		public ConfigureManager m_pConfigureManager;
+		/// <summary>The Configure page shown; -1 while the Configure view is closed.</summary>
+		public int m_nConfigurePage = -1;
+		/// <summary>The Download view, null until it is first opened.</summary>
+		public frmDownload m_frmDownload;
+		/// <summary>Kept referenced while the device layer can call it.</summary>
+		private xferdlg.ProgressDelegate m_pProgressDelegate;
+		/// <summary>The primary scan data window, where the data the device sends is shown; null while closed.</summary>
+		public ScanDataForm m_frmScanData;
+		public CommandCenter m_frmCommandCenter;
 		/// <summary>The Imaging view, once opened; it stays open until the main window closes.</summary>
 		public frmImagingView m_frmImagingView;
 
@@ -221,16 +232,21 @@ namespace ZalriNia
 			this.m_mnuFileSave.Text = "&Save";
 			this.m_mnuFileSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.m_mnuFileSave.Enabled = false;
+			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSaveAs.Text = "Save &As...";
 			this.m_mnuFileSaveAs.Enabled = false;
+			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSep1.Text = "-";
 			this.m_mnuFilePrintSetup.Text = "Print Set&up...";
 			this.m_mnuFilePrintSetup.Enabled = false;
+			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFilePrintPreview.Text = "Print Pre&view";
 			this.m_mnuFilePrintPreview.Enabled = false;
+			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFilePrint.Text = "&Print...";
 			this.m_mnuFilePrint.Shortcut = System.Windows.Forms.Shortcut.CtrlP;
 			this.m_mnuFilePrint.Enabled = false;
+			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
 			this.m_mnuFileSep2.Text = "-";
 			this.m_mnuFilePreferences.Text = "Pr&eferences...";
 			this.m_mnuFilePreferences.Click += new System.EventHandler(this.m_mnuFilePreferences_Click);
@@ -248,10 +264,13 @@ namespace ZalriNia
 			this.m_mnuEditUndo.Enabled = false;
 			this.m_mnuEditCut.Text = "Cu&t";
 			this.m_mnuEditCut.Enabled = false;
+			this.m_mnuEditCut.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			this.m_mnuEditCopy.Text = "&Copy";
 			this.m_mnuEditCopy.Enabled = false;
+			this.m_mnuEditCopy.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			this.m_mnuEditPaste.Text = "&Paste";
 			this.m_mnuEditPaste.Enabled = false;
+			this.m_mnuEditPaste.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
 			// 
 			// m_mnuView: items 3 to 6 are the zoom group that image and bar-code windows show
 			// 
@@ -266,21 +285,25 @@ namespace ZalriNia
 			this.m_mnuViewPortSettings.Text = "&Port Settings Window";
 			this.m_mnuViewPortSettings.Click += new System.EventHandler(this.m_mnuViewPortSettings_Click);
 			this.m_mnuViewCommunication.Text = "&Communication Window";
-			this.m_mnuViewCommunication.Enabled = false;
+			this.m_mnuViewCommunication.Click += new System.EventHandler(this.m_mnuViewCommunication_Click);
 			this.m_mnuViewZoomSep1.Text = "-";
 			this.m_mnuViewZoomSep1.Visible = false;
 			this.m_mnuViewZoomIn.Text = "Zoom &In";
 			this.m_mnuViewZoomIn.Visible = false;
+			this.m_mnuViewZoomIn.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
 			this.m_mnuViewZoomOut.Text = "Zoom &Out";
 			this.m_mnuViewZoomOut.Visible = false;
+			this.m_mnuViewZoomOut.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
 			this.m_mnuViewZoomSep2.Text = "-";
 			this.m_mnuViewZoomSep2.Visible = false;
 			this.m_mnuViewScanData.Text = "&Scan Data Window";
-			this.m_mnuViewScanData.Enabled = false;
+			this.m_mnuViewScanData.Click += new System.EventHandler(this.m_mnuViewScanData_Click);
 			this.m_mnuViewPrevPage.Text = "P&revious Page";
 			this.m_mnuViewPrevPage.Enabled = false;
+			this.m_mnuViewPrevPage.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuViewNextPage.Text = "&Next Page";
 			this.m_mnuViewNextPage.Enabled = false;
+			this.m_mnuViewNextPage.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			// 
 			// m_mnuDevice
 			// 
@@ -300,14 +323,16 @@ namespace ZalriNia
 			this.m_mnuDeviceChoose.Click += new System.EventHandler(this.m_mnuDeviceChoose_Click);
 			this.m_mnuDeviceSep1.Text = "-";
 			this.m_mnuDeviceConfigure.Text = "C&onfigure";
-			this.m_mnuDeviceConfigure.Enabled = false;
+			this.m_mnuDeviceConfigure.Click += new System.EventHandler(this.m_mnuDeviceConfigure_Click);
 			this.m_mnuDeviceWriteSettings.Text = "&Write Settings";
 			this.m_mnuDeviceWriteSettings.Enabled = false;
+			this.m_mnuDeviceWriteSettings.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuDeviceWriteAllTables.Text = "Write &All Tables";
 			this.m_mnuDeviceWriteAllTables.Enabled = false;
+			this.m_mnuDeviceWriteAllTables.Click += new System.EventHandler(this.m_mnuConfigureEvent_Click);
 			this.m_mnuDeviceSep2.Text = "-";
 			this.m_mnuDeviceDownload.Text = "Download &Firmware";
-			this.m_mnuDeviceDownload.Enabled = false;
+			this.m_mnuDeviceDownload.Click += new System.EventHandler(this.m_mnuDeviceDownload_Click);
 			this.m_mnuDeviceImaging.Text = "&Imaging";
 			this.m_mnuDeviceImaging.Click += new System.EventHandler(this.m_mnuDeviceImaging_Click);
 			// 
@@ -438,6 +463,503 @@ namespace ZalriNia
 				DisconnectDevice();
 		}
 
+		#region Configure view
+		private unsafe bool IsDeviceConnected()
+		{
+			return m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+		}
+
+		private void m_mnuDeviceConfigure_Click(object sender, System.EventArgs e)
+		{
+			OpenConfigure();
+		}
+
+		/// <summary>Write Settings, Write All Tables, Previous Page and Next Page.</summary>
+		private void m_mnuConfigureEvent_Click(object sender, System.EventArgs e)
+		{
+			FormConfigure.m_configureEvents eEvent = FormConfigure.m_configureEvents.EV_WINDOW_NEXT;
+			if (sender == m_mnuDeviceWriteSettings)
+				eEvent = FormConfigure.m_configureEvents.EV_DEVICE_WRITE_SETTINGS;
+			else if (sender == m_mnuDeviceWriteAllTables)
+				eEvent = FormConfigure.m_configureEvents.EV_DEVICE_WRITE_ALL_TABLES;
+			else if (sender == m_mnuViewPrevPage)
+				eEvent = FormConfigure.m_configureEvents.EV_WINDOW_PREV;
+			OnConfigureEvent(sender, (int)eEvent, e);
+		}
+
+		/// <summary>
+		/// Opens the Configure view of m_pDevice: builds its pages from the device data file, lists
+		/// them under the explorer's "Configure" node and shows the first. An open view shows its
+		/// current page.
+		/// </summary>
+		public void OpenConfigure()
+		{
+			if (m_pDevice == null)
+			{
+				m_sbpMessage.Text = "Connect a device or choose one offline first.";
+				return;
+			}
+			if (m_nConfigurePage >= 0)
+			{
+				ShowConfigurePage(m_nConfigurePage);
+				return;
+			}
+			BuildConfigurePages(0);
+			BeginInvoke(new MethodInvoker(ReshowExplorer));
+		}
+
+		private void BuildConfigurePages(int f_nPage)
+		{
+			CloseConfigure();
+			if (m_pConfigureManager == null)
+				m_pConfigureManager = new ConfigureManager();
+			m_pConfigureManager.SetupDeviceFile(ref m_pDevice, ref m_pDeviceDataFile);
+			m_pConfigureManager.BuildForms();
+			for (int i = 0; i < m_pConfigureManager.m_nCountOfFormsBuilt; i++)
+			{
+				m_pConfigureManager[i].MdiParent = this;
+				// Placed beside the explorer when shown: a maximized child would cover it.
+				m_pConfigureManager[i].WindowState = FormWindowState.Normal;
+				m_pConfigureManager[i].m_pEventHandler += new FormConfigure.ConfigureFormEventHandler(OnConfigureEvent);
+				m_trvAppItems.Nodes[0].Nodes.Add((string)m_pConfigureManager.GetTreeStringArray()[i]);
+			}
+			m_trvAppItems.Nodes[0].Expand();
+			ShowConfigurePage(f_nPage);
+		}
+
+		/// <summary>Builds the pages again, after their values changed behind them.</summary>
+		private void RebuildConfigurePages()
+		{
+			if (m_nConfigurePage >= 0)
+				BuildConfigurePages(m_nConfigurePage);
+		}
+
+		private void CloseConfigure()
+		{
+			if (m_pConfigureManager != null)
+				m_pConfigureManager.DeleteAllForms();
+			m_trvAppItems.Nodes[0].Nodes.Clear();
+			m_nConfigurePage = -1;
+		}
+
+		private void ShowConfigurePage(int f_nPage)
+		{
+			if (f_nPage < 0 || f_nPage >= m_pConfigureManager.m_nCountOfFormsBuilt)
+				return;
+			if (m_nConfigurePage >= 0 && m_nConfigurePage != f_nPage)
+				m_pConfigureManager[m_nConfigurePage].Hide();
+			m_nConfigurePage = f_nPage;
+			m_pConfigureManager[f_nPage].Show();
+			foreach (Control pClient in Controls)
+			{
+				if (pClient is MdiClient)
+					m_pConfigureManager[f_nPage].Bounds = Rectangle.FromLTRB(m_frmLeftDockBar != null && m_frmLeftDockBar.Visible
+						? m_frmLeftDockBar.Right : 0, 0, pClient.ClientSize.Width, pClient.ClientSize.Height);
+			}
+			m_pConfigureManager[f_nPage].Activate();
+			UpdateConfigureCommands();
+		}
+
+		/// <summary>The explorer copies the tree when it loads, so a new one shows the pages.</summary>
+		private void ReshowExplorer()
+		{
+			if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+				m_frmLeftDockBar.Close();
+			m_mnuViewExplorer.PerformClick();
+			m_frmLeftDockBar.trvAppItem.ExpandAll();
+			ShowConfigurePage(m_nConfigurePage);
+		}
+
+		private void ConfigureNodeSelected(TreeNode f_pNode)
+		{
+			if (f_pNode.Parent == null && f_pNode.Index == 0)
+				OpenConfigure();
+			else if (f_pNode.Parent != null && f_pNode.Parent.Index == 0 && f_pNode.Parent.Parent == null)
+				ShowConfigurePage(f_pNode.Index);
+		}
+
+		/// <summary>Closes pages left from another device and enables what the view offers.</summary>
+		private void UpdateConfigureCommands()
+		{
+			if (m_nConfigurePage >= 0 && m_pConfigureManager[m_nConfigurePage].m_pCurrentDevice != m_pDevice)
+			{
+				CloseConfigure();
+				if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+					ReshowExplorer();
+			}
+			bool bOpen = m_nConfigurePage >= 0;
+			m_mnuDeviceConfigure.Enabled = m_pDevice != null;
+			m_mnuDeviceWriteSettings.Enabled = m_mnuDeviceWriteAllTables.Enabled = m_btnTBWriteSettings.Enabled = bOpen;
+			m_mnuViewPrevPage.Enabled = bOpen && m_nConfigurePage > 0;
+			m_mnuViewNextPage.Enabled = bOpen && m_nConfigurePage < m_pConfigureManager.m_nCountOfFormsBuilt - 1;
+		}
+
+		/// <summary>The Configure pages' events, and the menu commands that act on the pages.</summary>
+		private void OnConfigureEvent(object sender, int eventIndex, System.EventArgs e)
+		{
+			Control pControl = sender as Control;
+			FormConfigure pPage = pControl != null ? pControl.FindForm() as FormConfigure : null;
+			// Pages fill their controls, or close, without the user: nothing to take then.
+			if (pPage != null && (!pPage.m_bIsFromUser || pPage.m_pCurrentDevice != m_pDevice))
+				return;
+			switch ((FormConfigure.m_configureEvents)eventIndex)
+			{
+				case FormConfigure.m_configureEvents.EV_BUTTON_CLICK:
+					OnConfigureButton(pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_TEXT_BOX_CHANGED:
+					OnConfigureTextChanged((TextBox)pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_TEXT_BOX_FOCUSED:
+					pPage.m_pCurrentFocusedTxtBox = (TextBox)pControl;
+					DeviceSetting pSetting = GetConfigureSetting(pControl);
+					m_sbpMessage.Text = pSetting.m_strCmd + ": " + (pSetting.IsReadOnly() ? "read only" : pSetting.m_nMin + " to " + pSetting.m_nMax);
+					break;
+				case FormConfigure.m_configureEvents.EV_COMBOBOX_CHANGED:
+					OnConfigureComboChanged((ComboBox)pControl);
+					break;
+				case FormConfigure.m_configureEvents.EV_WINDOW_NEXT:
+					ShowConfigurePage(m_nConfigurePage + 1);
+					break;
+				case FormConfigure.m_configureEvents.EV_WINDOW_PREV:
+					ShowConfigurePage(m_nConfigurePage - 1);
+					break;
+				case FormConfigure.m_configureEvents.EV_VIEW_APPLICATION_EXPLORER:
+					ReshowExplorer();
+					break;
+				case FormConfigure.m_configureEvents.EV_VIEW_PORT_SETTINGS_WINDOW:
+					m_mnuViewPortSettings.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_COMMUNICATION_WINDOW:
+					m_mnuViewCommunication.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_CONNECT:
+					m_mnuDeviceConnect.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_DISCONNECT:
+					m_mnuDeviceDisconnect.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_WRITE_SETTINGS:
+					WriteSettings(false);
+					break;
+				case FormConfigure.m_configureEvents.EV_DEVICE_WRITE_ALL_TABLES:
+					WriteSettings(true);
+					break;
+				case FormConfigure.m_configureEvents.EV_HELP_ABOUT:
+					m_mnuHelpAbout.PerformClick();
+					break;
+			}
+		}
+
+		private DeviceSetting GetConfigureSetting(Control f_pControl)
+		{
+			return (DeviceSetting)m_pDevice.m_ObArraySettings[((ControlInfo)f_pControl.Tag).m_nSettingsTableIndex];
+		}
+
+		/// <summary>A change the user made: it is written with the next Write Settings.</summary>
+		private void SetConfigureValue(DeviceSetting f_pSetting, string f_strValue)
+		{
+			if (f_pSetting.GetCurrentValue(m_pDevice) == f_strValue)
+				return;
+			f_pSetting.SetCurrentValue(m_pDevice, f_strValue);
+			f_pSetting.m_bDefaultModified = true;
+		}
+
+		/// <summary>
+		/// Check boxes and radio buttons set their setting; command buttons send their command:
+		/// MSGCMD shows the device's answer, DEFCMD reads all settings back.
+		/// </summary>
+		private void OnConfigureButton(Control f_pControl)
+		{
+			ControlInfo pInfo = (ControlInfo)f_pControl.Tag;
+			DeviceSetting pSetting = GetConfigureSetting(f_pControl);
+			if (pInfo.m_nCtrlType == (int)ControlInfo.m_ctrlType.CTRL_CHECK_BUTTON)
+				SetConfigureValue(pSetting, ((CheckBox)f_pControl).Checked ? "1" : "0");
+			else if (pInfo.m_nCtrlType == (int)ControlInfo.m_ctrlType.CTRL_RADIO_BUTTON)
+				SetConfigureValue(pSetting, pInfo.m_strText);
+			else if (pInfo.m_nCtrlType != (int)ControlInfo.m_ctrlType.CTRL_BUTTON)
+				return;
+			else if (!IsDeviceConnected())
+				MessageBox.Show(this, "No device is connected.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			else
+			{
+				string strReply = QueryDevice(pSetting.m_strCmd + ".");
+				string strResult = pInfo.m_strText + (strReply.EndsWith("\x06.") ? ": done" : ": the device did not accept the command");
+				m_sbpMessage.Text = strResult;
+				if (pInfo.m_strButtonType == "MSGCMD")
+					MessageBox.Show(this, strResult, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				if (pInfo.m_strButtonType == "DEFCMD")
+				{
+					m_pDevice.SetValuesFromReply(QueryDevice("?."));
+					foreach (DeviceSetting pEach in m_pDevice.m_ObArraySettings)
+						pEach.m_bDefaultModified = false;
+					BeginInvoke(new MethodInvoker(RebuildConfigurePages));
+				}
+			}
+		}
+
+		/// <summary>An edit box was left: its value is taken if it is in range, else refused.</summary>
+		private void OnConfigureTextChanged(TextBox f_pTextBox)
+		{
+			int nType = ((ControlInfo)f_pTextBox.Tag).m_nCtrlType;
+			if (nType == (int)ControlInfo.m_ctrlType.CTRL_TEXT_READONLY)
+				return;
+			DeviceSetting pSetting = GetConfigureSetting(f_pTextBox);
+			bool bText = nType == (int)ControlInfo.m_ctrlType.CTRL_BLOCK || nType == (int)ControlInfo.m_ctrlType.CTRL_BLOCK_STRING;
+			if (pSetting.IsValueInRange(f_pTextBox.Text, bText))
+			{
+				SetConfigureValue(pSetting, f_pTextBox.Text);
+				return;
+			}
+			MessageBox.Show(this, "\"" + f_pTextBox.Text + "\" is out of range: " + (bText ? "at most " + pSetting.m_nMax + " characters"
+				: "enter a number from " + pSetting.m_nMin + " to " + pSetting.m_nMax) + ".", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			f_pTextBox.Text = pSetting.GetCurrentValue(m_pDevice);
+		}
+
+		/// <summary>
+		/// A combo box's value is the stored value at its text's position in the setting's list. The
+		/// page's table choice (no setting) makes the chosen table current.
+		/// </summary>
+		private void OnConfigureComboChanged(ComboBox f_pComboBox)
+		{
+			if (((ControlInfo)f_pComboBox.Tag).m_nSettingsTableIndex < 0)
+			{
+				m_pDevice.SetCurrentTableIndex((uint)f_pComboBox.SelectedIndex, !IsDeviceConnected());
+				BeginInvoke(new MethodInvoker(RebuildConfigurePages));
+				return;
+			}
+			DeviceSetting pSetting = GetConfigureSetting(f_pComboBox);
+			for (int i = 0; i < pSetting.m_strarrayFileList.Count && i < pSetting.m_strarrayList.Count; i++)
+			{
+				if (Module.RemoveWhiteSpaces((string)pSetting.m_strarrayFileList[i]) == f_pComboBox.Text)
+				{
+					SetConfigureValue(pSetting, (string)pSetting.m_strarrayList[i]);
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the changed settings of the current table, or every setting of every table, and
+		/// lists the commands the device refused.
+		/// </summary>
+		private void WriteSettings(bool f_bAllTables)
+		{
+			if (m_nConfigurePage < 0)
+				return;
+			m_pConfigureManager[m_nConfigurePage].RaiseLeaveFocusEvent();
+			if (!IsDeviceConnected())
+			{
+				MessageBox.Show(this, "No device is connected: connect it to write the settings.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			uint nTables = f_bAllTables ? m_pDevice.GetNumberOfTables() : 1;
+			int nCurrentTable = m_pDevice.GetCurrentTable();
+			using (WriteCommandErrorsDlg pErrors = new WriteCommandErrorsDlg())
+			using (FormConfigureProgressBar pProgress = new FormConfigureProgressBar(1, false))
+			{
+				pProgress[0].Text = f_bAllTables ? "Writing all tables to the device" : "Writing the changed settings to the device";
+				pProgress.SetRange(0, (int)nTables + 1);
+				pProgress.StartPosition = FormStartPosition.CenterParent;
+				pProgress.Show(this);
+				pProgress.HighlightItem(0);
+				for (uint nTable = 0; nTable < nTables; nTable++)
+				{
+					if (f_bAllTables)
+						m_pDevice.SetCurrentTableIndex(nTable, false);
+					string strCommands = m_pDevice.GetWriteCommandString(f_bAllTables, nTable == 0);
+					if (strCommands.Length > 0)
+						m_pDevice.SortWriteReply(QueryDevice(strCommands), pErrors.m_strarrayRangeList, pErrors.m_strarrayCommandList, pErrors.m_strarrayNoResponseList);
+					pProgress.SetPos((int)nTable + 1);
+				}
+				m_pDevice.SetCurrentTableIndex((uint)nCurrentTable, false);
+				foreach (DeviceSetting pSetting in m_pDevice.m_ObArraySettings)
+					pSetting.m_bDefaultModified = false;
+				pProgress.Close();
+				m_sbpMessage.Text = "Settings written";
+				if (pErrors.m_strarrayRangeList.Count + pErrors.m_strarrayCommandList.Count + pErrors.m_strarrayNoResponseList.Count > 0)
+					pErrors.ShowDialog(this);
+			}
+		}
+		#endregion
+
+		#region Scan Data window, Command Center
+		/// <summary>
+		/// Opens the primary scan data window, or brings it to the front; the scan data window is
+		/// then the current module.
+		/// </summary>
+		public void ShowScanDataWindow()
+		{
+			if (m_frmScanData == null || m_frmScanData.IsDisposed)
+			{
+				m_frmScanData = new ScanDataForm();
+				m_frmScanData.m_bIsScanDataWindow = true;
+				m_frmScanData.MdiParent = this;
+				m_frmScanData.Closed += new System.EventHandler(this.ScanDataWindow_Closed);
+				m_frmScanData.Show();
+			}
+			m_frmScanData.Activate();
+			Module.g_bScanModule = true;
+		}
+
+		private void ScanDataWindow_Closed(object sender, System.EventArgs e)
+		{
+			if (sender == m_frmScanData)
+			{
+				m_frmScanData = null;
+				Module.g_bScanModule = false;
+			}
+		}
+
+		/// <summary>
+		/// Appends data the device sent to the primary scan data window, opening it when it is closed
+		/// (the window that was active stays active).
+		/// </summary>
+		private void AppendScanData(string f_strData)
+		{
+			if (m_frmScanData == null || m_frmScanData.IsDisposed)
+			{
+				Form pActive = ActiveMdiChild;
+				ShowScanDataWindow();
+				if (pActive != null)
+					pActive.Activate();
+			}
+			// Data from the device is not an edit of the user's (no Undo), but it is unsaved.
+			m_frmScanData.m_bSaveDataFlag = true;
+			m_frmScanData.m_bScanDataFlag = true;
+			m_frmScanData.m_rtbScanData.AppendText(m_frmScanData.m_chkScanDataCheckBox.Checked
+				? ScanDataForm.ExpandControlChars(f_strData) : f_strData);
+		}
+
+		private void m_mnuViewScanData_Click(object sender, System.EventArgs e)
+		{
+			ShowScanDataWindow();
+		}
+
+		/// <summary>
+		/// Opens the Command Center, or brings it to the front.
+		/// </summary>
+		public void ShowCommandCenter()
+		{
+			if (m_frmCommandCenter == null || m_frmCommandCenter.IsDisposed)
+			{
+				m_frmCommandCenter = new CommandCenter();
+				m_frmCommandCenter.m_ParentForm = this;
+				m_frmCommandCenter.m_mnuItemsCollection = m_mnuMain.MenuItems;
+				m_frmCommandCenter.MdiParent = this;
+				m_frmCommandCenter.Show();
+			}
+			m_frmCommandCenter.Activate();
+			m_mnuViewCommunication.Checked = true;
+		}
+
+		/// <summary>
+		/// View > Communication Window opens the Command Center, or closes it when it is open.
+		/// </summary>
+		private void m_mnuViewCommunication_Click(object sender, System.EventArgs e)
+		{
+			if (m_frmCommandCenter != null && !m_frmCommandCenter.IsDisposed)
+				m_frmCommandCenter.Close();
+			else
+				ShowCommandCenter();
+		}
+
+		/// <summary>
+		/// File > Save, Save As, Print Setup, Print Preview and Print of the active scan data window.
+		/// </summary>
+		private void m_mnuFileScanData_Click(object sender, System.EventArgs e)
+		{
+			ScanDataForm pScanData = ActiveMdiChild as ScanDataForm;
+			if (pScanData == null)
+				return;
+			if (sender == m_mnuFileSave || sender == m_mnuFileSaveAs)
+				pScanData.SaveScanData(sender == m_mnuFileSaveAs);
+			else if (sender == m_mnuFilePrintSetup)
+				pScanData.PrintSetupScanData();
+			else
+				pScanData.PrintScanData(sender == m_mnuFilePrintPreview);
+		}
+
+		/// <summary>
+		/// Edit > Cut, Copy and Paste in the active scan data window.
+		/// </summary>
+		private void m_mnuEditScanData_Click(object sender, System.EventArgs e)
+		{
+			ScanDataForm pScanData = ActiveMdiChild as ScanDataForm;
+			if (pScanData == null)
+				return;
+			if (sender == m_mnuEditCut)
+				pScanData.m_rtbScanData.Cut();
+			else if (sender == m_mnuEditCopy)
+				pScanData.m_rtbScanData.Copy();
+			else
+				pScanData.m_rtbScanData.Paste();
+		}
+
+		/// <summary>
+		/// View > Zoom In and Zoom Out of the active bar-code window.
+		/// </summary>
+		private void m_mnuViewZoom_Click(object sender, System.EventArgs e)
+		{
+			BarCodeWindow pBarCodeWindow = ActiveMdiChild as BarCodeWindow;
+			if (pBarCodeWindow != null)
+				pBarCodeWindow.UpdateZoomWindow(sender == m_mnuViewZoomIn);
+		}
+		#endregion
+
+		#region Firmware Download view
+		/// <summary>Opens the Download view (once) with the current device.</summary>
+		private void m_mnuDeviceDownload_Click(object sender, System.EventArgs e)
+		{
+			if (m_frmDownload == null || m_frmDownload.IsDisposed)
+			{
+				m_frmDownload = new frmDownload();
+				m_frmDownload.MdiParent = this;
+				m_frmDownload.m_pEventHandler += new frmDownload.DownloadFormEventHandler(m_frmDownload_DownloadEvent);
+			}
+			m_frmDownload.set_Device(m_pDevice);
+			m_frmDownload.Show();
+			m_frmDownload.Activate();
+		}
+
+		private void m_frmDownload_DownloadEvent(object sender, int eventIndex)
+		{
+			bool bPortSettingsShown = m_frmPortSettings != null && !m_frmPortSettings.IsDisposed;
+			switch ((frmDownload.m_downloadEvents)eventIndex)
+			{
+				case frmDownload.m_downloadEvents.EV_SHOW_TOOLBAR:
+				case frmDownload.m_downloadEvents.EV_HIDE_TOOLBAR:
+					m_tbMain.Visible = eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_TOOLBAR;
+					break;
+				case frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW:
+				case frmDownload.m_downloadEvents.EV_HIDE_PORT_SETTING_WINDOW:
+					if (bPortSettingsShown != (eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW))
+						m_mnuViewPortSettings.PerformClick();
+					break;
+				case frmDownload.m_downloadEvents.EV_BROWSE_ON:
+				case frmDownload.m_downloadEvents.EV_BROWSE_OFF:
+					if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
+						m_frmLeftDockBar.Enabled = eventIndex == (int)frmDownload.m_downloadEvents.EV_BROWSE_ON;
+					break;
+				case frmDownload.m_downloadEvents.EV_RECONNECTDEVICE:
+					DisconnectDevice();
+					ConnectDevice();
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Called by the device layer, on the thread that sends, with the progress of a transfer:
+		/// the Download view's device shows it in its progress window.
+		/// </summary>
+		private int ApplicationEventHandlerOnProgress(int f_iTransferType, int f_iEventType, int f_iNumberOfBytesSentSinceLastUpdate, int f_iTotalBytesTransmitted, int f_iTotalBytesToBeSent)
+		{
+			if (m_frmDownload == null || m_frmDownload.IsDisposed || m_frmDownload.get_Device() == null)
+				return 1;
+			return m_frmDownload.ReportProgress(f_iTransferType, f_iEventType, f_iNumberOfBytesSentSinceLastUpdate, f_iTotalBytesTransmitted, f_iTotalBytesToBeSent);
+		}
+		#endregion
+
 		#region Imaging view
 		private void m_mnuDeviceImaging_Click(object sender, System.EventArgs e)
 		{
@@ -534,6 +1056,8 @@ namespace ZalriNia
 			m_pDataDelegate = new Data_Delegate_Wrapper();
 			m_pDataDelegate._theDelegate = new ReceivedDataDelegate(ApplicationEventHandlerOnData);
 			Marshal.StructureToPtr(m_pDataDelegate, (IntPtr)(&m_pEventHandler->m_Base.m_pfnOnData), false);
+			m_pProgressDelegate = new xferdlg.ProgressDelegate(ApplicationEventHandlerOnProgress);
+			m_pEventHandler->m_Base.m_pfnOnProgress = Marshal.GetFunctionPointerForDelegate(m_pProgressDelegate);
 			Module.DeviceHandlerSetEventHandler(pDeviceHandler, (XEventHandler*)m_pEventHandler);
 
 			// "REVINF<prod id> <base number> <revision> <date>" + ACK
@@ -642,7 +1166,7 @@ namespace ZalriNia
 
 		private void ShowReceivedData(string f_strData)
 		{
-			m_sbpMessage.Text = f_strData.TrimEnd();
+			AppendScanData(f_strData);
 		}
 
 		private unsafe void UpdateDeviceCommands()
@@ -650,6 +1174,9 @@ namespace ZalriNia
 			bool bConnected = m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
 			m_mnuDeviceConnect.Enabled = m_btnTBConnect.Enabled = !bConnected;
 			m_mnuDeviceDisconnect.Enabled = m_btnTBDisconnect.Enabled = bConnected;
+			UpdateConfigureCommands();
+			if (m_frmDownload != null)
+				m_frmDownload.set_Device(m_pDevice);
 			if (m_pEventHandler != null && !bConnected)
 				DisconnectDevice();
 		}
@@ -687,6 +1214,16 @@ namespace ZalriNia
 				m_mnuDeviceConnect.PerformClick();
 			else if (e.Button == m_btnTBDisconnect)
 				m_mnuDeviceDisconnect.PerformClick();
+			else if (e.Button == m_btnTBWriteSettings)
+				m_mnuDeviceWriteSettings.PerformClick();
+			else if (e.Button == m_btnTBSave)
+				m_mnuFileSave.PerformClick();
+			else if (e.Button == m_btnTBPrint)
+				m_mnuFilePrint.PerformClick();
+			else if (e.Button == m_btnTBZoomIn)
+				m_mnuViewZoomIn.PerformClick();
+			else if (e.Button == m_btnTBZoomOut)
+				m_mnuViewZoomOut.PerformClick();
 		}
 
 		private void m_mnuViewPortSettings_Click(object sender, System.EventArgs e)
@@ -724,7 +1261,14 @@ namespace ZalriNia
 				return;
 			m_pStrSelectedItem = pTreeEvent.Node.Text;
 			m_sbpMessage.Text = m_pStrSelectedItem;
-			if (m_pStrSelectedItem == "Imaging")
+			ConfigureNodeSelected(pTreeEvent.Node);
+			if (m_pStrSelectedItem == "Download")
+				m_mnuDeviceDownload.PerformClick();
+			else if (m_pStrSelectedItem == "Scan Data")
+				ShowScanDataWindow();
+			else if (m_pStrSelectedItem == "Command Center")
+				ShowCommandCenter();
+			else if (m_pStrSelectedItem == "Imaging")
 				ShowImagingView();
 		}
 
