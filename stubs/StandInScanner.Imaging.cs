@@ -43,7 +43,8 @@ internal unsafe partial class StandInScanner
 		if (!IsConnected || f_nRight < f_nLeft || f_nBottom < f_nTop)
 			return false;
 		int w = (f_nRight - f_nLeft) / f_nSubsample + 1, h = (f_nBottom - f_nTop) / f_nSubsample + 1;
-		double dLight = ImageSetting("IMGEXP") / 400.0 * (1 + 0.5 * ImageSetting("IMGGAN"));
+		// the sensor saturates: 400 units (about 50 msecs) at gain 0 gives the scene's own levels
+		double dLight = (1 - Math.Exp(-ImageSetting("IMGEXP") / 400.0 * (1 + 0.5 * ImageSetting("IMGGAN")))) / (1 - Math.Exp(-1));
 		double dLeds = ImageSetting("IMGLED") != 0 ? 40 : 0;
 		Random noise = new Random(++m_nCaptures);
 		int nDrift = m_nCaptures % 24 - 12;

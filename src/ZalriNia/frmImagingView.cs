@@ -565,6 +565,7 @@ namespace ZalriNia
 			this.m_pLblImgQuality.Text = "JPEG Quality";
 			this.m_pLblQualityPer.Location = new System.Drawing.Point(206, 20);
 			this.m_pLblQualityPer.Size = new System.Drawing.Size(56, 16);
+			this.m_pLblQualityPer.Text = "50%";
 			this.m_pLblQualityPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pBtnDecrease.Location = new System.Drawing.Point(8, 42);
 			this.m_pBtnDecrease.Size = new System.Drawing.Size(24, 24);
@@ -629,6 +630,7 @@ namespace ZalriNia
 			this.m_pLblExposure.Text = "Exposure";
 			this.m_pLblExposureSec.Location = new System.Drawing.Point(170, 56);
 			this.m_pLblExposureSec.Size = new System.Drawing.Size(92, 16);
+			this.m_pLblExposureSec.Text = "0 msecs";
 			this.m_pLblExposureSec.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pTbrExposure.Location = new System.Drawing.Point(8, 74);
 			this.m_pTbrExposure.Maximum = 100;
@@ -676,6 +678,7 @@ namespace ZalriNia
 			this.m_pLblGammaCorrection.Text = "Gamma Correction";
 			this.m_pLblGammPer.Location = new System.Drawing.Point(200, 68);
 			this.m_pLblGammPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblGammPer.Text = "0%";
 			this.m_pLblGammPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pTbrGamma.Location = new System.Drawing.Point(8, 86);
 			this.m_pTbrGamma.Maximum = 40;
@@ -687,6 +690,7 @@ namespace ZalriNia
 			this.m_pLblDocFilter.Text = "Document Filter";
 			this.m_pLblDocFilterPer.Location = new System.Drawing.Point(200, 134);
 			this.m_pLblDocFilterPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblDocFilterPer.Text = "0%";
 			this.m_pLblDocFilterPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pTbrDocumentFilter.Location = new System.Drawing.Point(8, 152);
 			this.m_pTbrDocumentFilter.Maximum = 20;
@@ -698,6 +702,7 @@ namespace ZalriNia
 			this.m_pLblEdgeSharp.Text = "Edge Sharpen";
 			this.m_pLblEdgeSharpPer.Location = new System.Drawing.Point(200, 200);
 			this.m_pLblEdgeSharpPer.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblEdgeSharpPer.Text = "0%";
 			this.m_pLblEdgeSharpPer.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pTbrEdgeSharp.Location = new System.Drawing.Point(8, 218);
 			this.m_pTbrEdgeSharp.Maximum = 20;
@@ -745,6 +750,7 @@ namespace ZalriNia
 			this.m_pLblCycle.Text = "Cycle Speed";
 			this.m_pLblCycleSpeed.Location = new System.Drawing.Point(200, 116);
 			this.m_pLblCycleSpeed.Size = new System.Drawing.Size(62, 16);
+			this.m_pLblCycleSpeed.Text = "1Sec";
 			this.m_pLblCycleSpeed.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			this.m_pTbrCycleSpeed.Location = new System.Drawing.Point(8, 134);
 			this.m_pTbrCycleSpeed.Maximum = 8;
