@@ -204,6 +204,122 @@ namespace ZalriNia
 			g.DrawImage(m_Img,0,0,m_nZoomWd,m_nZoomHt);
 		}
 		
+		/// <summary>
+		/// Takes the main window's File and Edit items, its toolbar buttons and its four status
+		/// panels by position (as BarCodeWindow_Load does), adds this window's entry to the Window
+		/// menu and shows the image at its own size. m_Img must be set before the window is shown.
+		/// </summary>
+		private void ChildForm_Load(object sender, System.EventArgs e)
+		{
+			m_pFrmParent = MdiParent;
+			m_MenuItems = m_pFrmParent.Menu.MenuItems;
+			m_mnuFileSubItems = m_MenuItems[0];
+			m_mnuSave = m_mnuFileSubItems.MenuItems[1];
+			m_mnuSaveAs = m_mnuFileSubItems.MenuItems[2];
+			m_mnuPrintSetup = m_mnuFileSubItems.MenuItems[4];
+			m_mnuprintPriview = m_mnuFileSubItems.MenuItems[5];
+			m_mnuPrint = m_mnuFileSubItems.MenuItems[6];
+			m_mnuEditSubItems = m_MenuItems[1];
+			m_mnuMainWndCut = m_mnuEditSubItems.MenuItems[1];
+			m_mnuMainWndCopy = m_mnuEditSubItems.MenuItems[2];
+			m_mnuMainWndPaste = m_mnuEditSubItems.MenuItems[3];
+
+			m_CtrlCollection = m_pFrmParent.Controls;
+			for (int i = 0; i < m_CtrlCollection.Count; i++)
+			{
+				if (m_CtrlCollection[i].GetType().Equals(typeof(System.Windows.Forms.StatusBar)))
+					m_StatusBar = (System.Windows.Forms.StatusBar)m_CtrlCollection[i];
+				if (m_CtrlCollection[i].GetType().Equals(typeof(System.Windows.Forms.ToolBar)))
+					m_ToolBar = (System.Windows.Forms.ToolBar)m_CtrlCollection[i];
+			}
+			m_Panel = m_StatusBar.Panels;
+			m_Panel0 = m_Panel[0];
+			m_Panel1 = m_Panel[1];
+			m_Panel2 = m_Panel[2];
+			m_Panel3 = m_Panel[3];
+			m_TBCollection = m_ToolBar.Buttons;
+			m_btnTBSave = m_TBCollection[1];
+			m_btnTBPrint = m_TBCollection[2];
+			m_btnTBZoomIn = m_TBCollection[4];
+			m_btnTBZoomOut = m_TBCollection[5];
+			m_btnTBZoomSEP = m_TBCollection[6];
+
+			m_NewMenuItem = new XtendedMenuItem(this.Text, new System.EventHandler(this.My_Click));
+			m_mnuTemp = m_NewMenuItem;
+			m_MenuItems[5].MenuItems.Add(m_mnuTemp);
+
+			m_picDisplayImg.Paint += new System.Windows.Forms.PaintEventHandler(this.Image_Paint);
+			m_zoomFactor = 1;
+			m_zoomPer = 100;
+			m_nZoomWd = m_Img.Width;
+			m_nZoomHt = m_Img.Height;
+			m_picDisplayImg.Size = m_Img.Size;
+			ClientSize = new Size(Math.Min(m_Img.Width, m_pFrmParent.ClientSize.Width * 3 / 4), Math.Min(m_Img.Height, m_pFrmParent.ClientSize.Height * 3 / 4));
+		}
+
+		//Event-Listener
+		private void ChildForm_Activated(object sender, System.EventArgs e)
+		{
+			EnableOrDisable(true);
+		}
+
+		/// <summary>
+		/// Switches the main window's items for this image on or off: its Window entry's check,
+		/// File Save, Save As and printing with their toolbar buttons, and the zoom items and
+		/// buttons. An image has nothing to cut, copy or paste, and no pages.
+		/// </summary>
+		public void EnableOrDisable(bool f_enable)
+		{
+			m_NewMenuItem.Checked = f_enable;
+
+			m_mnuSave.Enabled = f_enable;
+			m_mnuSaveAs.Enabled = f_enable;
+			m_mnuPrintSetup.Enabled = f_enable;
+			m_mnuprintPriview.Enabled = f_enable;
+			m_mnuPrint.Enabled = f_enable;
+			m_mnuMainWndCut.Enabled = false;
+			m_mnuMainWndCopy.Enabled = false;
+			m_mnuMainWndPaste.Enabled = false;
+			m_btnTBSave.Enabled = f_enable;
+			m_btnTBPrint.Enabled = f_enable;
+
+			Menu.MenuItemCollection pViewItems = m_MenuItems[2].MenuItems;
+			for (int i = 3; i <= 6; i++)
+				pViewItems[i].Visible = f_enable;
+			m_btnTBZoomIn.Enabled = f_enable;
+			m_btnTBZoomOut.Enabled = f_enable;
+			pViewItems[8].Enabled = false;
+			pViewItems[9].Enabled = false;
+		}
+
+		/// <summary>
+		/// An image not saved yet is offered for saving first; Cancel, or no file chosen to save
+		/// it to, keeps the window open.
+		/// </summary>
+		private void ChildForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (m_bIsImageSaved)
+				return;
+			DialogResult nResult = MessageBox.Show(this, GetStringLiteral("IDS_IMAGE_SAVE_CHANGES"), Text,
+				MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+			if (nResult == DialogResult.Cancel || (nResult == DialogResult.Yes && !SaveImage(true)))
+				e.Cancel = true;
+		}
+
+		/// <summary>
+		/// Removes this window's Window entry and deletes its temporary files and its image
+		/// document.
+		/// </summary>
+		private unsafe void ChildForm_Closed(object sender, System.EventArgs e)
+		{
+			if (m_mnuTemp != null && m_mnuTemp.Parent != null)
+				m_mnuTemp.Parent.MenuItems.Remove(m_mnuTemp);
+			m_pTempFileCollection.Delete();
+			if (m_pDibDoc != null)
+				Module.delete(m_pDibDoc);
+			m_pDibDoc = null;
+		}
+
 		//Event-Listener
 		private void ChildForm_Deactivate(object f_pSender, System.EventArgs f_pE) 
 			{			
@@ -228,6 +344,36 @@ namespace ZalriNia
 			m_picDisplayImg.Invalidate();
 			m_bDragging=true;            
 			}
+
+		/// <summary>
+		/// Shows the image pixel under the pointer: its position in image pixels, whatever the
+		/// zoom, in status panel 1 ("( x,y )") and its value, read from the image itself, in
+		/// panel 2.
+		/// </summary>
+		private void Image_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			m_MouseLeave = false;
+			int nX = (int)(e.X / m_zoomFactor), nY = (int)(e.Y / m_zoomFactor);
+			if (m_Bitmap == null || nX < 0 || nY < 0 || nX >= m_Bitmap.Width || nY >= m_Bitmap.Height)
+				return;
+			m_Color = m_Bitmap.GetPixel(nX, nY);
+			m_Panel1.Text = string.Format("( {0},{1} )", nX, nY);
+			m_Panel2.Text = string.Format("RGB( {0},{1},{2} )", m_Color.R, m_Color.G, m_Color.B);
+		}
+
+		/// <summary>
+		/// A click on the image zooms it as a click beside it does; a drag moves the image in the
+		/// window instead.
+		/// </summary>
+		private void Img_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			bool bDragged = m_bDragging && (Math.Abs(e.X - m_xDownPoint) > 2 || Math.Abs(e.Y - m_yDownPoint) > 2);
+			m_bDragging = false;
+			if (bDragged)
+				AutoScrollPosition = new Point(-AutoScrollPosition.X - (e.X - m_xDownPoint), -AutoScrollPosition.Y - (e.Y - m_yDownPoint));
+			else
+				ChildForm_MouseDown(sender, e);
+		}
 		
 		//Enable Zoom Operation-Listener
 		private void ChildForm_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) 
@@ -243,6 +389,24 @@ namespace ZalriNia
 					break;
 			}			
 			}
+
+		/// <summary>
+		/// One zoom step in or out: the image is shown at 25 % to 800 % of its size, doubling or
+		/// halving (m_nZoomCount -2 to 3); the window scrolls over a larger image.
+		/// </summary>
+		public void UpdateZoomWindow(ZOOMTYPE f_zoomType)
+		{
+			if (f_zoomType == ZOOMTYPE.ZOOMIN && m_nZoomCount < 3)
+				m_nZoomCount++;
+			else if (f_zoomType == ZOOMTYPE.ZOOMOUT && m_nZoomCount > -2)
+				m_nZoomCount--;
+			m_zoomFactor = Math.Pow(2, m_nZoomCount);
+			m_zoomPer = (int)(m_zoomFactor * 100);
+			m_nZoomWd = (int)(m_Img.Width * m_zoomFactor);
+			m_nZoomHt = (int)(m_Img.Height * m_zoomFactor);
+			m_picDisplayImg.Size = new Size(m_nZoomWd, m_nZoomHt);
+			m_picDisplayImg.Invalidate();
+		}
 
 		//Event-Listener-Not used
 		private void ChildForm_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e) 
@@ -292,14 +456,34 @@ namespace ZalriNia
             jpgName = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(f_pStrFileName);
 			jpgFileName=(sbyte *)jpgName.ToPointer();		
             
-			Module.SaveDibDoc(m_pDibDoc,jpgFileName,f_nFormat);            
-			// The unmanaged copy is released only after SaveDibDoc returns, because the native
+			Module.SaveDibImage(m_pDibDoc,jpgFileName,f_nFormat);            
+			// The unmanaged copy is released only after SaveDibImage returns, because the native
 			// call reads it.
 			System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr)jpgFileName);
 			// The window title becomes the saved path.
 			m_bIsImageSaved=true;	
 			this.Text=f_pStrFileName;
 			}
+
+		/// <summary>
+		/// Save writes the file the image was last saved to; Save As, or an image not saved to a
+		/// file yet, asks for the file. The name's extension picks KIM, JPEG or BMP. False when no
+		/// file was chosen.
+		/// </summary>
+		public bool SaveImage(bool f_bSaveAs)
+		{
+			if (f_bSaveAs || m_strFileName == null)
+			{
+				m_pDlgSave.Filter = GetStringLiteral("IDS_IMAGE_FILE_FILTER");
+				m_pDlgSave.FileName = "";
+				if (m_pDlgSave.ShowDialog(this) != DialogResult.OK)
+					return false;
+				m_strFileName = m_pDlgSave.FileName;
+			}
+			string strExtension = System.IO.Path.GetExtension(m_strFileName).ToLowerInvariant();
+			SaveImageToDisk(m_strFileName, strExtension == ".kim" ? 0 : strExtension == ".jpg" || strExtension == ".jpeg" ? 6 : 8);
+			return true;
+		}
 
 
 		/// <summary>
@@ -332,10 +516,10 @@ namespace ZalriNia
 			{
 				
 				// Returns a new bitmap at the image's own size, not the zoomed size, which the
-				// caller owns. Throws if the picture box has no image.
-				System.Drawing.Image pImg=new System.Drawing.Bitmap(m_picDisplayImg.Image.Width,m_picDisplayImg.Image.Height);
+				// caller owns. Throws if the window has no image.
+				System.Drawing.Image pImg=new System.Drawing.Bitmap(m_Img.Width,m_Img.Height);
                 System.Drawing.Graphics pG = System.Drawing.Graphics.FromImage(pImg);
-                pG.DrawImage(m_picDisplayImg.Image, 0, 0);
+                pG.DrawImage(m_Img, 0, 0);
 				return pImg;
 
 			}

@@ -49,7 +49,7 @@ namespace ZalriNia
         private System.Windows.Forms.MenuItem m_mnuDeviceSubItems;
         private System.Windows.Forms.MenuItem m_mnuImageShiping;
         private System.Windows.Forms.Label m_lbCmdCenter;
-        private System.Windows.Forms.Form m_frmChild;
+        private ChildForm m_frmChild;
         private System.Drawing.Bitmap m_bmImage;
         private string m_strCmd;
         private bool m_bCommTextFlag;

@@ -20,6 +20,9 @@ namespace ZalriNia
 		private System.Windows.Forms.Panel m_pPnlAuxImage;
 		private System.Windows.Forms.PictureBox m_pPicAuxImage;
 		private System.CodeDom.Compiler.TempFileCollection m_pTempFileCollection;
+		private System.Windows.Forms.Menu.MenuItemCollection m_MenuItems;
+		private System.Windows.Forms.ToolBar m_ToolBar;
+		private XtendedMenu.XtendedMenuItem m_NewMenuItem;
 		public unsafe FormImageAux()
 		{
 			InitializeComponent();
@@ -76,11 +79,81 @@ namespace ZalriNia
 			this.Controls.Add(this.m_pPnlAuxImage);
 			this.Name = "FormImageAux";
 			this.Text = "Aux Image";
+			this.Load += new System.EventHandler(this.FormImageAux_Load);
+			this.Activated += new System.EventHandler(this.FormImageAux_Activated);
+			this.Deactivate += new System.EventHandler(this.FormImageAux_Deactivate);
+			this.Closed += new System.EventHandler(this.FormImageAux_Closed);
 			this.m_pPnlAuxImage.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}
 
+
+		/// <summary>
+		/// Gives the window the image it shows, at its own size, and the document it saves. The
+		/// window deletes the document and the temporary file f_pStrTempFile (when not null) as it
+		/// closes.
+		/// </summary>
+		public unsafe void SetImage(Image f_pImage, CDibDoc* f_pDibDoc, string f_pStrTempFile)
+		{
+			m_pPicAuxImage.Image = f_pImage;
+			m_pPicAuxImage.Size = f_pImage.Size;
+			m_pDibDoc = f_pDibDoc;
+			if (f_pStrTempFile != null)
+				m_pTempFileCollection.AddFile(f_pStrTempFile, false);
+		}
+
+		/// <summary>
+		/// Takes the main window's menus and toolbar (File is menu 0, View 2, Window 5; toolbar
+		/// buttons 1 Save, 4 and 5 the zooms) and adds this window's entry to the Window menu.
+		/// </summary>
+		private void FormImageAux_Load(object sender, EventArgs e)
+		{
+			m_MenuItems = MdiParent.Menu.MenuItems;
+			foreach (Control pControl in MdiParent.Controls)
+				if (pControl is ToolBar)
+					m_ToolBar = (ToolBar)pControl;
+			m_NewMenuItem = new XtendedMenu.XtendedMenuItem(Text, new EventHandler(this.WindowEntry_Click));
+			m_MenuItems[5].MenuItems.Add(m_NewMenuItem);
+		}
+
+		private void WindowEntry_Click(object sender, EventArgs e)
+		{
+			Activate();
+		}
+
+		/// <summary>While this window is active, the main window's Save items and zooms act on it.</summary>
+		private void FormImageAux_Activated(object sender, EventArgs e)
+		{
+			EnableOrDisable(true);
+		}
+
+		private void FormImageAux_Deactivate(object sender, EventArgs e)
+		{
+			EnableOrDisable(false);
+		}
+
+		private void EnableOrDisable(bool f_enable)
+		{
+			m_NewMenuItem.Checked = f_enable;
+			m_MenuItems[0].MenuItems[1].Enabled = f_enable;
+			m_MenuItems[0].MenuItems[2].Enabled = f_enable;
+			m_ToolBar.Buttons[1].Enabled = f_enable;
+			for (int i = 3; i <= 6; i++)
+				m_MenuItems[2].MenuItems[i].Visible = f_enable;
+			m_ToolBar.Buttons[4].Enabled = f_enable;
+			m_ToolBar.Buttons[5].Enabled = f_enable;
+		}
+
+		private unsafe void FormImageAux_Closed(object sender, EventArgs e)
+		{
+			if (m_NewMenuItem != null && m_NewMenuItem.Parent != null)
+				m_NewMenuItem.Parent.MenuItems.Remove(m_NewMenuItem);
+			m_pTempFileCollection.Delete();
+			if (m_pDibDoc != null)
+				Module.delete(m_pDibDoc);
+			m_pDibDoc = null;
+		}
 
 		public Image CurrentImage
 		{
@@ -152,7 +225,7 @@ namespace ZalriNia
 			// returns.
 			System.IntPtr ptr2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(f_pStrFileName);
 			sbyte  * filename = (sbyte*)((void *) ptr2);
-			FIMAGE_PROCESSING.SaveAuxImage(m_pDibDoc, filename, f_nFormat);    
+			Module.SaveDibImage(m_pDibDoc, filename, f_nFormat);    
 			m_bIsImageSaved = true;
 			System.IntPtr ptr = new IntPtr((void *)filename);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);

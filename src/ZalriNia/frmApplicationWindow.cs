@@ -233,20 +233,25 @@ namespace ZalriNia
 			this.m_mnuFileSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.m_mnuFileSave.Enabled = false;
 			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuFileSaveAs.Text = "Save &As...";
 			this.m_mnuFileSaveAs.Enabled = false;
 			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuFileSep1.Text = "-";
 			this.m_mnuFilePrintSetup.Text = "Print Set&up...";
 			this.m_mnuFilePrintSetup.Enabled = false;
 			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuFilePrintPreview.Text = "Print Pre&view";
 			this.m_mnuFilePrintPreview.Enabled = false;
 			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuFilePrint.Text = "&Print...";
 			this.m_mnuFilePrint.Shortcut = System.Windows.Forms.Shortcut.CtrlP;
 			this.m_mnuFilePrint.Enabled = false;
 			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuFileSep2.Text = "-";
 			this.m_mnuFilePreferences.Text = "Pr&eferences...";
 			this.m_mnuFilePreferences.Click += new System.EventHandler(this.m_mnuFilePreferences_Click);
@@ -291,9 +296,11 @@ namespace ZalriNia
 			this.m_mnuViewZoomIn.Text = "Zoom &In";
 			this.m_mnuViewZoomIn.Visible = false;
 			this.m_mnuViewZoomIn.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
+			this.m_mnuViewZoomIn.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuViewZoomOut.Text = "Zoom &Out";
 			this.m_mnuViewZoomOut.Visible = false;
 			this.m_mnuViewZoomOut.Click += new System.EventHandler(this.m_mnuViewZoom_Click);
+			this.m_mnuViewZoomOut.Click += new System.EventHandler(this.m_mnuImageWindow_Click);
 			this.m_mnuViewZoomSep2.Text = "-";
 			this.m_mnuViewZoomSep2.Visible = false;
 			this.m_mnuViewScanData.Text = "&Scan Data Window";
@@ -999,8 +1006,8 @@ namespace ZalriNia
 		}
 
 		/// <summary>
-		/// The Imaging view's requests. Opening an image in a new image window (3 and 4) comes with
-		/// the image windows.
+		/// The Imaging view's requests: the port settings window, the toolbar, and an image to open
+		/// in a window of its own (3 and 4).
 		/// </summary>
 		private void frmImagingView_Event(object sender, int eventIndex)
 		{
@@ -1016,6 +1023,10 @@ namespace ZalriNia
 				case frmImagingView.m_ImagingEvents.EV_HIDE_TOOLBAR:
 					m_tbMain.Visible = eventIndex == (int)frmImagingView.m_ImagingEvents.EV_SHOW_TOOLBAR;
 					break;
+				case frmImagingView.m_ImagingEvents.EV_OPEN_NEW_WINDOW_BASELINE:
+				case frmImagingView.m_ImagingEvents.EV_OPEN_NEW_WINDOW_PROCESSED:
+					OpenImageWindow(frmImagingView.m_pStrFileName, eventIndex == (int)frmImagingView.m_ImagingEvents.EV_OPEN_NEW_WINDOW_BASELINE);
+					break;
 			}
 		}
 
@@ -1028,6 +1039,102 @@ namespace ZalriNia
 			if (m.Msg == 0x0010 && m_frmImagingView != null)
 				m_frmImagingView.m_bIsMainFormClosing = true;
 			base.WndProc(ref m);
+		}
+		#endregion
+
+		#region Image windows
+		/// <summary>
+		/// Opens an image file the Imaging view captured in a window of its own: a baseline image
+		/// as a KIM image document (ChildForm), a processed image in the view's Aux Image window.
+		/// The window takes the file and deletes it when it closes.
+		/// </summary>
+		private unsafe void OpenImageWindow(string f_pStrFileName, bool f_bBaseline)
+		{
+			Bitmap pImage;
+			using (Image pFileImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(f_pStrFileName))))
+				pImage = new Bitmap(pFileImage);
+			IntPtr pName = Marshal.StringToHGlobalAnsi(f_pStrFileName);
+			CFile* pFile = Module.FileConstruct((CFile*)Module.@new((uint)sizeof(CFile)), (sbyte*)pName, 0U);
+			CDib* pDib = (CDib*)Module.@new((uint)sizeof(CDib));
+			CDibDoc* pDibDoc = (CDibDoc*)Module.@new((uint)sizeof(CDibDoc));
+			Module.DibConstruct(pDib, pFile);
+			Module.DibDocConstruct(pDibDoc, pDib);
+			Module.delete(pDib);
+			Module.delete(pFile);
+			Marshal.FreeHGlobal(pName);
+
+			// the new window takes the main window's own menu items when it loads
+			Size sizeWindow = this.Size;
+			this.Menu = m_mnuMain;
+			if (this.WindowState == FormWindowState.Normal)
+				this.Size = sizeWindow;
+			if (f_bBaseline)
+			{
+				ChildForm pChild = new ChildForm();
+				pChild.m_docType = ChildForm.DOCTYPE.KIM;
+				pChild.m_bIsOpenFromImaging = true;
+				pChild.m_bIsOpenFromDevice = true;
+				pChild.m_Bitmap = pImage;
+				pChild.m_Img = pImage;
+				pChild.m_pDibDoc = pDibDoc;
+				pChild.m_pTempFileCollection.AddFile(f_pStrFileName, false);
+				pChild.Text += " " + (++ChildForm.m_ChildWndSequence);
+				pChild.MdiParent = this;
+				pChild.Show();
+			}
+			else
+			{
+				FormImageAux pAux = new FormImageAux();
+				pAux.m_bIsOpenFromDevice = true;
+				pAux.SetImage(pImage, pDibDoc, f_pStrFileName);
+				pAux.Text += " " + (++ChildForm.m_ChildWndSequence);
+				pAux.MdiParent = this;
+				pAux.Show();
+			}
+		}
+
+		/// <summary>
+		/// File > Save, Save As, Print Setup, Print Preview, Print and View > Zoom In, Zoom Out of
+		/// the active image window. The Aux Image window saves (KIM, JPEG or BMP) and zooms only.
+		/// </summary>
+		private void m_mnuImageWindow_Click(object sender, System.EventArgs e)
+		{
+			ChildForm pChild = ActiveMdiChild as ChildForm;
+			FormImageAux pAux = ActiveMdiChild as FormImageAux;
+			bool bSave = sender == m_mnuFileSave || sender == m_mnuFileSaveAs;
+			if (sender == m_mnuViewZoomIn || sender == m_mnuViewZoomOut)
+			{
+				if (pChild != null)
+					pChild.UpdateZoomWindow(sender == m_mnuViewZoomIn ? ChildForm.ZOOMTYPE.ZOOMIN : ChildForm.ZOOMTYPE.ZOOMOUT);
+				else if (pAux != null && sender == m_mnuViewZoomIn)
+					pAux.ImageZoomIn(sender, e);
+				else if (pAux != null)
+					pAux.ImageZoomOut(sender, e);
+			}
+			else if (pChild != null && bSave)
+				pChild.SaveImage(sender == m_mnuFileSaveAs);
+			else if (pChild != null)
+			{
+				CPrintOptions pPrintOptions = new CPrintOptions();
+				if (sender == m_mnuFilePrintSetup)
+					pPrintOptions.DisplayPageSettings();
+				else if (sender == m_mnuFilePrintPreview)
+					pPrintOptions.ImagePreview(pChild.CurrentImage);
+				else
+					pPrintOptions.PrintImage(pChild.CurrentImage);
+				pPrintOptions.Dispose();
+			}
+			else if (pAux != null && bSave)
+			{
+				using (SaveFileDialog pDlgSave = new SaveFileDialog())
+				{
+					pDlgSave.Filter = CApplicationSettings.GetStringLiteral("IDS_IMAGE_FILE_FILTER");
+					if (pDlgSave.ShowDialog(this) != DialogResult.OK)
+						return;
+					pAux.SaveImageToDisk(pDlgSave.FileName, new int[] { 0, 6, 8 }[Math.Max(0, Math.Min(2, pDlgSave.FilterIndex - 1))]);
+					pAux.Text = pDlgSave.FileName;
+				}
+			}
 		}
 		#endregion
 

@@ -1483,6 +1483,16 @@ namespace ZalriNia
 			IntPtr pName = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(pStrFileName);
 			Module.SaveDibImage(pDibDoc, (sbyte*)pName, (int)ImageFormat.BMP_FORMAT);
 			System.Runtime.InteropServices.Marshal.FreeHGlobal(pName);
+			if (!m_bIsSnapShot && !m_bIsPreviewModeOn && m_pEventHandler != null
+				&& CApplicationSettings.ReadSetting(@"Preferences\NewWindow", "0") == "1")
+			{
+				// "Always Create New Image Window": the image opens in a window of its own, which
+				// takes the file; the view keeps the image it shows
+				Module.delete(pDibDoc);
+				m_pStrFileName = pStrFileName;
+				m_pEventHandler(this, (int)(f_bProcess ? m_ImagingEvents.EV_OPEN_NEW_WINDOW_PROCESSED : m_ImagingEvents.EV_OPEN_NEW_WINDOW_BASELINE));
+				return;
+			}
 
 			if (nWidth != m_nMaxImgWidth || nHeight != m_nMaxImgHeight)
 			{
