@@ -329,6 +329,7 @@ namespace ZalriNia
 				{				
 					EnableOrDisable(false);
 				}
+			m_NewMenuItem.Checked = false;
 			m_Panel0.Text =" ";
 			m_Panel1.Text = " ";
 			m_Panel2.Text = " ";

@@ -105,7 +105,8 @@ namespace ZalriNia
 
 		/// <summary>
 		/// Takes the main window's menus and toolbar (File is menu 0, View 2, Window 5; toolbar
-		/// buttons 1 Save, 4 and 5 the zooms) and adds this window's entry to the Window menu.
+		/// buttons 1 Save, 2 Print, 4 and 5 the zooms) and adds this window's entry to the Window
+		/// menu.
 		/// </summary>
 		private void FormImageAux_Load(object sender, EventArgs e)
 		{
@@ -122,7 +123,7 @@ namespace ZalriNia
 			Activate();
 		}
 
-		/// <summary>While this window is active, the main window's Save items and zooms act on it.</summary>
+		/// <summary>While this window is active, the main window's Save, print and zoom items act on it.</summary>
 		private void FormImageAux_Activated(object sender, EventArgs e)
 		{
 			EnableOrDisable(true);
@@ -136,13 +137,12 @@ namespace ZalriNia
 		private void EnableOrDisable(bool f_enable)
 		{
 			m_NewMenuItem.Checked = f_enable;
-			m_MenuItems[0].MenuItems[1].Enabled = f_enable;
-			m_MenuItems[0].MenuItems[2].Enabled = f_enable;
-			m_ToolBar.Buttons[1].Enabled = f_enable;
+			foreach (int i in new int[] { 1, 2, 4, 5, 6 })
+				m_MenuItems[0].MenuItems[i].Enabled = f_enable;
 			for (int i = 3; i <= 6; i++)
 				m_MenuItems[2].MenuItems[i].Visible = f_enable;
-			m_ToolBar.Buttons[4].Enabled = f_enable;
-			m_ToolBar.Buttons[5].Enabled = f_enable;
+			foreach (int i in new int[] { 1, 2, 4, 5 })
+				m_ToolBar.Buttons[i].Enabled = f_enable;
 		}
 
 		private unsafe void FormImageAux_Closed(object sender, EventArgs e)

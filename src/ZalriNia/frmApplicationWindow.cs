@@ -1095,45 +1095,47 @@ namespace ZalriNia
 
 		/// <summary>
 		/// File > Save, Save As, Print Setup, Print Preview, Print and View > Zoom In, Zoom Out of
-		/// the active image window. The Aux Image window saves (KIM, JPEG or BMP) and zooms only.
+		/// the active image window. The name's extension picks the format: KIM, JPEG or BMP.
 		/// </summary>
 		private void m_mnuImageWindow_Click(object sender, System.EventArgs e)
 		{
 			ChildForm pChild = ActiveMdiChild as ChildForm;
 			FormImageAux pAux = ActiveMdiChild as FormImageAux;
-			bool bSave = sender == m_mnuFileSave || sender == m_mnuFileSaveAs;
+			if (pChild == null && pAux == null)
+				return;
 			if (sender == m_mnuViewZoomIn || sender == m_mnuViewZoomOut)
 			{
 				if (pChild != null)
 					pChild.UpdateZoomWindow(sender == m_mnuViewZoomIn ? ChildForm.ZOOMTYPE.ZOOMIN : ChildForm.ZOOMTYPE.ZOOMOUT);
-				else if (pAux != null && sender == m_mnuViewZoomIn)
+				else if (sender == m_mnuViewZoomIn)
 					pAux.ImageZoomIn(sender, e);
-				else if (pAux != null)
+				else
 					pAux.ImageZoomOut(sender, e);
 			}
-			else if (pChild != null && bSave)
+			else if (pChild != null && (sender == m_mnuFileSave || sender == m_mnuFileSaveAs))
 				pChild.SaveImage(sender == m_mnuFileSaveAs);
-			else if (pChild != null)
-			{
-				CPrintOptions pPrintOptions = new CPrintOptions();
-				if (sender == m_mnuFilePrintSetup)
-					pPrintOptions.DisplayPageSettings();
-				else if (sender == m_mnuFilePrintPreview)
-					pPrintOptions.ImagePreview(pChild.CurrentImage);
-				else
-					pPrintOptions.PrintImage(pChild.CurrentImage);
-				pPrintOptions.Dispose();
-			}
-			else if (pAux != null && bSave)
+			else if (sender == m_mnuFileSave || sender == m_mnuFileSaveAs)
 			{
 				using (SaveFileDialog pDlgSave = new SaveFileDialog())
 				{
 					pDlgSave.Filter = CApplicationSettings.GetStringLiteral("IDS_IMAGE_FILE_FILTER");
 					if (pDlgSave.ShowDialog(this) != DialogResult.OK)
 						return;
-					pAux.SaveImageToDisk(pDlgSave.FileName, new int[] { 0, 6, 8 }[Math.Max(0, Math.Min(2, pDlgSave.FilterIndex - 1))]);
+					string strExtension = Path.GetExtension(pDlgSave.FileName).ToLowerInvariant();
+					pAux.SaveImageToDisk(pDlgSave.FileName, strExtension == ".kim" ? 0 : strExtension == ".jpg" || strExtension == ".jpeg" ? 6 : 8);
 					pAux.Text = pDlgSave.FileName;
 				}
+			}
+			else
+			{
+				CPrintOptions pPrintOptions = new CPrintOptions();
+				if (sender == m_mnuFilePrintSetup)
+					pPrintOptions.DisplayPageSettings();
+				else if (sender == m_mnuFilePrintPreview)
+					pPrintOptions.ImagePreview(pChild != null ? pChild.CurrentImage : pAux.CurrentImage);
+				else
+					pPrintOptions.PrintImage(pChild != null ? pChild.CurrentImage : pAux.CurrentImage);
+				pPrintOptions.Dispose();
 			}
 		}
 		#endregion
