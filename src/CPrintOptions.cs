@@ -82,7 +82,7 @@ public partial class CPrintOptions
         m_pPrintPreview = new PrintPreviewDialog() ;
         m_pDlgPrint.PrinterSettings=new PrinterSettings();
         m_pPrintDoc.PrinterSettings=m_pDlgPrint.PrinterSettings;
-        m_bFromConfigure=true;
+        m_bFromConfigure=f_bFromConfigure;
         m_pStrLine=null;
     }
     public CPrintOptions()
@@ -209,12 +209,13 @@ public partial class CPrintOptions
             {
                 e.Graphics.DrawImage(m_pImage,x,y);     //* Modify for image scaling *
                 y=m_pImage.Height + y + 10;
+                float yText=y;
                 text = m_pStringReader.ReadLine() ;
                 if(text!=null)
                 {
                     do 
                     {
-                        y=newFont.GetHeight(e.Graphics) * count + y;
+                        y=newFont.GetHeight(e.Graphics) * count + yText;
                         e.Graphics.DrawString(text,newFont,sbrush,x,y, new StringFormat()); 
                         count++;
                         text = m_pStringReader.ReadLine() ;
@@ -233,12 +234,7 @@ public partial class CPrintOptions
 
     public void ConfTextPreview(StringCollection f_strarrSetting,StringCollection f_strarrCurrent,StringCollection f_strarrRange,Font f_font ,Brush f_pBrush)
     {
-            m_strarrSetting=f_strarrSetting;
-            m_strarrCurrent=f_strarrCurrent;
-            m_strarrRange=f_strarrRange;
-            m_pFont = f_font;
-            m_pBrush=f_pBrush;      
-            m_PrintOpt=PrintOptions.PRINT_TEXT;            
+            SetConfText(f_strarrSetting,f_strarrCurrent,f_strarrRange,f_font,f_pBrush);
             m_pPrintPreview.Document = m_pPrintDoc;  
             m_pPrintPreview.WindowState = FormWindowState.Maximized;
             m_pPrintPreview.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -283,12 +279,7 @@ public partial class CPrintOptions
     }//* End Print Text *
     public void PrintConfText(StringCollection f_strarrSetting,StringCollection f_strarrCurrent,StringCollection f_strarrRange,Font f_font,Brush f_pBrush) 
         {
-            m_strarrSetting=f_strarrSetting;
-            m_strarrCurrent=f_strarrCurrent;
-            m_strarrRange=f_strarrRange;                        
-            m_pFont= f_font;   
-            m_pBrush=f_pBrush;
-            m_PrintOpt=PrintOptions.PRINT_TEXT;
+            SetConfText(f_strarrSetting,f_strarrCurrent,f_strarrRange,f_font,f_pBrush);
             if (IsPrinterInstalled() && (m_pDlgPrint.ShowDialog() == DialogResult.OK)) 
             {
                  m_PrintOpt=PrintOptions.PRINT_TEXT;                        
@@ -297,6 +288,43 @@ public partial class CPrintOptions
             
             }
         }
+    /// <summary>
+    /// The configuration listing: a line per setting with its current value and its range, in
+    /// columns; pages start again from its first line.
+    /// </summary>
+    internal void SetConfText(StringCollection f_strarrSetting,StringCollection f_strarrCurrent,StringCollection f_strarrRange,Font f_font,Brush f_pBrush)
+    {
+        m_strarrSetting=f_strarrSetting;
+        m_strarrCurrent=f_strarrCurrent;
+        m_strarrRange=f_strarrRange;
+        m_pFont= f_font;
+        m_pBrush=f_pBrush;
+        m_PrintOpt=PrintOptions.PRINT_TEXT;
+        System.Text.StringBuilder pStrText=new System.Text.StringBuilder();
+        for(int i=0;i<m_strarrSetting.Count;i++)
+            pStrText.AppendLine(String.Format("{0,-32} {1,-14} {2}",m_strarrSetting[i],m_strarrCurrent[i],m_strarrRange[i]).TrimEnd());
+        m_pStrText=pStrText.ToString();
+        m_pStringReader=new StringReader(m_pStrText);
+        m_pStrLine=null;
+    }
+    /// <summary>
+    /// Prints a bar code (f_bCloning: the cloning bar code, otherwise the RS232 bar code) with its
+    /// caption lines below it.
+    /// </summary>
+    public void PrintBarCode(Image f_pImage,string f_pStrCaption,Font f_font,Brush f_pBrush,bool f_bCloning)
+    {
+        m_pImage=f_pImage;
+        m_pStrText=f_pStrCaption;
+        m_pStringReader=new StringReader(m_pStrText);
+        m_pFont=f_font;
+        m_pBrush=f_pBrush;
+        m_PrintOpt=f_bCloning ? PrintOptions.PRINT_CLONING_BAR_CODE : PrintOptions.PRINT_RS232_BAR_CODE;
+        if (IsPrinterInstalled() && (m_pDlgPrint.ShowDialog() == DialogResult.OK)) 
+        {
+            m_pPrintDoc.PrinterSettings =m_pDlgPrint.PrinterSettings;
+            m_pPrintDoc.Print() ;
+        }
+    }
     public void DisplayPageSettings() 
     {        
         // Each call starts from new PageSettings, so earlier page choices are replaced even if the
@@ -330,32 +358,34 @@ public partial class CPrintOptions
         int XPadding=20;
         x=e.MarginBounds.Left;
         y=e.MarginBounds.Top;
-        sizef.Width= e.PageSettings.PrinterResolution.X;              
-        sizef.Height= e.PageSettings.PrinterResolution.Y; 
 
         if(m_PrintOpt==PrintOptions.PRINT_TEXT)
         {   
 
             Font newFont=m_pFont;                
             SolidBrush sbrush=m_pBrush as SolidBrush;           
-            //* Calculate the number of lines per page *            
-            linesPerPage =(e.MarginBounds.Height/(newFont.GetHeight(e.Graphics)));
-            int nCountPerLine=(int)(e.MarginBounds.Height/(newFont.Size));
+            //* Calculate the number of whole lines per page *            
+            linesPerPage =(int)(e.MarginBounds.Height/(newFont.GetHeight(e.Graphics)));
+            int nCountPerLine=(int)(e.MarginBounds.Width/(newFont.Size));
 
                     if(linesPerPage>0)
                     {
                         do
                         {
-                        text = m_pStringReader.ReadLine();
+                        // The rest of a line longer than a row comes first, in the next row.
+                        text = m_pStrLine!=null ? m_pStrLine : m_pStringReader.ReadLine();
                         if(text==null)
                             break;
-                        y=newFont.GetHeight(e.Graphics) * count + y;
-                        e.Graphics.DrawString(text,newFont,sbrush,x,y, new StringFormat()); 
+                        m_pStrLine = text.Length>nCountPerLine ? text.Substring(nCountPerLine) : null;
+                        y=newFont.GetHeight(e.Graphics) * count + e.MarginBounds.Top;
+                        e.Graphics.DrawString(m_pStrLine!=null ? text.Substring(0,nCountPerLine) : text,newFont,sbrush,x,y, new StringFormat()); 
                         count++;
                     }while(count < linesPerPage) ;
-                    // In text mode this handler always ends the job after the current page.
-                    e.HasMorePages=false;
+                    e.HasMorePages=m_pStrLine!=null || m_pStringReader.Peek()>=0;
                     }
+            // A fresh reader lets a later preview or print start again from the first line.
+            if(!e.HasMorePages)
+                m_pStringReader = new StringReader(m_pStrText);
         }        
 
         if(m_PrintOpt==PrintOptions.PRINT_IMAGE && m_pImage!=null)
@@ -364,7 +394,8 @@ public partial class CPrintOptions
             e.Graphics.DrawImage(m_pImage,x,y);     //* Modify for image scaling *
         }
 
-        if(m_PrintOpt==PrintOptions.PRINT_RS232_BAR_CODE)
+        // The cloning bar code is printed as the RS232 bar code is: the image, its caption below.
+        if(m_PrintOpt==PrintOptions.PRINT_RS232_BAR_CODE || m_PrintOpt==PrintOptions.PRINT_CLONING_BAR_CODE)
         {             
             count=0;
             Font newFont=m_pFont;   
@@ -373,12 +404,13 @@ public partial class CPrintOptions
             {
                 e.Graphics.DrawImage(m_pImage,x,y);     //* Modify for image scaling *
                 y=m_pImage.Height + y + 10;
+                float yText=y;
                 text = m_pStringReader.ReadLine() ;
                 if(text!=null)
                 {
                     do 
                     {
-                        y=newFont.GetHeight(e.Graphics) * count + y;
+                        y=newFont.GetHeight(e.Graphics) * count + yText;
                         e.Graphics.DrawString(text,newFont,sbrush,x,y, new StringFormat()); 
                         count++;
                         text = m_pStringReader.ReadLine() ;

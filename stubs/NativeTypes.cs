@@ -61,3 +61,8 @@ namespace BarCodeImages
 	[StructLayout(LayoutKind.Sequential)]
 	public unsafe struct AztecInput_t { public sbyte* pData; public int nDataLength; public int nXDimension; }
 }
+
+/// <summary>The bar-code library's namespace, which CloningBarCodeDlg imports; no type of it is used.</summary>
+namespace pmfdig
+{
+}

@@ -13,6 +13,10 @@ namespace ZalriNia
 
 		private Bitmap m_pImage = null;
 		private System.ComponentModel.Container components = null;
+		/// <summary>The device whose port settings the bar code sets; the caller sets it.</summary>
+		public Device m_pDevice = null;
+		/// <summary>The port commands of the bar code and what their values stand for.</summary>
+		private string m_strCommands = "", m_strValues = "";
 
 		public RS232BarCodeDlg()
 		{
@@ -88,6 +92,65 @@ namespace ZalriNia
             ResumeLayout(false);
         }
 		#endregion
+
+		/// <summary>
+		/// Builds m_pImage, the Aztec bar code of the device's current port commands (232BAD and
+		/// 232WRD), 6 pixels per module.
+		/// </summary>
+		private unsafe void RS232BarCodeDlg_Load(object sender, System.EventArgs e)
+		{
+			foreach (string strCmd in new string[] { "232BAD", "232WRD" })
+			{
+				int nIndex = m_pDevice.GetSettingsTableIndex(strCmd);
+				if (nIndex < 0)
+					continue;
+				DeviceSetting pSetting = (DeviceSetting)m_pDevice.m_ObArraySettings[nIndex];
+				string strValue = pSetting.GetCurrentValue(m_pDevice);
+				m_strCommands += (m_strCommands.Length > 0 ? ";" : "") + strCmd + strValue;
+				int nItem = pSetting.m_strarrayList.IndexOf(strValue);
+				m_strValues += (m_strValues.Length > 0 ? ", " : "") + (nItem >= 0 && nItem < pSetting.m_strarrayFileList.Count ? pSetting.m_strarrayFileList[nItem] : strValue);
+			}
+			if (m_strCommands.Length == 0)
+				return;
+			m_strCommands += ".";
+			string strFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RS232BarCode" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bmp");
+			byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(m_strCommands);
+			IntPtr pFile = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(strFile);
+			int nRet;
+			fixed (byte* pBytes = pData)
+			{
+				BarCodeImages.AztecInput_t pInput;
+				pInput.pData = (sbyte*)pBytes;
+				pInput.nDataLength = pData.Length;
+				pInput.nXDimension = 6;
+				nRet = Module.waAztecEncodeFile(&pInput, (sbyte*)pFile);
+			}
+			System.Runtime.InteropServices.Marshal.FreeHGlobal(pFile);
+			if (nRet != 0)
+				return;
+			// A copy of the image is kept, so the file is not held open.
+			using (Bitmap pFileImage = new Bitmap(strFile))
+			{
+				m_pImage = new Bitmap(pFileImage);
+			}
+			System.IO.File.Delete(strFile);
+		}
+
+		/// <summary>Draws the bar code in the middle of the picture box.</summary>
+		private void OnPicBox_Paint(object sender, PaintEventArgs e)
+		{
+			if (m_pImage != null)
+				e.Graphics.DrawImage(m_pImage, (m_PicBoxRS232BarCode.Width - m_pImage.Width) / 2, (m_PicBoxRS232BarCode.Height - m_pImage.Height) / 2, m_pImage.Width, m_pImage.Height);
+		}
+
+		/// <summary>Prints the bar code with its caption: the dialog's title, the commands and their values.</summary>
+		private void OnRS232Print_Click(object sender, System.EventArgs e)
+		{
+			if (m_pImage == null)
+				return;
+			CPrintOptions pPrintOptions = new CPrintOptions(true);
+			pPrintOptions.PrintBarCode(m_pImage, Text + "\n" + m_strCommands + "\n" + m_strValues, Font, Brushes.Black, false);
+		}
 
 		/// <summary>
 		/// With ControlBox off the title bar has no close button, so Cancel is the dialog's visible

@@ -106,6 +106,14 @@ namespace ZalriNia
 			"ProductList", "Default", "Range", "GroupList", "Secured", "Tables", "HelpID", "Values" };
 		/// <summary>The strings the String Set Modifier published when it last closed.</summary>
 		public System.Array m_pArrStringSets;
+		public System.Windows.Forms.MenuItem m_mnuFileCloningBarCode;
+		public System.Windows.Forms.MenuItem m_mnuFileRS232BarCode;
+		public System.Windows.Forms.MenuItem m_mnuEditFileDescription;
+		/// <summary>The configuration file last opened or saved (null: none yet) and its description.</summary>
+		public string m_strConfigurationFile;
+		public ConfigurationFileInfo m_pConfigurationFileInfo = new ConfigurationFileInfo("");
+		/// <summary>Prints the configuration listing with the page settings of Print Setup.</summary>
+		private CPrintOptions m_pConfPrintOptions;
 		/// <summary>Builds and holds the Configure pages of m_pDevice.</summary>
 		public ConfigureManager m_pConfigureManager;
 		/// <summary>The Configure page shown; -1 while the Configure view is closed.</summary>
@@ -149,6 +157,8 @@ namespace ZalriNia
 			this.m_mnuFilePrintSetup = new System.Windows.Forms.MenuItem();
 			this.m_mnuFilePrintPreview = new System.Windows.Forms.MenuItem();
 			this.m_mnuFilePrint = new System.Windows.Forms.MenuItem();
+			this.m_mnuFileCloningBarCode = new System.Windows.Forms.MenuItem();
+			this.m_mnuFileRS232BarCode = new System.Windows.Forms.MenuItem();
 			this.m_mnuFileSep2 = new System.Windows.Forms.MenuItem();
 			this.m_mnuFilePreferences = new System.Windows.Forms.MenuItem();
 			this.m_mnuFileSep3 = new System.Windows.Forms.MenuItem();
@@ -158,6 +168,7 @@ namespace ZalriNia
 			this.m_mnuEditCut = new System.Windows.Forms.MenuItem();
 			this.m_mnuEditCopy = new System.Windows.Forms.MenuItem();
 			this.m_mnuEditPaste = new System.Windows.Forms.MenuItem();
+			this.m_mnuEditFileDescription = new System.Windows.Forms.MenuItem();
 			this.m_mnuView = new System.Windows.Forms.MenuItem();
 			this.m_mnuViewExplorer = new System.Windows.Forms.MenuItem();
 			this.m_mnuViewPortSettings = new System.Windows.Forms.MenuItem();
@@ -221,30 +232,43 @@ namespace ZalriNia
 			this.m_mnuFile.Index = 0;
 			this.m_mnuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 				this.m_mnuFileOpen, this.m_mnuFileSave, this.m_mnuFileSaveAs, this.m_mnuFileSep1,
-				this.m_mnuFilePrintSetup, this.m_mnuFilePrintPreview, this.m_mnuFilePrint, this.m_mnuFileSep2,
+				this.m_mnuFilePrintSetup, this.m_mnuFilePrintPreview, this.m_mnuFilePrint,
+				this.m_mnuFileCloningBarCode, this.m_mnuFileRS232BarCode, this.m_mnuFileSep2,
 				this.m_mnuFilePreferences, this.m_mnuFileSep3, this.m_mnuFileExit});
 			this.m_mnuFile.Text = "&File";
 			this.m_mnuFileOpen.Text = "&Open...";
 			this.m_mnuFileOpen.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
 			this.m_mnuFileOpen.Enabled = false;
+			this.m_mnuFileOpen.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			this.m_mnuFileSave.Text = "&Save";
 			this.m_mnuFileSave.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.m_mnuFileSave.Enabled = false;
 			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFileSave.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			this.m_mnuFileSaveAs.Text = "Save &As...";
 			this.m_mnuFileSaveAs.Enabled = false;
 			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFileSaveAs.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			this.m_mnuFileSep1.Text = "-";
 			this.m_mnuFilePrintSetup.Text = "Print Set&up...";
 			this.m_mnuFilePrintSetup.Enabled = false;
 			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrintSetup.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			this.m_mnuFilePrintPreview.Text = "Print Pre&view";
 			this.m_mnuFilePrintPreview.Enabled = false;
 			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrintPreview.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			this.m_mnuFilePrint.Text = "&Print...";
 			this.m_mnuFilePrint.Shortcut = System.Windows.Forms.Shortcut.CtrlP;
 			this.m_mnuFilePrint.Enabled = false;
 			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuFileScanData_Click);
+			this.m_mnuFilePrint.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
+			this.m_mnuFileCloningBarCode.Text = "Print C&loning Bar Code...";
+			this.m_mnuFileCloningBarCode.Enabled = false;
+			this.m_mnuFileCloningBarCode.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
+			this.m_mnuFileRS232BarCode.Text = "RS&232 Bar Code...";
+			this.m_mnuFileRS232BarCode.Enabled = false;
+			this.m_mnuFileRS232BarCode.Click += new System.EventHandler(this.m_mnuFileRS232BarCode_Click);
 			this.m_mnuFileSep2.Text = "-";
 			this.m_mnuFilePreferences.Text = "Pr&eferences...";
 			this.m_mnuFilePreferences.Click += new System.EventHandler(this.m_mnuFilePreferences_Click);
@@ -256,7 +280,7 @@ namespace ZalriNia
 			// 
 			this.m_mnuEdit.Index = 1;
 			this.m_mnuEdit.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.m_mnuEditUndo, this.m_mnuEditCut, this.m_mnuEditCopy, this.m_mnuEditPaste});
+				this.m_mnuEditUndo, this.m_mnuEditCut, this.m_mnuEditCopy, this.m_mnuEditPaste, this.m_mnuEditFileDescription});
 			this.m_mnuEdit.Text = "&Edit";
 			this.m_mnuEditUndo.Text = "&Undo";
 			this.m_mnuEditUndo.Enabled = false;
@@ -269,6 +293,9 @@ namespace ZalriNia
 			this.m_mnuEditPaste.Text = "&Paste";
 			this.m_mnuEditPaste.Enabled = false;
 			this.m_mnuEditPaste.Click += new System.EventHandler(this.m_mnuEditScanData_Click);
+			this.m_mnuEditFileDescription.Text = "File &Description...";
+			this.m_mnuEditFileDescription.Enabled = false;
+			this.m_mnuEditFileDescription.Click += new System.EventHandler(this.m_mnuFileConfiguration_Click);
 			// 
 			// m_mnuView: items 3 to 6 are the zoom group that image and bar-code windows show
 			// 
@@ -432,6 +459,7 @@ namespace ZalriNia
 			this.Click += new System.EventHandler(this.frmApplicationWindow_Click);
 			this.Shown += new System.EventHandler(this.frmApplicationWindow_Shown);
 			this.Closed += new System.EventHandler(this.frmApplicationWindow_Closed);
+			this.MdiChildActivate += new System.EventHandler(this.frmApplicationWindow_MdiChildActivate);
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpMessage)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPosition)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpDevice)).EndInit();
@@ -589,6 +617,7 @@ namespace ZalriNia
 			m_mnuDeviceWriteSettings.Enabled = m_mnuDeviceWriteAllTables.Enabled = m_btnTBWriteSettings.Enabled = bOpen;
 			m_mnuViewPrevPage.Enabled = bOpen && m_nConfigurePage > 0;
 			m_mnuViewNextPage.Enabled = bOpen && m_nConfigurePage < m_pConfigureManager.m_nCountOfFormsBuilt - 1;
+			UpdateConfigurationFileCommands();
 		}
 
 		/// <summary>The Configure pages' events, and the menu commands that act on the pages.</summary>
@@ -644,6 +673,26 @@ namespace ZalriNia
 					break;
 				case FormConfigure.m_configureEvents.EV_HELP_ABOUT:
 					m_mnuHelpAbout.PerformClick();
+					break;
+				case FormConfigure.m_configureEvents.EV_FILE_OPEN:
+					OpenConfiguration();
+					break;
+				case FormConfigure.m_configureEvents.EV_FILE_SAVE:
+				case FormConfigure.m_configureEvents.EV_FILE_SAVE_AS:
+					SaveConfiguration(eventIndex == (int)FormConfigure.m_configureEvents.EV_FILE_SAVE_AS);
+					break;
+				case FormConfigure.m_configureEvents.EV_EDIT_FILE_DESC:
+					EditFileDescription();
+					break;
+				case FormConfigure.m_configureEvents.EV_PRINT_CONFIGURATION:
+				case FormConfigure.m_configureEvents.EV_FILE_PRINT_PREVIEW:
+					PrintConfiguration(eventIndex == (int)FormConfigure.m_configureEvents.EV_FILE_PRINT_PREVIEW);
+					break;
+				case FormConfigure.m_configureEvents.EV_FILE_PRINT_SETTINGS:
+					GetConfPrintOptions().DisplayPageSettings();
+					break;
+				case FormConfigure.m_configureEvents.EV_PRINT_CLONE_BAR_CODE:
+					ShowCloningBarCode();
 					break;
 			}
 		}
@@ -957,6 +1006,322 @@ namespace ZalriNia
 		}
 		#endregion
 
+		#region Configuration files, printing, bar codes
+		/// <summary>
+		/// File > Open (also without the Configure view), Save, Save As, Print Setup, Print Preview,
+		/// Print, Print Cloning Bar Code and Edit > File Description act on the configuration while
+		/// the Configure view is open and no scan data window is active.
+		/// </summary>
+		private void m_mnuFileConfiguration_Click(object sender, System.EventArgs e)
+		{
+			if (sender != m_mnuFileOpen && !IsConfigurationActive())
+				return;
+			FormConfigure.m_configureEvents eEvent = FormConfigure.m_configureEvents.EV_FILE_OPEN;
+			if (sender == m_mnuFileSave)
+				eEvent = FormConfigure.m_configureEvents.EV_FILE_SAVE;
+			else if (sender == m_mnuFileSaveAs)
+				eEvent = FormConfigure.m_configureEvents.EV_FILE_SAVE_AS;
+			else if (sender == m_mnuFilePrintSetup)
+				eEvent = FormConfigure.m_configureEvents.EV_FILE_PRINT_SETTINGS;
+			else if (sender == m_mnuFilePrintPreview)
+				eEvent = FormConfigure.m_configureEvents.EV_FILE_PRINT_PREVIEW;
+			else if (sender == m_mnuFilePrint)
+				eEvent = FormConfigure.m_configureEvents.EV_PRINT_CONFIGURATION;
+			else if (sender == m_mnuFileCloningBarCode)
+				eEvent = FormConfigure.m_configureEvents.EV_PRINT_CLONE_BAR_CODE;
+			else if (sender == m_mnuEditFileDescription)
+				eEvent = FormConfigure.m_configureEvents.EV_EDIT_FILE_DESC;
+			OnConfigureEvent(sender, (int)eEvent, e);
+		}
+
+		private bool IsConfigurationActive()
+		{
+			return m_nConfigurePage >= 0 && !(ActiveMdiChild is ScanDataForm);
+		}
+
+		private void frmApplicationWindow_MdiChildActivate(object sender, System.EventArgs e)
+		{
+			UpdateConfigurationFileCommands();
+		}
+
+		/// <summary>Enables the configuration's file commands; an active scan data window sets File's own.</summary>
+		private void UpdateConfigurationFileCommands()
+		{
+			bool bConfiguration = IsConfigurationActive();
+			m_mnuFileOpen.Enabled = m_btnTBOpen.Enabled = m_mnuFileRS232BarCode.Enabled = m_pDevice != null;
+			m_mnuFileCloningBarCode.Enabled = m_mnuEditFileDescription.Enabled = bConfiguration;
+			if (ActiveMdiChild is ScanDataForm)
+				return;
+			m_mnuFileSave.Enabled = m_mnuFileSaveAs.Enabled = m_btnTBSave.Enabled = bConfiguration;
+			m_mnuFilePrintSetup.Enabled = m_mnuFilePrintPreview.Enabled = m_mnuFilePrint.Enabled = m_btnTBPrint.Enabled = bConfiguration;
+		}
+
+		/// <summary>Asks for a configuration file, takes its values and shows them in the Configure view.</summary>
+		private void OpenConfiguration()
+		{
+			if (m_pDevice == null)
+			{
+				m_sbpMessage.Text = "Connect a device or choose one offline first.";
+				return;
+			}
+			using (OpenFileDialog pDlg = new OpenFileDialog())
+			{
+				pDlg.Filter = "Configuration files (*.cfg)|*.cfg|All files (*.*)|*.*";
+				if (pDlg.ShowDialog(this) != DialogResult.OK)
+					return;
+				string strError = ReadConfigurationFile(pDlg.FileName);
+				if (strError != null)
+				{
+					MessageBox.Show(this, strError, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					return;
+				}
+			}
+			if (m_nConfigurePage >= 0)
+				RebuildConfigurePages();
+			else
+				OpenConfigure();
+			m_sbpMessage.Text = Path.GetFileName(m_strConfigurationFile) + ": " + m_pConfigurationFileInfo.m_strFileDescription;
+		}
+
+		/// <summary>
+		/// Save (f_bSaveAs false: asks for the file and its description only the first time) and
+		/// Save As.
+		/// </summary>
+		private void SaveConfiguration(bool f_bSaveAs)
+		{
+			m_pConfigureManager[m_nConfigurePage].RaiseLeaveFocusEvent();
+			string strFile = m_strConfigurationFile;
+			if (f_bSaveAs || strFile == null)
+			{
+				using (SaveFileDialog pDlg = new SaveFileDialog())
+				{
+					pDlg.Filter = "Configuration files (*.cfg)|*.cfg|All files (*.*)|*.*";
+					pDlg.FileName = strFile != null ? Path.GetFileName(strFile) : "";
+					if (pDlg.ShowDialog(this) != DialogResult.OK)
+						return;
+					strFile = pDlg.FileName;
+				}
+				if (!EditFileDescription())
+					return;
+			}
+			string strError = WriteConfigurationFile(strFile);
+			if (strError != null)
+				MessageBox.Show(this, strError, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			else
+				m_sbpMessage.Text = "Configuration saved: " + Path.GetFileName(strFile);
+		}
+
+		/// <summary>Lets the user edit the file description; false after Cancel.</summary>
+		private bool EditFileDescription()
+		{
+			using (FileDescriptionDlg pDlg = new FileDescriptionDlg())
+			{
+				pDlg.FileDescTxtBox.Text = m_pConfigurationFileInfo.m_strFileDescription;
+				if (pDlg.ShowDialog(this) != DialogResult.OK)
+					return false;
+				m_pConfigurationFileInfo = new ConfigurationFileInfo(pDlg.FileDescTxtBox.Text);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Writes the configuration file: its description, the device, and the prefix/suffix and
+		/// format tables, which are static and so no part of the serialized device. null when
+		/// written, else the message for the user.
+		/// </summary>
+		internal string WriteConfigurationFile(string f_strFile)
+		{
+			try
+			{
+				using (FileStream pStream = File.Create(f_strFile))
+				{
+					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter pFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+					pFormatter.Serialize(pStream, m_pConfigurationFileInfo);
+					pFormatter.Serialize(pStream, m_pDevice);
+					pFormatter.Serialize(pStream, Device.m_ObArrayPrefixSuffix);
+					pFormatter.Serialize(pStream, Device.m_ObArrayFormat);
+				}
+			}
+			catch (Exception pException)
+			{
+				return "The configuration cannot be saved in " + f_strFile + ": " + pException.Message;
+			}
+			m_strConfigurationFile = f_strFile;
+			return null;
+		}
+
+		/// <summary>
+		/// Reads a configuration file written by WriteConfigurationFile into m_pDevice: the values of
+		/// the settings it has (a changed value is written with the next Write Settings) and the
+		/// prefix/suffix and format tables. The file's device must be revision compatible with
+		/// m_pDevice. null when read, else the message for the user.
+		/// </summary>
+		internal string ReadConfigurationFile(string f_strFile)
+		{
+			ConfigurationFileInfo pInfo;
+			Device pFileDevice;
+			ArrayList[] pPrefixSuffix, pFormat;
+			try
+			{
+				using (FileStream pStream = File.OpenRead(f_strFile))
+				{
+					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter pFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+					pFormatter.Binder = new ConfigurationFileBinder();
+					pInfo = (ConfigurationFileInfo)pFormatter.Deserialize(pStream);
+					pFileDevice = (Device)pFormatter.Deserialize(pStream);
+					pPrefixSuffix = (ArrayList[])pFormatter.Deserialize(pStream);
+					pFormat = (ArrayList[])pFormatter.Deserialize(pStream);
+				}
+				if (pInfo == null || pFileDevice == null || pFileDevice.m_pDeviceName == null || pFileDevice.m_ObArraySettings == null
+					|| pPrefixSuffix == null || pPrefixSuffix.Length != 9 || Array.IndexOf(pPrefixSuffix, null) >= 0
+					|| pFormat == null || pFormat.Length != 9 || Array.IndexOf(pFormat, null) >= 0)
+					throw new System.Runtime.Serialization.SerializationException("a part of the configuration is missing");
+			}
+			catch (Exception pException)
+			{
+				return f_strFile + " is no configuration file, or it is damaged: " + pException.Message;
+			}
+			DeviceName pDeviceName = m_pDevice.m_pDeviceName;
+			if (!pFileDevice.IsRevisionCompatible(ref pDeviceName))
+				return f_strFile + " holds the configuration of another device (" + pFileDevice.m_pDeviceName.GetItem("Name") + ", base number "
+					+ pFileDevice.m_pDeviceName.GetBaseNumberString() + "); it cannot be used for this one (base number " + pDeviceName.GetBaseNumberString() + ").";
+			foreach (DeviceSetting pFileSetting in pFileDevice.m_ObArraySettings)
+			{
+				int nIndex = m_pDevice.GetSettingsTableIndex(pFileSetting.m_strCmd);
+				if (nIndex < 0 || pFileSetting.m_strarrayCurrent == null)
+					continue;
+				DeviceSetting pSetting = (DeviceSetting)m_pDevice.m_ObArraySettings[nIndex];
+				for (int i = 0; i < pSetting.m_strarrayCurrent.Count && i < pFileSetting.m_strarrayCurrent.Count; i++)
+				{
+					string strValue = pFileSetting.m_strarrayCurrent[i] as string;
+					if (strValue != null && strValue != (string)pSetting.m_strarrayCurrent[i])
+					{
+						pSetting.m_strarrayCurrent[i] = strValue;
+						pSetting.m_bDefaultModified = true;
+					}
+				}
+			}
+			Device.m_ObArrayPrefixSuffix = pPrefixSuffix;
+			Device.m_ObArrayFormat = pFormat;
+			if (pFileDevice.m_ObArrayAuxPrefixSuffix != null && pFileDevice.m_ObArrayAuxFormat != null)
+			{
+				m_pDevice.m_ObArrayAuxPrefixSuffix = pFileDevice.m_ObArrayAuxPrefixSuffix;
+				m_pDevice.m_ObArrayAuxFormat = pFileDevice.m_ObArrayAuxFormat;
+			}
+			m_pConfigurationFileInfo = pInfo;
+			m_strConfigurationFile = f_strFile;
+			return null;
+		}
+
+		/// <summary>
+		/// The commands ("CMDvalue") of the current table's settings that are not read-only, those
+		/// shared by all tables with f_bSharedSettings, less those written for all tables together.
+		/// </summary>
+		private ArrayList GetConfigurationCommands(bool f_bSharedSettings)
+		{
+			ArrayList strarrayCommands = new ArrayList();
+			foreach (DeviceSetting pSetting in m_pDevice.m_ObArraySettings)
+			{
+				if (!pSetting.IsReadOnly() && (f_bSharedSettings || !pSetting.m_bSameForAllTables))
+					strarrayCommands.Add(pSetting.m_strCmd + pSetting.GetCurrentValue(m_pDevice));
+			}
+			m_pDevice.FilterPSDFCommandsForPrint(ref strarrayCommands);
+			return strarrayCommands;
+		}
+
+		/// <summary>The cloning bar code's text: the device's header commands, then the configuration's.</summary>
+		internal string GetCloningBarCodeText()
+		{
+			return m_pDevice.GetRequiredHeaderCommandsToPrint() + string.Join(";", (string[])GetConfigurationCommands(true).ToArray(typeof(string))) + ".";
+		}
+
+		/// <summary>
+		/// The configuration listing, a row per setting (per table for the settings each table has):
+		/// the setting's command and label, its current value and its range, after a row of titles
+		/// and a row with the header commands.
+		/// </summary>
+		internal void GetConfigurationListing(System.Collections.Specialized.StringCollection f_strarrSetting,
+			System.Collections.Specialized.StringCollection f_strarrCurrent, System.Collections.Specialized.StringCollection f_strarrRange)
+		{
+			f_strarrSetting.Add("Setting");
+			f_strarrCurrent.Add("Value");
+			f_strarrRange.Add("Range");
+			f_strarrSetting.Add("Header commands");
+			f_strarrCurrent.Add(ScanDataForm.ExpandControlChars(m_pDevice.GetRequiredHeaderCommandsToPrint()));
+			f_strarrRange.Add("");
+			int nCurrentTable = m_pDevice.GetCurrentTable();
+			for (uint nTable = 0; nTable < m_pDevice.GetNumberOfTables(); nTable++)
+			{
+				m_pDevice.SetCurrentTableIndex(nTable, true);
+				foreach (string strCommand in GetConfigurationCommands(nTable == 0))
+				{
+					DeviceSetting pSetting = (DeviceSetting)m_pDevice.m_ObArraySettings[m_pDevice.GetSettingsTableIndex(strCommand.Substring(0, 6))];
+					string strLabel = "", strRange = pSetting.m_nMin + "-" + pSetting.m_nMax;
+					for (int nRow = 0; nRow < m_pDeviceDataFile.GetNumTableEntries(); nRow++)
+					{
+						ArrayList strarrayRow = new ArrayList();
+						m_pDeviceDataFile.GetRow(nRow, ref strarrayRow);
+						if ((string)strarrayRow[0] == pSetting.m_strCmd)
+						{
+							strLabel = " " + strarrayRow[2];
+							strRange = (string)strarrayRow[7];
+							break;
+						}
+					}
+					f_strarrSetting.Add(pSetting.m_strCmd + strLabel + (pSetting.m_bSameForAllTables || m_pDevice.GetNumberOfTables() == 1 ? "" : " (table " + (nTable + 1) + ")"));
+					f_strarrCurrent.Add(strCommand.Substring(6));
+					f_strarrRange.Add(strRange);
+				}
+			}
+			m_pDevice.SetCurrentTableIndex((uint)nCurrentTable, true);
+		}
+
+		private CPrintOptions GetConfPrintOptions()
+		{
+			if (m_pConfPrintOptions == null)
+				m_pConfPrintOptions = new CPrintOptions(true);
+			return m_pConfPrintOptions;
+		}
+
+		/// <summary>File > Print (f_bPreview false) and Print Preview of the configuration listing.</summary>
+		private void PrintConfiguration(bool f_bPreview)
+		{
+			m_pConfigureManager[m_nConfigurePage].RaiseLeaveFocusEvent();
+			System.Collections.Specialized.StringCollection strarrSetting = new System.Collections.Specialized.StringCollection(),
+				strarrCurrent = new System.Collections.Specialized.StringCollection(), strarrRange = new System.Collections.Specialized.StringCollection();
+			GetConfigurationListing(strarrSetting, strarrCurrent, strarrRange);
+			Font pFont = new Font(FontFamily.GenericMonospace, 10);
+			if (f_bPreview)
+				GetConfPrintOptions().ConfTextPreview(strarrSetting, strarrCurrent, strarrRange, pFont, Brushes.Black);
+			else
+				GetConfPrintOptions().PrintConfText(strarrSetting, strarrCurrent, strarrRange, pFont, Brushes.Black);
+		}
+
+		/// <summary>Shows the cloning bar code of the configuration, which the user can print.</summary>
+		private void ShowCloningBarCode()
+		{
+			m_pConfigureManager[m_nConfigurePage].RaiseLeaveFocusEvent();
+			using (CloningBarCodeDlg pDlg = new CloningBarCodeDlg(GetCloningBarCodeText()))
+			{
+				pDlg.m_strDeviceName = m_sbpDevice.Text;
+				pDlg.m_strFileName = m_strConfigurationFile != null ? Path.GetFileName(m_strConfigurationFile) : "";
+				pDlg.ShowDialog(this);
+			}
+		}
+
+		/// <summary>File > RS232 Bar Code: the bar code that sets the device's current port settings.</summary>
+		private void m_mnuFileRS232BarCode_Click(object sender, System.EventArgs e)
+		{
+			if (m_pDevice == null)
+				return;
+			using (RS232BarCodeDlg pDlg = new RS232BarCodeDlg())
+			{
+				pDlg.m_pDevice = m_pDevice;
+				pDlg.ShowDialog(this);
+			}
+		}
+		#endregion
+
 		#region Device
 		/// <summary>
 		/// Opens the port chosen in the preferences, installs the event handler, asks the device
@@ -1144,6 +1509,8 @@ namespace ZalriNia
 				m_mnuDeviceWriteSettings.PerformClick();
 			else if (e.Button == m_btnTBSave)
 				m_mnuFileSave.PerformClick();
+			else if (e.Button == m_btnTBOpen)
+				m_mnuFileOpen.PerformClick();
 			else if (e.Button == m_btnTBPrint)
 				m_mnuFilePrint.PerformClick();
 			else if (e.Button == m_btnTBZoomIn)
