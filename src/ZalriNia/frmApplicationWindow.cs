@@ -609,6 +609,9 @@ namespace ZalriNia
 			if (m_nConfigurePage >= 0 && m_pConfigureManager[m_nConfigurePage].m_pCurrentDevice != m_pDevice)
 			{
 				CloseConfigure();
+				// The configuration file was the other device's.
+				m_strConfigurationFile = null;
+				m_pConfigurationFileInfo = new ConfigurationFileInfo("");
 				if (m_frmLeftDockBar != null && !m_frmLeftDockBar.IsDisposed)
 					ReshowExplorer();
 			}
@@ -1290,7 +1293,10 @@ namespace ZalriNia
 			System.Collections.Specialized.StringCollection strarrSetting = new System.Collections.Specialized.StringCollection(),
 				strarrCurrent = new System.Collections.Specialized.StringCollection(), strarrRange = new System.Collections.Specialized.StringCollection();
 			GetConfigurationListing(strarrSetting, strarrCurrent, strarrRange);
-			Font pFont = new Font(FontFamily.GenericMonospace, 10);
+			// A monospaced font without ligatures ("fi" in one cell) keeps the columns aligned.
+			Font pFont = new Font("DejaVu Sans Mono", 10);
+			if (pFont.Name != "DejaVu Sans Mono")
+				pFont = new Font(FontFamily.GenericMonospace, 10);
 			if (f_bPreview)
 				GetConfPrintOptions().ConfTextPreview(strarrSetting, strarrCurrent, strarrRange, pFont, Brushes.Black);
 			else
