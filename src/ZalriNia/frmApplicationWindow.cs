@@ -1243,7 +1243,6 @@ namespace ZalriNia
 				using (FileStream pStream = File.OpenRead(f_strFile))
 				{
 					System.Runtime.Serialization.Formatters.Binary.BinaryFormatter pFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-					pFormatter.Binder = new ConfigurationFileBinder();
 					pInfo = (ConfigurationFileInfo)pFormatter.Deserialize(pStream);
 					pFileDevice = (Device)pFormatter.Deserialize(pStream);
 					pPrefixSuffix = (ArrayList[])pFormatter.Deserialize(pStream);
