@@ -185,6 +185,9 @@ internal unsafe partial class StandInScanner
         if (f_strCommand.Length < 6)
             return f_strCommand + ENQ;
         string name = f_strCommand.Substring(0, 6).ToUpperInvariant(), value = f_strCommand.Substring(6);
+        string dataEditReply;
+        if (ExecuteDataEdit(name, value, out dataEditReply))
+            return dataEditReply;
         if (name == "REVINF")
             return name + this["ProductID"] + " " + this["BaseNumber"] + " " + this["Revision"] + " " + this["Date"] + ACK;
         if (name == "DEFALT")

@@ -24,6 +24,11 @@ namespace ZalriNia
         public delegate void FormLocationchangedEventHandler(object sender, System.Drawing.Point frm_loc);
         public event FormLocationchangedEventHandler m_pEventHandler;
 
+		public CodeLengthSelectionDlg()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
@@ -79,7 +84,7 @@ namespace ZalriNia
             // CodeLengthSelectionDlg
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(400, 261);
+            this.ClientSize = new System.Drawing.Size(400, 303);
             this.ControlBox = false;
             this.Controls.Add(this.m_pChkBxApplyFormatToAnyLength);
             this.Controls.Add(this.m_pTxtBxCodeLength);

@@ -55,6 +55,15 @@ namespace ZalriNia
 			TxtBx_DATA1 = 0,
 			TxtBx_DATA2 = 1,
 		};
+
+		public DataFormatCmdDlg()
+		{
+			InitializeComponent();
+			// Mono frames a form by the style its ClientSize was set under: set it again now that
+			// the control box is off, or the button row is cut off.
+			ClientSize = ClientSize;
+			StartPosition = FormStartPosition.CenterScreen;
+		}
  
 		/// <summary>
 		/// Clean up any resources being used.
@@ -327,6 +336,67 @@ namespace ZalriNia
 					m_pStrData2 = m_pStrData2.Insert( 0, "0" );
 				}
 			}
+		}
+
+		/// <summary>
+		/// Refuses what a box may not hold: in a number box every character that is not a digit,
+		/// and anything past f_nLength characters (a control character written as \[0xHH] counts
+		/// as one). The refused part is taken out of f_pStrData and the box; returns false then,
+		/// true when the data was acceptable.
+		/// </summary>
+		public bool CheckData( ref string f_pStrData, int f_nLength, bool f_bNumeric, TextBox f_pTxtBx )
+		{
+			System.Text.StringBuilder pStrValid = new System.Text.StringBuilder();
+			int nCount = 0, nIndex = 0;
+			while( nIndex < f_pStrData.Length )
+			{
+				int nLength = IsControlChar( f_pStrData, nIndex ) ? 7 : 1;
+				bool bDigit = nLength == 1 && Char.IsDigit( f_pStrData[ nIndex ] );
+				if( ( !f_bNumeric || bDigit ) && ( f_nLength <= 0 || nCount < f_nLength ) )
+				{
+					pStrValid.Append( f_pStrData, nIndex, nLength );
+					nCount++;
+				}
+				nIndex += nLength;
+			}
+			if( pStrValid.Length == f_pStrData.Length )
+				return true;
+
+			f_pStrData = pStrValid.ToString();
+			f_pTxtBx.Text = f_pStrData;
+			f_pTxtBx.SelectionStart = f_pTxtBx.Text.Length;
+			return false;
+		}
+
+		private static bool IsControlChar( string f_pStrData, int f_nIndex )
+		{
+			return f_nIndex + 7 <= f_pStrData.Length && f_pStrData.Substring( f_nIndex, 4 ) == "\\[0x" && f_pStrData[ f_nIndex + 6 ] == ']'
+				&& Uri.IsHexDigit( f_pStrData[ f_nIndex + 4 ] ) && Uri.IsHexDigit( f_pStrData[ f_nIndex + 5 ] );
+		}
+
+		/// <summary>
+		/// Every box the command shows needs a value; otherwise the user is told and the dialog stays.
+		/// </summary>
+		private bool OnOKButton()
+		{
+			TextBox pTxtBxEmpty = null;
+			string pStrBox = null;
+			if( m_pStrBox1.Length != 0 && m_pTxtBxData1.Text.Length == 0 )
+			{
+				pTxtBxEmpty = m_pTxtBxData1;
+				pStrBox = m_pStrBox1;
+			}
+			else if( m_pStrBox2.Length != 0 && m_pTxtBxData2.Text.Length == 0 )
+			{
+				pTxtBxEmpty = m_pTxtBxData2;
+				pStrBox = m_pStrBox2;
+			}
+			if( pTxtBxEmpty == null )
+				return true;
+
+			MessageBox.Show( this, String.Format( GetStringLiteral( "IDS_FMTCMD_ENTER_VALUE" ), pStrBox ), Text );
+			pTxtBxEmpty.Focus();
+			return false;
 		}
 
 		private string GetStringLiteral( string f_pStrLiteralId )

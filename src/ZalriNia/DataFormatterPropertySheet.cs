@@ -40,6 +40,15 @@ namespace ZalriNia
 			base.Dispose( disposing );
 		}
 
+		/// <summary>
+		/// Tells how the wizard's pages are used.
+		/// </summary>
+		private void OnDataFormatterWizardHelp_Click(object sender, System.EventArgs e)
+		{
+			MessageBox.Show(this, "Make your choice on this page, then click Next > to go on (Finish on the last page stores the entry). "
+				+ "< Back returns to the previous page; Cancel leaves the wizard without changes.", Text);
+		}
+
 		#region Windows Form Designer generated code
 		/// <summary>
 		/// Required method for Designer support - do not modify

@@ -110,7 +110,7 @@ namespace ZalriNia
             // DataSelectionDlg
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-            this.ClientSize = new System.Drawing.Size(408, 261);
+            this.ClientSize = new System.Drawing.Size(408, 303);
             this.ControlBox = false;
             this.Controls.Add(this.m_BtnEraseCurrSeq);
             this.Controls.Add(this.m_BtnSelectCmd);
@@ -136,6 +136,12 @@ namespace ZalriNia
 			frmFormatCmdDlg.ShowDialog();
 
 			m_pStrData += frmFormatCmdDlg.m_pStrTotalData;
+			UpdateEditBox();
+		}
+
+		private void OnEraseCurrSeq_Click(object sender, System.EventArgs e)
+		{
+			m_pStrData = "";
 			UpdateEditBox();
 		}
 

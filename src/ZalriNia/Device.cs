@@ -352,6 +352,76 @@ public partial class Device : IDisposable
             } while (i < m_ObArraySettings.Count);
         }
     }
+    /// <summary>
+    /// The commands that write the prefix/suffix and data format tables to the device: PREDFT,
+    /// SUFDFT and DFMDFT empty them, then each entry of the current table (or of every table) follows
+    /// as one command, PREBK2 or SUFBK2 "&lt;code id&gt;&lt;data in hex&gt;" and DFMBK3 "&lt;primary 0-3&gt;
+    /// &lt;terminal id, 3 digits&gt;&lt;code id&gt;&lt;length, 4 digits, 9999 any&gt;&lt;commands&gt;"; the aux port's
+    /// entries (AXPBK2, AXSBK2, AXDBK3) after AXPCA2, AXSCA2 and AXDCA3 when the device has one.
+    /// The commands are separated by ';', with none after the last.
+    /// </summary>
+    public string GetDataEditCommands(bool f_bAllTables)
+    {
+        ArrayList strarrayCommands = new ArrayList(new string[] { "PREDFT", "SUFDFT", "DFMDFT" });
+        for (int i = 0; i < m_nTables; i++)
+        {
+            if (f_bAllTables || i == m_nCurrentTable)
+                AddDataEditCommands(strarrayCommands, m_ObArrayPrefixSuffix[i], m_ObArrayFormat[i], "PREBK2", "SUFBK2", "DFMBK3");
+        }
+        if (IsAuxPortPresent())
+        {
+            strarrayCommands.AddRange(new string[] { "AXPCA2", "AXSCA2", "AXDCA3" });
+            AddDataEditCommands(strarrayCommands, m_ObArrayAuxPrefixSuffix, m_ObArrayAuxFormat, "AXPBK2", "AXSBK2", "AXDBK3");
+        }
+        return String.Join(";", (string[])strarrayCommands.ToArray(typeof(string)));
+    }
+
+    private void AddDataEditCommands(ArrayList f_strarrayCommands, ArrayList f_ObArrayPrefixSuffix, ArrayList f_ObArrayFormat, string f_strPrefixCmd, string f_strSuffixCmd, string f_strFormatCmd)
+    {
+        foreach (PreSufEntry pEntry in f_ObArrayPrefixSuffix)
+            f_strarrayCommands.Add((pEntry.IsAPrefix() ? f_strPrefixCmd : f_strSuffixCmd) + GetCodeID(pEntry.GetSymbology()) + GetHexData(pEntry.GetData()));
+
+        foreach (FormatKeyEntry pKey in f_ObArrayFormat)
+        {
+            string strPrimary = null, strTermID = pKey.GetTermID(), strLength = pKey.GetCodeLength();
+            pKey.GetPrimary(ref strPrimary);
+            int nTerminal = m_strarrayTerminalName.IndexOf(strTermID);
+            if (nTerminal >= 0)
+                strTermID = (string)m_strarrayTerminalNumber[nTerminal];
+            strLength = strLength.Length == 0 || strLength == "#" ? "9999" : Module.ConvertAToI(strLength).ToString("D4");
+            f_strarrayCommands.Add(f_strFormatCmd + (strPrimary == null || strPrimary.Length == 0 ? "0" : strPrimary)
+                + Module.ConvertAToI(strTermID).ToString("D3") + GetCodeID(pKey.GetSymbology()) + strLength
+                + System.Text.RegularExpressions.Regex.Replace(pKey.GetData(), "\\s", ""));
+        }
+    }
+
+    /// <summary>The code id of a symbology name of the device data file; 99 (all) when it has none.</summary>
+    private string GetCodeID(string f_strSymbology)
+    {
+        int nIndex = m_strarraySymbolName.IndexOf(f_strSymbology);
+        return nIndex >= 0 ? m_strarrayCodeID[nIndex] : "99";
+    }
+
+    /// <summary>
+    /// Data as the device takes it: two hex digits per character, where a character written as
+    /// \[0xHH] (a control character, or the code id mark of GetPrefixSuffixCodeIDString) gives HH.
+    /// </summary>
+    public static string GetHexData(string f_strData)
+    {
+        System.Text.StringBuilder strHex = new System.Text.StringBuilder();
+        for (int i = 0; f_strData != null && i < f_strData.Length; i++)
+        {
+            if (i + 7 <= f_strData.Length && String.CompareOrdinal(f_strData, i, "\\[0x", 0, 4) == 0 && f_strData[i + 6] == ']')
+            {
+                strHex.Append(f_strData.Substring(i + 4, 2).ToUpper());
+                i += 6;
+            }
+            else
+                strHex.Append(((int)f_strData[i] & 0xFF).ToString("X2"));
+        }
+        return strHex.ToString();
+    }
+
     public virtual bool SetCurrentTableIndex(uint f_nTable, bool f_bOffline)
     {
         return true;

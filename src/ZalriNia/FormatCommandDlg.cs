@@ -27,6 +27,16 @@ namespace ZalriNia
 		/// </summary>
 		public string m_pStrTotalData = "";
 
+		public FormatCommandDlg()
+		{
+			InitializeComponent();
+			// Mono frames a form by the style its ClientSize was set under: set it again now that
+			// the control box is off, or the OK and Cancel row is cut off.
+			ClientSize = ClientSize;
+			StartPosition = FormStartPosition.CenterScreen;
+			m_pFormatCommands = new FormatCommands();
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -67,7 +77,6 @@ namespace ZalriNia
             // 
             // button1
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button1.Location = new System.Drawing.Point(164, 352);
             this.button1.Name = "button1";
             this.button1.Size = new System.Drawing.Size(80, 24);
@@ -116,7 +125,10 @@ namespace ZalriNia
 		private void OnOK_Click(object sender, System.EventArgs e)
 		{
 			if( SetFormatCommand() )
+			{
+				this.DialogResult = DialogResult.OK;
 				this.Close();		
+			}
 		}
 			
 		private void OnCancel_Click(object sender, System.EventArgs e)
@@ -149,6 +161,35 @@ namespace ZalriNia
 			{
 				m_LstBxFormatCmd.Items.Add( strTitleList[ ii ] );
 			} // for
+		}
+
+		/// <summary>
+		/// Asks for the values of the selected command (DataFormatCmdDlg) and puts the command with
+		/// its values into m_pStrTotalData: numbers as typed, characters as two hex digits each.
+		/// False when nothing is selected or the values were cancelled.
+		/// </summary>
+		private bool SetFormatCommand()
+		{
+			if( m_LstBxFormatCmd.SelectedIndex < 0 )
+			{
+				MessageBox.Show( this, GetStringLiteral( "IDS_FMTCMD_SELECT" ), Text );
+				return false;
+			}
+			string pStrCommand = m_LstBxFormatCmd.SelectedItem.ToString();
+			DataFormatCmdDlg pCmdDlg = new DataFormatCmdDlg();
+			pCmdDlg.m_pStrTitle = pStrCommand;
+			pCmdDlg.m_nLengthData1 = m_pFormatCommands.GetLengthData1( ref pStrCommand );
+			pCmdDlg.m_nLengthData2 = m_pFormatCommands.GetLengthData2( ref pStrCommand );
+			pCmdDlg.m_bNumeric1 = m_pFormatCommands.GetNumeric1( ref pStrCommand );
+			pCmdDlg.m_bNumeric2 = m_pFormatCommands.GetNumeric2( ref pStrCommand );
+			m_pFormatCommands.GetTexts( ref pStrCommand, ref pCmdDlg.m_pStrDescription, ref pCmdDlg.m_pStrBox1, ref pCmdDlg.m_pStrBox2 );
+			if( pCmdDlg.ShowDialog( this ) != DialogResult.OK )
+				return false;
+
+			m_pStrTotalData = pStrCommand
+				+ ( pCmdDlg.m_bNumeric1 ? pCmdDlg.m_pStrData1 : Device.GetHexData( pCmdDlg.m_pStrData1 ) )
+				+ ( pCmdDlg.m_bNumeric2 ? pCmdDlg.m_pStrData2 : Device.GetHexData( pCmdDlg.m_pStrData2 ) );
+			return true;
 		}
 
 		private string GetStringLiteral( string f_pStrLiteralId )

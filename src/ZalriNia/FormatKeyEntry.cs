@@ -44,6 +44,16 @@ namespace ZalriNia
 		}
 
 		/// <summary>
+		/// "0" for the primary format, "1" to "3" for an alternate one; the byte form holds its first
+		/// character.
+		/// </summary>
+		public void SetPrimary(string f_pStrPrimary)
+		{
+			m_pStrPrimary = f_pStrPrimary;
+			m_cPrimary = (sbyte)(f_pStrPrimary != null && f_pStrPrimary.Length > 0 ? f_pStrPrimary[0] : '0');
+		}
+
+		/// <summary>
 		/// Data and both search strings are always replaced together.
 		/// </summary>
 		public void SetData(string f_pStrData, string f_pStrLeft, 

@@ -21,6 +21,12 @@ namespace ZalriNia
 		private System.ComponentModel.Container components = null;
         private StringCollection   m_pStrarraySymbology;
 
+		public FormatSymbologySelectionDlg(StringCollection f_pStrarraySymbology)
+		{
+			m_pStrarraySymbology = f_pStrarraySymbology;
+			InitializeComponent();
+		}
+
 		//***********************************************************************
 		protected override void Dispose(bool disposing)
 		{
@@ -94,8 +100,8 @@ namespace ZalriNia
              }
              
              // Selecting index 0 before the search means a stored symbology that is missing from
-             // the list falls back to the first entry. This throws if the list is empty, because
-             // index 0 is then out of range.
+             // the list falls back to the first entry, and that entry becomes the choice. This
+             // throws if the list is empty, because index 0 is then out of range.
              m_pCmbBxSymbologyList.SelectedIndex = 0;
 
              for( int i = 0; i < m_pCmbBxSymbologyList.Items.Count; i++ )
@@ -107,6 +113,7 @@ namespace ZalriNia
                       break;
                   }
              }
+             m_pStrSymbology = m_pCmbBxSymbologyList.SelectedItem.ToString();
          }
         //***************************************************************************
 

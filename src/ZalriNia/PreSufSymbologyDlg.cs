@@ -69,7 +69,7 @@ public class PreSufSymbologyDlg : DataFormatterPropertySheet
         this.m_ComboBxSymbologyList.SelectionChangeCommitted += new System.EventHandler(this.OnCmbBxSelection_Changed);
 
         this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-        this.ClientSize = new System.Drawing.Size(400, 261);
+        this.ClientSize = new System.Drawing.Size(400, 303);
         this.ControlBox = false;
         this.Controls.Add(this.m_ComboBxSymbologyList);
         this.Controls.Add(this.label1);

@@ -435,6 +435,73 @@ namespace ZalriNia
 				DisconnectDevice();
 		}
 
+		#region Data Formatter
+		/// <summary>
+		/// Opens the Data Formatter on the device's current table: its prefixes/suffixes and data
+		/// formats, the aux port's, the symbologies, terminal ids and the PRE_EN, SUF_EN, CODIDX,
+		/// AIMIDX, DFM_EN and AXD_EN values ("HIDE_BUTTON" for a setting the device lacks). The
+		/// formatter works on copies: OK puts them and the states into the device, Cancel leaves
+		/// it as it was. Returns true after OK.
+		/// </summary>
+		public bool ShowDataFormatter()
+		{
+			if (m_pDevice == null)
+				return false;
+			int nTable = m_pDevice.GetCurrentTable();
+			ArrayList pObArrayPrefixSuffix = CopyDataEditEntries(Device.m_ObArrayPrefixSuffix[nTable]);
+			ArrayList pObArrayFormat = CopyDataEditEntries(Device.m_ObArrayFormat[nTable]);
+			ArrayList pObArrayAuxPrefixSuffix = CopyDataEditEntries(m_pDevice.m_ObArrayAuxPrefixSuffix);
+			ArrayList pObArrayAuxFormat = CopyDataEditEntries(m_pDevice.m_ObArrayAuxFormat);
+			ArrayList pStrarrayTermID = new ArrayList();
+			m_pDevice.GetTerminalIDs(ref pStrarrayTermID);
+			string strCaption = "Data Formatter" + (m_pDevice.GetNumberOfTables() > 1 ? " - Table " + (nTable + 1) : "");
+
+			using (FormDataFormatter pFormatter = new FormDataFormatter(m_pDevice.GetPrefixSuffixCodeIDString(), ref pObArrayPrefixSuffix,
+				ref pObArrayFormat, ref pObArrayAuxPrefixSuffix, ref pObArrayAuxFormat, m_pDevice.m_strarraySymbolName, ref pStrarrayTermID,
+				GetDataEditState("PRE_EN"), GetDataEditState("SUF_EN"), GetDataEditState("CODIDX"), GetDataEditState("AIMIDX"),
+				GetDataEditState("DFM_EN"), GetDataEditState("AXD_EN"), m_pDevice.IsAuxPortPresent(), strCaption))
+			{
+				if (pFormatter.ShowDialog(this) != DialogResult.OK)
+					return false;
+				ReplaceDataEditEntries(Device.m_ObArrayPrefixSuffix[nTable], pObArrayPrefixSuffix);
+				ReplaceDataEditEntries(Device.m_ObArrayFormat[nTable], pObArrayFormat);
+				ReplaceDataEditEntries(m_pDevice.m_ObArrayAuxPrefixSuffix, pObArrayAuxPrefixSuffix);
+				ReplaceDataEditEntries(m_pDevice.m_ObArrayAuxFormat, pObArrayAuxFormat);
+				string strPrefixOn = pFormatter.PrefixOn, strSuffixOn = pFormatter.SuffixOn, strCodeID = pFormatter.CodeIDState,
+					strAimID = pFormatter.AimIDState, strFormat = pFormatter.FormatState, strAuxFormat = pFormatter.AuxFormatState;
+				m_pDevice.SetPrefixCommands(ref strPrefixOn, ref strSuffixOn, ref strCodeID, ref strAimID);
+				m_pDevice.SetFormatterCommands(ref strFormat, ref strAuxFormat);
+			}
+			return true;
+		}
+
+		private string GetDataEditState(string f_strCmd)
+		{
+			int nIndex = m_pDevice.GetSettingsTableIndex(f_strCmd);
+			return nIndex < 0 ? "HIDE_BUTTON" : ((DeviceSetting)m_pDevice.m_ObArraySettings[nIndex]).GetCurrentValue(m_pDevice);
+		}
+
+		/// <summary>The entries are serializable; a copy lets the formatter change them freely.</summary>
+		private static ArrayList CopyDataEditEntries(ArrayList f_pObArrayEntries)
+		{
+			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter pFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			using (MemoryStream pStream = new MemoryStream())
+			{
+				pFormatter.Serialize(pStream, f_pObArrayEntries);
+				pStream.Position = 0;
+				return (ArrayList)pFormatter.Deserialize(pStream);
+			}
+		}
+
+		private static void ReplaceDataEditEntries(ArrayList f_pObArrayEntries, ArrayList f_pObArrayNew)
+		{
+			foreach (IDisposable pEntry in f_pObArrayEntries)
+				pEntry.Dispose();
+			f_pObArrayEntries.Clear();
+			f_pObArrayEntries.AddRange(f_pObArrayNew);
+		}
+		#endregion
+
 		#region Device
 		/// <summary>
 		/// Opens the port chosen in the preferences, installs the event handler, asks the device
