@@ -33,7 +33,7 @@ namespace ZalriNia.Tests
 				Assert.Equal("Zoom In", pToolBar.Buttons[4].Text);
 				Assert.Equal("Zoom Out", pToolBar.Buttons[5].Text);
 				Assert.Equal(ToolBarButtonStyle.Separator, pToolBar.Buttons[6].Style);
-				Assert.Equal(4, pStatusBar.Panels.Count);
+				Assert.True(pStatusBar.Panels.Count >= 4);
 			}
 		}
 

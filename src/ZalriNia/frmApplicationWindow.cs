@@ -10,7 +10,7 @@ namespace ZalriNia
 	/// <summary>
 	/// The MDI main window. Its children find its parts by position: File is menu 0, Edit 1, View 2,
 	/// Window 5; toolbar buttons 4, 5 and 6 are Zoom In, Zoom Out and a separator; the status bar
-	/// has four panels.
+	/// has the four panels of the active child, then the device and its port.
 	/// </summary>
 	public class frmApplicationWindow : System.Windows.Forms.Form
 	{
@@ -86,6 +86,8 @@ namespace ZalriNia
 		public System.Windows.Forms.StatusBar m_sbMain;
 		public System.Windows.Forms.StatusBarPanel m_sbpMessage;
 		public System.Windows.Forms.StatusBarPanel m_sbpPosition;
+		public System.Windows.Forms.StatusBarPanel m_sbpPixel;
+		public System.Windows.Forms.StatusBarPanel m_sbpInfo;
 		public System.Windows.Forms.StatusBarPanel m_sbpDevice;
 		public System.Windows.Forms.StatusBarPanel m_sbpPort;
 		/// <summary>
@@ -215,11 +217,15 @@ namespace ZalriNia
 			this.m_sbMain = new System.Windows.Forms.StatusBar();
 			this.m_sbpMessage = new System.Windows.Forms.StatusBarPanel();
 			this.m_sbpPosition = new System.Windows.Forms.StatusBarPanel();
+			this.m_sbpPixel = new System.Windows.Forms.StatusBarPanel();
+			this.m_sbpInfo = new System.Windows.Forms.StatusBarPanel();
 			this.m_sbpDevice = new System.Windows.Forms.StatusBarPanel();
 			this.m_sbpPort = new System.Windows.Forms.StatusBarPanel();
 			this.m_trvAppItems = new System.Windows.Forms.TreeView();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpMessage)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPosition)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_sbpPixel)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_sbpInfo)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpDevice)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPort)).BeginInit();
 			this.SuspendLayout();
@@ -431,15 +437,18 @@ namespace ZalriNia
 			this.m_btnTBWriteSettings.Text = "Write";
 			this.m_btnTBWriteSettings.Enabled = false;
 			// 
-			// m_sbMain: message, pointer position, device, port
+			// m_sbMain: panels 0 to 3 belong to the active child (message, pointer position, pixel value),
+			// then the device and its port
 			// 
 			this.m_sbMain.Name = "m_sbMain";
 			this.m_sbMain.Panels.AddRange(new System.Windows.Forms.StatusBarPanel[] {
-				this.m_sbpMessage, this.m_sbpPosition, this.m_sbpDevice, this.m_sbpPort});
+				this.m_sbpMessage, this.m_sbpPosition, this.m_sbpPixel, this.m_sbpInfo, this.m_sbpDevice, this.m_sbpPort});
 			this.m_sbMain.ShowPanels = true;
 			this.m_sbpMessage.AutoSize = System.Windows.Forms.StatusBarPanelAutoSize.Spring;
 			this.m_sbpMessage.Text = "Ready";
-			this.m_sbpPosition.Width = 120;
+			this.m_sbpPosition.Width = 90;
+			this.m_sbpPixel.Width = 120;
+			this.m_sbpInfo.Width = 60;
 			this.m_sbpDevice.Width = 220;
 			this.m_sbpDevice.Text = "Not connected";
 			this.m_sbpPort.Width = 120;
@@ -472,6 +481,8 @@ namespace ZalriNia
 			this.MdiChildActivate += new System.EventHandler(this.ConfigurationFile_MdiChildActivate);
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpMessage)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPosition)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_sbpPixel)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.m_sbpInfo)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpDevice)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_sbpPort)).EndInit();
 			this.ResumeLayout(false);
