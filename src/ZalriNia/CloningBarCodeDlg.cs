@@ -253,25 +253,35 @@ namespace ZalriNia
         /// </summary>
         private unsafe void PrintBarcode()
         {
-            byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(m_strBarCode);
+            m_bmImage = EncodeAztecBitmap(m_strBarCode, m_nXDimension, new string(m_strBitmapFileName));
+            if (m_bmImage == null)
+                MessageBox.Show(this, GetStringLiteral("IDS_CLONING_BARCODE_NOT_BUILT"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Encodes f_strText as an Aztec bar code of f_nXDimension pixels a module into the bitmap
+        /// file f_strFileName and returns a copy of it, so the file is not held open; null when the
+        /// bar code cannot be built.
+        /// </summary>
+        internal static unsafe Bitmap EncodeAztecBitmap(string f_strText, int f_nXDimension, string f_strFileName)
+        {
+            byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(f_strText);
+            IntPtr pFile = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(f_strFileName);
             int nRet;
             fixed (byte* pBytes = pData)
             {
                 BarCodeImages.AztecInput_t pInput;
                 pInput.pData = (sbyte*)pBytes;
                 pInput.nDataLength = pData.Length;
-                pInput.nXDimension = m_nXDimension;
-                nRet = Module.waAztecEncodeFile(&pInput, m_strBitmapFileName);
+                pInput.nXDimension = f_nXDimension;
+                nRet = Module.waAztecEncodeFile(&pInput, (sbyte*)pFile);
             }
-            m_bmImage = null;
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(pFile);
             if (nRet != 0)
+                return null;
+            using (Bitmap pFileImage = new Bitmap(f_strFileName))
             {
-                MessageBox.Show(this, GetStringLiteral("IDS_CLONING_BARCODE_NOT_BUILT"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
-            }
-            using (Bitmap pFileImage = new Bitmap(new string(m_strBitmapFileName)))
-            {
-                m_bmImage = new Bitmap(pFileImage);
+                return new Bitmap(pFileImage);
             }
         }
         private string GetStringLiteral(string f_pStrLiteralId)

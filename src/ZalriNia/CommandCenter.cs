@@ -386,33 +386,18 @@ namespace ZalriNia
         /// Encodes f_pStrCmd as an Aztec bar code and shows it in a new bar-code window; the
         /// windows are numbered by m_BarCodeNumber. Blank text builds nothing.
         /// </summary>
-        private unsafe void BuildBarCode(string f_pStrCmd)
+        private void BuildBarCode(string f_pStrCmd)
         {
             if(f_pStrCmd.Trim().Length == 0)
                 return;
             string pStrFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "CommandBarCode" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bmp");
-            byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(f_pStrCmd);
-            IntPtr pIntFile = Marshal.StringToHGlobalAnsi(pStrFile);
-            int nRet;
-            fixed(byte* pBytes = pData)
-            {
-                BarCodeImages.AztecInput_t pInput;
-                pInput.pData = (sbyte*)pBytes;
-                pInput.nDataLength = pData.Length;
-                pInput.nXDimension = 3;
-                nRet = Module.waAztecEncodeFile(&pInput, (sbyte*)pIntFile.ToPointer());
-            }
-            Marshal.FreeHGlobal(pIntFile);
-            if(nRet != 0)
+            Bitmap pImage = CloningBarCodeDlg.EncodeAztecBitmap(f_pStrCmd, 3, pStrFile);
+            if(pImage == null)
             {
                 MessageBox.Show(this, GetStringLiteral("IDS_BARCODE_NOT_BUILT"), Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            // A copy of the image is kept, so the file is not held open.
-            using(Bitmap pFileImage = new Bitmap(pStrFile))
-            {
-                m_bmImage = new Bitmap(pFileImage);
-            }
+            m_bmImage = pImage;
             System.IO.File.Delete(pStrFile);
             this.GetBarCodeWindow();
             m_BarWin.m_Img = m_bmImage;

@@ -97,7 +97,7 @@ namespace ZalriNia
 		/// Builds m_pImage, the Aztec bar code of the device's current port commands (232BAD and
 		/// 232WRD), 6 pixels per module.
 		/// </summary>
-		private unsafe void RS232BarCodeDlg_Load(object sender, System.EventArgs e)
+		private void RS232BarCodeDlg_Load(object sender, System.EventArgs e)
 		{
 			foreach (string strCmd in new string[] { "232BAD", "232WRD" })
 			{
@@ -114,25 +114,10 @@ namespace ZalriNia
 				return;
 			m_strCommands += ".";
 			string strFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "RS232BarCode" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bmp");
-			byte[] pData = System.Text.Encoding.GetEncoding(28591).GetBytes(m_strCommands);
-			IntPtr pFile = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(strFile);
-			int nRet;
-			fixed (byte* pBytes = pData)
-			{
-				BarCodeImages.AztecInput_t pInput;
-				pInput.pData = (sbyte*)pBytes;
-				pInput.nDataLength = pData.Length;
-				pInput.nXDimension = 6;
-				nRet = Module.waAztecEncodeFile(&pInput, (sbyte*)pFile);
-			}
-			System.Runtime.InteropServices.Marshal.FreeHGlobal(pFile);
-			if (nRet != 0)
+			Bitmap pImage = CloningBarCodeDlg.EncodeAztecBitmap(m_strCommands, 6, strFile);
+			if (pImage == null)
 				return;
-			// A copy of the image is kept, so the file is not held open.
-			using (Bitmap pFileImage = new Bitmap(strFile))
-			{
-				m_pImage = new Bitmap(pFileImage);
-			}
+			m_pImage = pImage;
 			System.IO.File.Delete(strFile);
 		}
 
