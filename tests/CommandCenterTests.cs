@@ -50,7 +50,7 @@ namespace ZalriNia.Tests
 				{
 					pMain.ShowCommandCenter();
 					pMain.m_frmCommandCenter.ExecuteCommand("232BAD3.");
-					Assert.Equal("232BAD3\x06.", pMain.QueryDevice("232BAD?."));
+					Assert.Equal("232BAD3\x06.", frmApplicationWindow.QueryDevice("232BAD?."));
 
 					// Display All Settings: the reply arrives through the device's event handler
 					// and opens the scan data window.
@@ -69,7 +69,7 @@ namespace ZalriNia.Tests
 				}
 				finally
 				{
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 			}

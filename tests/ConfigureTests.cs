@@ -86,12 +86,12 @@ namespace ZalriNia.Tests
 					Assert.Equal("232BAD6;232DEL50.", pMain.m_pDevice.GetWriteCommandString(false, true));
 
 					pMain.m_mnuDeviceWriteSettings.PerformClick();
-					Assert.Equal("232BAD6\x06;232DEL50\x06.", pMain.QueryDevice("232BAD?;232DEL?."));
+					Assert.Equal("232BAD6\x06;232DEL50\x06.", frmApplicationWindow.QueryDevice("232BAD?;232DEL?."));
 					Assert.Equal("", pMain.m_pDevice.GetWriteCommandString(false, true));
 				}
 				finally
 				{
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 			}

@@ -187,8 +187,8 @@ namespace ZalriNia.Tests
 					Assert.Equal("0", pPrefixOn.GetCurrentValue(pDevice));
 					string strCommands = pDevice.GetDataEditCommands(false);
 					Assert.Equal("PREDFT;SUFDFT;DFMDFT;SUFBK2990D;PREBK26A4180;DFMBK311246A0012F141", strCommands);
-					Assert.Equal(strCommands.Replace(";", "\x06;") + "\x06.", pMain.QueryDevice(strCommands + "."));
-					Assert.Equal("SUFBK2990D\x06;DFMBK311246A0012F141\x06.", pMain.QueryDevice("SUFBK2?;DFMBK3?."));
+					Assert.Equal(strCommands.Replace(";", "\x06;") + "\x06.", frmApplicationWindow.QueryDevice(strCommands + "."));
+					Assert.Equal("SUFBK2990D\x06;DFMBK311246A0012F141\x06.", frmApplicationWindow.QueryDevice("SUFBK2?;DFMBK3?."));
 
 					Assert.False(ShowFormatter(pMain, pFormatter => Find<Button>(pFormatter, "Delete All").PerformClick(), "Cancel"));
 					Assert.Equal(2, Device.m_ObArrayPrefixSuffix[0].Count);
@@ -196,7 +196,7 @@ namespace ZalriNia.Tests
 				finally
 				{
 					pDevice.DefaultDataEditCmds(true);
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 			}

@@ -30,13 +30,13 @@ namespace ZalriNia.Tests
 					Assert.Equal("Matrix Imager 4x01 Rev 21", pMain.m_sbpDevice.Text);
 					int nIndex = pMain.m_pDevice.GetSettingsTableIndex("232BAD");
 					DeviceSetting pSetting = (DeviceSetting)pMain.m_pDevice.m_ObArraySettings[nIndex];
-					Assert.Equal("232BAD4\x06.", pMain.QueryDevice("232BAD4."));
-					pMain.m_pDevice.SetValuesFromReply(pMain.QueryDevice("232?."));
+					Assert.Equal("232BAD4\x06.", frmApplicationWindow.QueryDevice("232BAD4."));
+					pMain.m_pDevice.SetValuesFromReply(frmApplicationWindow.QueryDevice("232?."));
 					Assert.Equal("4", pSetting.GetCurrentValue(pMain.m_pDevice));
 				}
 				finally
 				{
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 				Assert.Null(pMain.m_pDevice);
@@ -51,7 +51,7 @@ namespace ZalriNia.Tests
 			using (frmApplicationWindow pMain = new frmApplicationWindow())
 			{
 				Assert.True(pMain.ConnectDevice());
-				strReply = pMain.QueryDevice("232BAD5;XYZABC1;232WRD99;PREDFT;BEPLVL1.");
+				strReply = frmApplicationWindow.QueryDevice("232BAD5;XYZABC1;232WRD99;PREDFT;BEPLVL1.");
 				pMain.DisconnectDevice();
 			}
 			Assert.Equal("232BAD5\x06;XYZABC1\x05;232WRD99\x15;PREDFT\x06;BEPLVL1\x06.", strReply);

@@ -71,7 +71,7 @@ namespace ZalriNia.Tests
 				finally
 				{
 					CApplicationSettings.WriteSetting(@"Preferences\NewWindow", 0);
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 				ChildForm pChild = pMain.MdiChildren.OfType<ChildForm>().Single();

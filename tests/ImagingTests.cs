@@ -124,7 +124,7 @@ namespace ZalriNia.Tests
 				}
 				finally
 				{
-					pMain.QueryDevice("DEFALT.");
+					frmApplicationWindow.QueryDevice("DEFALT.");
 					pMain.DisconnectDevice();
 				}
 				Image pImage = ((PictureBox)Field(pView, "m_pPicImageView")).Image;

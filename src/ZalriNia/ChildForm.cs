@@ -481,9 +481,15 @@ namespace ZalriNia
 					return false;
 				m_strFileName = m_pDlgSave.FileName;
 			}
-			string strExtension = System.IO.Path.GetExtension(m_strFileName).ToLowerInvariant();
-			SaveImageToDisk(m_strFileName, strExtension == ".kim" ? 0 : strExtension == ".jpg" || strExtension == ".jpeg" ? 6 : 8);
+			SaveImageToDisk(m_strFileName, GetImageFormat(m_strFileName));
 			return true;
+		}
+
+		/// <summary>The image format SaveImageToDisk writes for a file name: KIM (0), JPEG (6), else BMP (8).</summary>
+		public static int GetImageFormat(string f_pStrFileName)
+		{
+			string strExtension = System.IO.Path.GetExtension(f_pStrFileName).ToLowerInvariant();
+			return strExtension == ".kim" ? 0 : strExtension == ".jpg" || strExtension == ".jpeg" ? 6 : 8;
 		}
 
 

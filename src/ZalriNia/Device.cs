@@ -911,13 +911,23 @@ public partial class Device : IDisposable
     /// </summary>
     public string GetWriteCommandString(bool f_bAllSettings, bool f_bSharedSettings)
     {
+        ArrayList strarrayCommands = GetSettingCommands(f_bAllSettings, f_bSharedSettings);
+        return strarrayCommands.Count > 0 ? string.Join(";", (string[])strarrayCommands.ToArray(typeof(string))) + "." : "";
+    }
+
+    /// <summary>
+    /// The commands ("CMDvalue") of GetWriteCommandString, one per setting, with the current
+    /// table's values.
+    /// </summary>
+    public ArrayList GetSettingCommands(bool f_bAllSettings, bool f_bSharedSettings)
+    {
         ArrayList strarrayCommands = new ArrayList();
         foreach (DeviceSetting pSetting in m_ObArraySettings)
         {
             if ((f_bAllSettings ? !pSetting.IsReadOnly() : pSetting.m_bDefaultModified) && (f_bSharedSettings || !pSetting.m_bSameForAllTables))
                 strarrayCommands.Add(pSetting.m_strCmd + pSetting.GetCurrentValue(this));
         }
-        return strarrayCommands.Count > 0 ? string.Join(";", (string[])strarrayCommands.ToArray(typeof(string))) + "." : "";
+        return strarrayCommands;
     }
 
     /// <summary>

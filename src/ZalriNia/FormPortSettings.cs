@@ -162,7 +162,7 @@ namespace ZalriNia
         /// Fills the lists with what the device's 232BAD (0-9) and 232WRD (0-14) values stand for,
         /// as Device.RemoveCommCommands maps them, and selects the device's current ones.
         /// </summary>
-        private unsafe void FormPortSettings_Load(object sender, System.EventArgs e)
+        private void FormPortSettings_Load(object sender, System.EventArgs e)
         {
             Device pDevice = m_pDevice ?? new Device();
             for (int i = 1; i <= 8; i++)
@@ -186,11 +186,22 @@ namespace ZalriNia
             UpdateCTSStatus();
         }
 
-        private unsafe void AddPortValues(Device f_pDevice, string f_strCommand)
+        /// <summary>The baud rate, parity, data and stop bits a 232BAD or 232WRD command stands for (0 for none).</summary>
+        private static unsafe void GetPortValues(Device f_pDevice, string f_strCommand, out uint f_dwBaud, out sbyte f_chParity, out int f_nDataBits, out int f_nStopBits)
         {
             uint dwBaud = 0; sbyte chParity = 0; int nDataBits = 0, nStopBits = 0;
             string strOutput = "", strTermID = "";
             f_pDevice.RemoveCommCommands(ref f_strCommand, ref strOutput, ref strTermID, &dwBaud, &chParity, &nDataBits, &nStopBits);
+            f_dwBaud = dwBaud;
+            f_chParity = chParity;
+            f_nDataBits = nDataBits;
+            f_nStopBits = nStopBits;
+        }
+
+        private void AddPortValues(Device f_pDevice, string f_strCommand)
+        {
+            uint dwBaud; sbyte chParity; int nDataBits, nStopBits;
+            GetPortValues(f_pDevice, f_strCommand, out dwBaud, out chParity, out nDataBits, out nStopBits);
             AddOnce(m_pCmbBaudRate, dwBaud == 0 ? null : dwBaud.ToString());
             AddOnce(m_pCmbParity, chParity == 0 ? null : ((char)chParity).ToString());
             AddOnce(m_pCmbDataBits, nDataBits == 0 ? null : nDataBits.ToString());
@@ -203,11 +214,10 @@ namespace ZalriNia
                 f_pCombo.Items.Add(f_strValue);
         }
 
-        private unsafe void SelectPortValues(Device f_pDevice, string f_strCommand)
+        private void SelectPortValues(Device f_pDevice, string f_strCommand)
         {
-            uint dwBaud = 0; sbyte chParity = 0; int nDataBits = 0, nStopBits = 0;
-            string strOutput = "", strTermID = "";
-            f_pDevice.RemoveCommCommands(ref f_strCommand, ref strOutput, ref strTermID, &dwBaud, &chParity, &nDataBits, &nStopBits);
+            uint dwBaud; sbyte chParity; int nDataBits, nStopBits;
+            GetPortValues(f_pDevice, f_strCommand, out dwBaud, out chParity, out nDataBits, out nStopBits);
             if (dwBaud != 0)
                 m_pCmbBaudRate.Text = dwBaud.ToString();
             if (chParity != 0)
@@ -226,15 +236,21 @@ namespace ZalriNia
         }
 
         /// <summary>Switches the RTS line of the port on or off.</summary>
-        private unsafe void m_pBtnRtsActive_Click(object sender, System.EventArgs e)
+        private void m_pBtnRtsActive_Click(object sender, System.EventArgs e)
         {
             bool bActive = GetPortParameter("RTS") == "1";
-            IntPtr pName = Marshal.StringToHGlobalAnsi("RTS"), pValue = Marshal.StringToHGlobalAnsi(bActive ? "0" : "1");
+            SetPortParameter("RTS", bActive ? "0" : "1");
+            m_pBtnRtsActive.Text = bActive ? "RTS Active" : "RTS Inactive";
+            UpdateCTSStatus();
+        }
+
+        /// <summary>Sets a parameter of the device layer's port (Port, RTS).</summary>
+        internal static unsafe void SetPortParameter(string f_strName, string f_strValue)
+        {
+            IntPtr pName = Marshal.StringToHGlobalAnsi(f_strName), pValue = Marshal.StringToHGlobalAnsi(f_strValue);
             Module.DeviceHandlerSetParameter(Module.GetDeviceHandler(), (sbyte*)pName, (sbyte*)pValue);
             Marshal.FreeHGlobal(pName);
             Marshal.FreeHGlobal(pValue);
-            m_pBtnRtsActive.Text = bActive ? "RTS Active" : "RTS Inactive";
-            UpdateCTSStatus();
         }
 
         private unsafe string GetPortParameter(string f_strName)

@@ -510,11 +510,6 @@ namespace ZalriNia
 		}
 
 		#region Configure view
-		private unsafe bool IsDeviceConnected()
-		{
-			return m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
-		}
-
 		private void m_mnuDeviceConfigure_Click(object sender, System.EventArgs e)
 		{
 			OpenConfigure();
@@ -999,7 +994,6 @@ namespace ZalriNia
 
 		private void m_frmDownload_DownloadEvent(object sender, int eventIndex)
 		{
-			bool bPortSettingsShown = m_frmPortSettings != null && !m_frmPortSettings.IsDisposed;
 			switch ((frmDownload.m_downloadEvents)eventIndex)
 			{
 				case frmDownload.m_downloadEvents.EV_SHOW_TOOLBAR:
@@ -1008,8 +1002,7 @@ namespace ZalriNia
 					break;
 				case frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW:
 				case frmDownload.m_downloadEvents.EV_HIDE_PORT_SETTING_WINDOW:
-					if (bPortSettingsShown != (eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW))
-						m_mnuViewPortSettings.PerformClick();
+					ShowPortSettingsWindow(eventIndex == (int)frmDownload.m_downloadEvents.EV_SHOW_PORT_SETTING_WINDOW);
 					break;
 				case frmDownload.m_downloadEvents.EV_BROWSE_ON:
 				case frmDownload.m_downloadEvents.EV_BROWSE_OFF:
@@ -1064,11 +1057,15 @@ namespace ZalriNia
 		{
 			frmImagingView pImagingView = ActiveMdiChild as frmImagingView;
 			System.Windows.Forms.MainMenu pMenu = pImagingView != null ? pImagingView.MainMenu : m_mnuMain;
-			if (this.Menu == pMenu)
-				return;
-			// setting the menu restores the designed client size: keep the window's size
+			if (this.Menu != pMenu)
+				SetMenu(pMenu);
+		}
+
+		/// <summary>Setting the menu restores the designed client size: this keeps the window's size.</summary>
+		private void SetMenu(System.Windows.Forms.MainMenu f_pMenu)
+		{
 			Size sizeWindow = this.Size;
-			this.Menu = pMenu;
+			this.Menu = f_pMenu;
 			if (this.WindowState == FormWindowState.Normal)
 				this.Size = sizeWindow;
 		}
@@ -1083,9 +1080,7 @@ namespace ZalriNia
 			{
 				case frmImagingView.m_ImagingEvents.EV_SHOW_PORT_SETTING_WINDOW:
 				case frmImagingView.m_ImagingEvents.EV_HIDE_PORT_SETTING_WINDOW:
-					bool bShown = m_frmPortSettings != null && !m_frmPortSettings.IsDisposed;
-					if (bShown != (eventIndex == (int)frmImagingView.m_ImagingEvents.EV_SHOW_PORT_SETTING_WINDOW))
-						m_mnuViewPortSettings_Click(sender, EventArgs.Empty);
+					ShowPortSettingsWindow(eventIndex == (int)frmImagingView.m_ImagingEvents.EV_SHOW_PORT_SETTING_WINDOW);
 					break;
 				case frmImagingView.m_ImagingEvents.EV_SHOW_TOOLBAR:
 				case frmImagingView.m_ImagingEvents.EV_HIDE_TOOLBAR:
@@ -1140,7 +1135,13 @@ namespace ZalriNia
 
 		private bool IsConfigurationActive()
 		{
-			return m_nConfigurePage >= 0 && !(ActiveMdiChild is ScanDataForm || ActiveMdiChild is ChildForm || ActiveMdiChild is FormImageAux);
+			return m_nConfigurePage >= 0 && !IsDocumentWindowActive();
+		}
+
+		/// <summary>A scan data or image window is active: the File commands are its own.</summary>
+		private bool IsDocumentWindowActive()
+		{
+			return ActiveMdiChild is ScanDataForm || ActiveMdiChild is ChildForm || ActiveMdiChild is FormImageAux;
 		}
 
 		private void ConfigurationFile_MdiChildActivate(object sender, System.EventArgs e)
@@ -1154,7 +1155,7 @@ namespace ZalriNia
 			bool bConfiguration = IsConfigurationActive();
 			m_mnuFileOpen.Enabled = m_btnTBOpen.Enabled = m_mnuFileRS232BarCode.Enabled = m_pDevice != null;
 			m_mnuFileCloningBarCode.Enabled = m_mnuEditFileDescription.Enabled = bConfiguration;
-			if (ActiveMdiChild is ScanDataForm || ActiveMdiChild is ChildForm || ActiveMdiChild is FormImageAux)
+			if (IsDocumentWindowActive())
 				return;
 			m_mnuFileSave.Enabled = m_mnuFileSaveAs.Enabled = m_btnTBSave.Enabled = bConfiguration;
 			m_mnuFilePrintSetup.Enabled = m_mnuFilePrintPreview.Enabled = m_mnuFilePrint.Enabled = m_btnTBPrint.Enabled = bConfiguration;
@@ -1322,12 +1323,7 @@ namespace ZalriNia
 		/// </summary>
 		private ArrayList GetConfigurationCommands(bool f_bSharedSettings)
 		{
-			ArrayList strarrayCommands = new ArrayList();
-			foreach (DeviceSetting pSetting in m_pDevice.m_ObArraySettings)
-			{
-				if (!pSetting.IsReadOnly() && (f_bSharedSettings || !pSetting.m_bSameForAllTables))
-					strarrayCommands.Add(pSetting.m_strCmd + pSetting.GetCurrentValue(m_pDevice));
-			}
+			ArrayList strarrayCommands = m_pDevice.GetSettingCommands(true, f_bSharedSettings);
 			m_pDevice.FilterPSDFCommandsForPrint(ref strarrayCommands);
 			return strarrayCommands;
 		}
@@ -1517,10 +1513,7 @@ namespace ZalriNia
 			Marshal.FreeHGlobal(pName);
 
 			// the new window takes the main window's own menu items when it loads
-			Size sizeWindow = this.Size;
-			this.Menu = m_mnuMain;
-			if (this.WindowState == FormWindowState.Normal)
-				this.Size = sizeWindow;
+			SetMenu(m_mnuMain);
 			if (f_bBaseline)
 			{
 				ChildForm pChild = new ChildForm();
@@ -1574,8 +1567,7 @@ namespace ZalriNia
 					pDlgSave.Filter = CApplicationSettings.GetStringLiteral("IDS_IMAGE_FILE_FILTER");
 					if (pDlgSave.ShowDialog(this) != DialogResult.OK)
 						return;
-					string strExtension = Path.GetExtension(pDlgSave.FileName).ToLowerInvariant();
-					pAux.SaveImageToDisk(pDlgSave.FileName, strExtension == ".kim" ? 0 : strExtension == ".jpg" || strExtension == ".jpeg" ? 6 : 8);
+					pAux.SaveImageToDisk(pDlgSave.FileName, ChildForm.GetImageFormat(pDlgSave.FileName));
 					pAux.Text = pDlgSave.FileName;
 				}
 			}
@@ -1603,10 +1595,7 @@ namespace ZalriNia
 		{
 			string strPort = CApplicationSettings.ReadSetting(@"Preferences\Commport", "COM1");
 			CDeviceHandler* pDeviceHandler = Module.GetDeviceHandler();
-			IntPtr pName = Marshal.StringToHGlobalAnsi("Port"), pValue = Marshal.StringToHGlobalAnsi(strPort);
-			Module.DeviceHandlerSetParameter(pDeviceHandler, (sbyte*)pName, (sbyte*)pValue);
-			Marshal.FreeHGlobal(pName);
-			Marshal.FreeHGlobal(pValue);
+			FormPortSettings.SetPortParameter("Port", strPort);
 			if (Module.DeviceHandlerConnect(pDeviceHandler) == 0)
 			{
 				MessageBox.Show(this, "The port " + strPort + " cannot be opened, or no device answers there.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1660,7 +1649,7 @@ namespace ZalriNia
 		/// <summary>
 		/// Sends f_strCommand and returns the device's reply ("" when it does not answer).
 		/// </summary>
-		public unsafe string QueryDevice(string f_strCommand)
+		public static unsafe string QueryDevice(string f_strCommand)
 		{
 			const int nSize = 16384;
 			sbyte* pReply = stackalloc sbyte[nSize];
@@ -1731,9 +1720,14 @@ namespace ZalriNia
 			AppendScanData(f_strData);
 		}
 
+		private unsafe bool IsDeviceConnected()
+		{
+			return m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+		}
+
 		private unsafe void UpdateDeviceCommands()
 		{
-			bool bConnected = m_pEventHandler != null && Module.DeviceHandlerIsConnected(Module.GetDeviceHandler()) != 0;
+			bool bConnected = IsDeviceConnected();
 			m_mnuDeviceConnect.Enabled = m_btnTBConnect.Enabled = !bConnected;
 			m_mnuDeviceDisconnect.Enabled = m_btnTBDisconnect.Enabled = bConnected;
 			UpdateConfigureCommands();
@@ -1804,6 +1798,13 @@ namespace ZalriNia
 			m_frmPortSettings.MdiParent = this;
 			m_frmPortSettings.Show();
 			m_mnuViewPortSettings.Checked = true;
+		}
+
+		/// <summary>Shows (f_bShow) or hides the port settings window, as a view asks.</summary>
+		private void ShowPortSettingsWindow(bool f_bShow)
+		{
+			if ((m_frmPortSettings != null && !m_frmPortSettings.IsDisposed) != f_bShow)
+				m_mnuViewPortSettings_Click(this, EventArgs.Empty);
 		}
 
 		private void m_mnuFilePreferences_Click(object sender, System.EventArgs e)

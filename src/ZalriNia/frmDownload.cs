@@ -337,9 +337,8 @@ namespace ZalriNia
 		//Fills Product, Revision and Date from the device's answer to REVINF.
 		private void m_btnQueryDevFWRev_Click(object sender, System.EventArgs e)
 		{
-			frmApplicationWindow pMain = MdiParent as frmApplicationWindow;
 			// "REVINF<prod id> <base number> <revision> <date>" + ACK + '.'
-			string strReply = m_pDevice != null && pMain != null ? pMain.QueryDevice("REVINF.") : "";
+			string strReply = m_pDevice != null ? frmApplicationWindow.QueryDevice("REVINF.") : "";
 			string[] strarrayParts = strReply.Length > 8 ? strReply.Substring(6, strReply.Length - 8).Split(' ') : new string[0];
 			if (strarrayParts.Length < 4)
 			{

@@ -1416,14 +1416,8 @@ namespace ZalriNia
 			string pStrCommand = "IMGEXP" + f_pImgAcqu->nExposure + ";IMGGAN" + f_pImgAcqu->nGain + ";IMGLED" + f_pImgAcqu->nRedLEDs
 				+ ";IMGHST" + f_pImgTrans->bHistogram + ";IMGGAM" + f_pImgTrans->unGamma + ";IMGDOC" + f_pImgTrans->nUltraText
 				+ ";IMGEDG" + f_pImgTrans->nEdgeSharpen + ";IMGFLP" + f_pImgTrans->ucFlipImage + ";IMGJPQ" + f_pImgTrans->nJpegQualFactor + ".";
-			const int nSize = 1024;
-			sbyte* pReply = stackalloc sbyte[nSize];
-			int nLength = 0;
-			IntPtr pCommand = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(pStrCommand);
-			int nRet = Module.DeviceHandlerQuery(Module.GetDeviceHandler(), (sbyte*)pCommand, pReply, &nLength, nSize, 2000);
-			System.Runtime.InteropServices.Marshal.FreeHGlobal(pCommand);
-			string pStrReply = nRet != 0 ? new string(pReply, 0, nLength) : "";
-			return nRet != 0 && pStrReply.IndexOf('\x15') < 0 && pStrReply.IndexOf('\x05') < 0;
+			string pStrReply = frmApplicationWindow.QueryDevice(pStrCommand);
+			return pStrReply.Length > 0 && pStrReply.IndexOf('\x15') < 0 && pStrReply.IndexOf('\x05') < 0;
 		}
 
 		/// <summary>
