@@ -6,10 +6,14 @@ using System.Runtime.InteropServices;
 
 partial class Module
 {
+    /// <summary>Frees native memory, and the image object the image library kept for it.</summary>
     public unsafe static void delete(void* p)
     {
-        if (p != null)
-            Marshal.FreeHGlobal((IntPtr)p);
+        if (p == null)
+            return;
+        lock (s_DibObjects)
+            s_DibObjects.Remove((IntPtr)p);
+        Marshal.FreeHGlobal((IntPtr)p);
     }
 
     /// <summary>Zero-filled native memory, freed with delete.</summary>
