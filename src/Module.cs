@@ -146,16 +146,6 @@ partial class Module {
         EnableMenuItem(int menu, int ideEnableItem, int enable);
 
     /// <summary>
-    /// Same entry point as GetPrivateProfileIntA under another managed name.
-    /// </summary>
-    [DllImport("kernel32", EntryPoint = "GetPrivateProfileIntA", CharSet = System.Runtime.InteropServices.CharSet.Ansi, SetLastError=false, ExactSpelling=true)]
-    public static extern int
-        GetPrivateProfileInt(string f_pStrSection,
-        string f_pStrKey,
-        int f_nDef,
-        string f_pStrFileName);
-
-    /// <summary>
     /// Reads through the same ANSI INI call as GetPrivateProfileStringA; the return value is
     /// discarded.
     /// </summary>

@@ -29,6 +29,21 @@ partial class Module
         return value.Length;
     }
 
+    /// <summary>
+    /// Same entry point as GetPrivateProfileIntA under another managed name.
+    /// </summary>
+    public static int
+        GetPrivateProfileInt(string f_pStrSection,
+        string f_pStrKey,
+        int f_nDef,
+        string f_pStrFileName)
+    {
+        string value = ReadProfileValue(f_pStrSection, f_pStrKey, f_pStrFileName);
+        if (value == null || value.Length == 0 || !(char.IsDigit(value[0]) || value[0] == '-' || value[0] == '+'))
+            return f_nDef;
+        return ConvertAToI(value);
+    }
+
     private static string ReadProfileValue(string section, string key, string filePath)
     {
         if (!File.Exists(filePath))

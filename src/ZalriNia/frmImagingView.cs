@@ -1167,43 +1167,36 @@ namespace ZalriNia
 		private void ReadSettingsFile(string f_pStrFileName)
 		{
 			SAVE_LOAD_SETTINGS pSettings = new SAVE_LOAD_SETTINGS();
-			pSettings.nImgLeft = ReadIniValue(f_pStrFileName, "Imaging", "ImgLeft");
-			pSettings.nImgTop = ReadIniValue(f_pStrFileName, "Imaging", "ImgTop");
-			pSettings.nImgRight = ReadIniValue(f_pStrFileName, "Imaging", "ImgRight");
-			pSettings.nImgBottom = ReadIniValue(f_pStrFileName, "Imaging", "ImgBottom");
+			pSettings.nImgLeft = Module.GetPrivateProfileInt("Imaging", "ImgLeft", 0, f_pStrFileName);
+			pSettings.nImgTop = Module.GetPrivateProfileInt("Imaging", "ImgTop", 0, f_pStrFileName);
+			pSettings.nImgRight = Module.GetPrivateProfileInt("Imaging", "ImgRight", 0, f_pStrFileName);
+			pSettings.nImgBottom = Module.GetPrivateProfileInt("Imaging", "ImgBottom", 0, f_pStrFileName);
 			StringBuilder pStrValue = new StringBuilder(32);
 			Module.GetPrivateProfileString("Imaging", "ImgType", "GRAYSCALE", pStrValue, pStrValue.Capacity, f_pStrFileName);
 			pSettings.pStrImgType = pStrValue.ToString();
-			pSettings.uJpegPercent = ReadIniValue(f_pStrFileName, "Imaging", "JpegQualFactor");
-			pSettings.bUseCaptureLEDs = (short)ReadIniValue(f_pStrFileName, "Imaging", "UseLEDS");
-			pSettings.nCaptureProfile = ReadIniValue(f_pStrFileName, "Imaging", "CaptureProfile");
-			pSettings.bHistogram = (short)ReadIniValue(f_pStrFileName, "Imaging", "HistoStretch");
-			pSettings.bHistogramStretch = (short)ReadIniValue(f_pStrFileName, "Imaging", "HistoStretchActive");
-			pSettings.bGammaCorrection = (short)ReadIniValue(f_pStrFileName, "Imaging", "GammaCorrectionActive");
-			pSettings.bDocumentFilter = (short)ReadIniValue(f_pStrFileName, "Imaging", "DocumentFilterActive");
-			pSettings.bEdgeSharpen = (short)ReadIniValue(f_pStrFileName, "Imaging", "EdgeSharpenActive");
-			pSettings.bFlipImage = (short)ReadIniValue(f_pStrFileName, "Imaging", "FlipImage");
-			pSettings.dGamma = ReadIniValue(f_pStrFileName, "Imaging", "GammaCorrection");
-			pSettings.nUltraText = ReadIniValue(f_pStrFileName, "Imaging", "DocumentFilter");
-			pSettings.nEdgeSharpen = ReadIniValue(f_pStrFileName, "Imaging", "EdgeSharpen");
-			pSettings.dCycleTestSpeed = ReadIniValue(f_pStrFileName, "Imaging", "CycleSpeed");
-			pSettings.LowLight.nExposure = ReadIniValue(f_pStrFileName, "LowLight", "Exposure");
-			pSettings.LowLight.nGain = ReadIniValue(f_pStrFileName, "LowLight", "Gain");
-			pSettings.NormalLight.nExposure = ReadIniValue(f_pStrFileName, "NormalLight", "Exposure");
-			pSettings.NormalLight.nGain = ReadIniValue(f_pStrFileName, "NormalLight", "Gain");
-			pSettings.BrightLight.nExposure = ReadIniValue(f_pStrFileName, "BrightLight", "Exposure");
-			pSettings.BrightLight.nGain = ReadIniValue(f_pStrFileName, "BrightLight", "Gain");
-			pSettings.Manual.nExposure = ReadIniValue(f_pStrFileName, "Manual", "Exposure");
-			pSettings.Manual.nGain = ReadIniValue(f_pStrFileName, "Manual", "Gain");
+			pSettings.uJpegPercent = Module.GetPrivateProfileInt("Imaging", "JpegQualFactor", 0, f_pStrFileName);
+			pSettings.bUseCaptureLEDs = (short)Module.GetPrivateProfileInt("Imaging", "UseLEDS", 0, f_pStrFileName);
+			pSettings.nCaptureProfile = Module.GetPrivateProfileInt("Imaging", "CaptureProfile", 0, f_pStrFileName);
+			pSettings.bHistogram = (short)Module.GetPrivateProfileInt("Imaging", "HistoStretch", 0, f_pStrFileName);
+			pSettings.bHistogramStretch = (short)Module.GetPrivateProfileInt("Imaging", "HistoStretchActive", 0, f_pStrFileName);
+			pSettings.bGammaCorrection = (short)Module.GetPrivateProfileInt("Imaging", "GammaCorrectionActive", 0, f_pStrFileName);
+			pSettings.bDocumentFilter = (short)Module.GetPrivateProfileInt("Imaging", "DocumentFilterActive", 0, f_pStrFileName);
+			pSettings.bEdgeSharpen = (short)Module.GetPrivateProfileInt("Imaging", "EdgeSharpenActive", 0, f_pStrFileName);
+			pSettings.bFlipImage = (short)Module.GetPrivateProfileInt("Imaging", "FlipImage", 0, f_pStrFileName);
+			pSettings.dGamma = Module.GetPrivateProfileInt("Imaging", "GammaCorrection", 0, f_pStrFileName);
+			pSettings.nUltraText = Module.GetPrivateProfileInt("Imaging", "DocumentFilter", 0, f_pStrFileName);
+			pSettings.nEdgeSharpen = Module.GetPrivateProfileInt("Imaging", "EdgeSharpen", 0, f_pStrFileName);
+			pSettings.dCycleTestSpeed = Module.GetPrivateProfileInt("Imaging", "CycleSpeed", 0, f_pStrFileName);
+			pSettings.LowLight.nExposure = Module.GetPrivateProfileInt("LowLight", "Exposure", 0, f_pStrFileName);
+			pSettings.LowLight.nGain = Module.GetPrivateProfileInt("LowLight", "Gain", 0, f_pStrFileName);
+			pSettings.NormalLight.nExposure = Module.GetPrivateProfileInt("NormalLight", "Exposure", 0, f_pStrFileName);
+			pSettings.NormalLight.nGain = Module.GetPrivateProfileInt("NormalLight", "Gain", 0, f_pStrFileName);
+			pSettings.BrightLight.nExposure = Module.GetPrivateProfileInt("BrightLight", "Exposure", 0, f_pStrFileName);
+			pSettings.BrightLight.nGain = Module.GetPrivateProfileInt("BrightLight", "Gain", 0, f_pStrFileName);
+			pSettings.Manual.nExposure = Module.GetPrivateProfileInt("Manual", "Exposure", 0, f_pStrFileName);
+			pSettings.Manual.nGain = Module.GetPrivateProfileInt("Manual", "Gain", 0, f_pStrFileName);
 			LoadSettingsIntoControls(pSettings);
 			m_regSettings.pStrLastIniFile = f_pStrFileName;
-		}
-
-		private int ReadIniValue(string f_pStrFile, string f_pStrSection, string f_pStrKey)
-		{
-			StringBuilder pStrValue = new StringBuilder(32);
-			Module.GetPrivateProfileString(f_pStrSection, f_pStrKey, "0", pStrValue, pStrValue.Capacity, f_pStrFile);
-			return Module.ConvertAToI(pStrValue.ToString());
 		}
 
 		/// <summary>
